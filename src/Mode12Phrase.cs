@@ -1,0 +1,24 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class Mode12Phrase : Mode0Phrase {
+    /// <summary>
+    /// 212 is exercise type 2 (phrases) at level 12. Only the mode number and gold medal differ
+    /// from Mode0Phrase.
+    /// </summary>
+    public override int modeIndex { get { return 212;} }
+    public override string medalType { get { return "Gold"; } }
+
+    /// <summary>
+    /// No init override here. All setup and data come from Mode0Phrase as inherited.
+    /// </summary>
+    public override List<string[]> words { get { return base.words; } }
+    public override List<string> wordNames { get { return base.wordNames; } }
+    public override List<string> wordNamesCurrentLevel { get { return base.wordNamesCurrentLevel; } }
+    public override List<string> allWordNamesCurrentLevel { get { return base.allWordNamesCurrentLevel; } }
+    public override Dictionary<string, bool> dictWordNamesCurrentLevel { get { return base.dictWordNamesCurrentLevel; } }
+
+    public override List<Vector2> positionsOptionButton { get { return base.positionsOptionButton; } }
+    public override List<GameObject> optionButtons { get { return base.optionButtons; } }
+}

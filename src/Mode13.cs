@@ -1,0 +1,46 @@
+using System.Collections.Generic;
+using DG.Tweening;
+
+using UnityEngine;
+using UnityEngine.UI;
+
+public class Mode13 : Mode0 {
+
+    /// <summary>
+    /// Bare level number 13 for word building, matched by Mode13NewWords.
+    /// </summary>
+    public override int modeIndex { get { return 13; } }
+    public override string medalType { get { return "Gold"; } }
+    /// <summary>
+    /// Score step of 30 replaces the Mode0 default for this level.
+    /// </summary>
+    public override int newScoreUnit { get { return 30; } }
+
+    public override List<string[]> words { get { return base.words; } }
+    public override List<string> wordNames { get { return base.wordNames; } }
+
+    public override List<string> wordNamesCurrentLevel { get { return base.wordNamesCurrentLevel; } }
+    public override Dictionary<string, bool> dictWordNamesCurrentLevel { get { return base.dictWordNamesCurrentLevel; } }
+    public override List<string> wordNamesCurrentLevelPlusX { get { return base.wordNamesCurrentLevelPlusX; } }
+
+    public override List<List<Vector2>> positions { get { return base.positions; } }
+    public override List<GameObject> partWordImages { get { return base.partWordImages; } }
+    public override List<GameObject> partWordButtons { get { return base.partWordButtons; } }
+
+    /// <summary>
+    /// The setter writes through to the base field, so the base and this class share one split word
+    /// list.
+    /// </summary>
+    public override List<List<string>> splitedRandomWords { get { return base.splitedRandomWords; } set { base.splitedRandomWords = value; } }
+
+    /// <summary>
+    /// Both inits forward to Mode0 unchanged.
+    /// </summary>
+    public override void InitWordContainers () {
+		base.InitWordContainers ();
+	}
+
+	public override void InitWordContainersCurrentLevel () {
+		base.InitWordContainersCurrentLevel ();
+	}
+}

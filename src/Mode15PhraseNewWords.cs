@@ -1,0 +1,65 @@
+using UnityEngine;
+using System.Collections.Generic;
+using DG.Tweening;
+
+/// <summary>
+/// Phrase new-word mode built on Mode0PhraseNewWords; it shares index 215 with the other phrase
+/// modes.
+/// </summary>
+public class Mode15PhraseNewWords : Mode0PhraseNewWords {
+  public Mode15PhraseNewWords() {
+  }
+  public override int modeIndex {
+    get {
+      return 215;
+    }
+  }
+  public override Dictionary<string, int> dictNewWords {
+    get {
+      return base.dictNewWords;
+    }
+  }
+  public override Dictionary<string, bool> dictNewWordsRemain {
+    get {
+      return base.dictNewWordsRemain;
+    }
+  }
+  public override List<string[]> words {
+    get {
+      return base.words;
+    }
+  }
+  public override List<string> wordNames {
+    get {
+      return base.wordNames;
+    }
+  }
+  public override List<string> wordNamesCurrentLevel {
+    get {
+      return base.wordNamesCurrentLevel;
+    }
+  }
+  public override List<string> allWordNamesCurrentLevel {
+    get {
+      return base.allWordNamesCurrentLevel;
+    }
+  }
+  public override Dictionary<string, bool> dictWordNamesCurrentLevel {
+    get {
+      return base.dictWordNamesCurrentLevel;
+    }
+  }
+  public override List<Vector2> positionsOptionButton {
+    get {
+      return base.positionsOptionButton;
+    }
+  }
+  public override List<GameObject> optionButtons {
+    get {
+      return base.optionButtons;
+    }
+  }
+  public override void InitWordContainers() {
+    base.InitWordContainers();
+  }
+}

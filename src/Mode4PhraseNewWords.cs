@@ -1,0 +1,95 @@
+using UnityEngine;
+using DG.Tweening;
+using UnityEngine.UI;
+using System.Collections.Generic;
+
+/// <summary>
+/// New-words phrase variant for level 4, reusing index 204 and the base medal and score step.
+/// </summary>
+public class Mode4PhraseNewWords : Mode0PhraseNewWords
+{
+    /// <summary>
+    /// Same as Mode4Phrase, so both variants address level 4 of the phrase family.
+    /// </summary>
+    public override int modeIndex { get { return 204; } }
+
+    public override Dictionary<string, int> dictNewWords
+    {
+        get
+        {
+            return base.dictNewWords;
+        }
+    }
+
+    public override Dictionary<string, bool> dictNewWordsRemain
+    {
+        get
+        {
+            return base.dictNewWordsRemain;
+        }
+    }
+
+    public override List<string[]> words
+    {
+        get
+        {
+            return base.words;
+        }
+    }
+
+    public override List<string> wordNames
+    {
+        get
+        {
+            return base.wordNames;
+        }
+    }
+
+    public override List<string> wordNamesCurrentLevel
+    {
+        get
+        {
+            return base.wordNamesCurrentLevel;
+        }
+    }
+
+    public override List<string> allWordNamesCurrentLevel
+    {
+        get
+        {
+            return base.allWordNamesCurrentLevel;
+        }
+    }
+
+    public override Dictionary<string, bool> dictWordNamesCurrentLevel
+    {
+        get
+        {
+            return base.dictWordNamesCurrentLevel;
+        }
+    }
+
+    public override List<Vector2> positionsOptionButton
+    {
+        get
+        {
+            return base.positionsOptionButton;
+        }
+    }
+
+    public override List<GameObject> optionButtons
+    {
+        get
+        {
+            return base.optionButtons;
+        }
+    }
+
+    /// <summary>
+    /// Delegation only. InitWordContainersCurrentLevel falls through to the base.
+    /// </summary>
+    public override void InitWordContainers()
+    {
+        base.InitWordContainers();
+    }    
+}

@@ -1,0 +1,94 @@
+using UnityEngine;
+using System.Collections.Generic;
+using DG.Tweening;
+using LitJson;
+using UnityEngine.UI;
+
+/// <summary>
+/// Symbol-game review for level 8. It shares 508 with Mode8SymbolGame.
+/// </summary>
+public class Mode8SymbolGameNewWords : Mode0SymbolGameNewWords {
+
+	/// <summary>
+	/// Must equal Mode8SymbolGame.modeIndex.
+	/// </summary>
+	public override int modeIndex {
+		get {
+			return 508;
+		}
+	}
+
+	/// <summary>
+	/// Both dictionaries are the base instances.
+	/// </summary>
+	public override Dictionary<string, int> dictNewWords {
+		get {
+			return base.dictNewWords;
+		}
+	}
+
+	public override Dictionary<string, bool> dictNewWordsRemain {
+		get {
+			return base.dictNewWordsRemain;
+		}
+	}
+
+	public override List<string[]> words {
+		get {
+			return base.words;
+		}
+	}
+
+	public override List<string> wordNames {
+		get {
+			return base.wordNames;
+		}
+	}
+
+	public override List<string> wordNamesCurrentLevel {
+		get {
+			return base.wordNamesCurrentLevel;
+		}
+	}
+
+	public override List<string> allWordNamesCurrentLevel {
+		get {
+			return base.allWordNamesCurrentLevel;
+		}
+	}
+
+	public override Dictionary<string, bool> dictWordNamesCurrentLevel {
+		get {
+			return base.dictWordNamesCurrentLevel;
+		}
+	}
+
+	public override List<Vector2> positionsOptionButton {
+		get {
+			return base.positionsOptionButton;
+		}
+	}
+
+	public override List<GameObject> optionButtons {
+		get {
+			return base.optionButtons;
+		}
+	}
+
+	public override List<string> wordNamesCurrentLevelPlusX {
+		get {
+			return base.wordNamesCurrentLevelPlusX;
+		}
+	}
+
+	public override void InitWordContainers(){
+		base.InitWordContainers ();
+	}
+
+	/// <summary>
+	/// Calls the base setup only.
+	/// </summary>
+	public override void InitWordContainersCurrentLevel(){
+		base.InitWordContainersCurrentLevel ();
+	}
+}
