@@ -244,6 +244,16 @@ public class Account : MonoBehaviour
         this.gameManager.GetComponent<Network>().GetFromWWW(url, Logon);
     }
 
+    /// <summary>
+    /// 游客登录
+    /// </summary>
+    public void LogonWithGuest()
+    {
+        Common.PlayLoadingTipAnimation(loadingTipImage);
+        string url = Common.GetGuestInfoUrl();
+        this.gameManager.GetComponent<Network>().GetFromWWW(url, Logon);
+    }
+
     public void OnRegisterClick()
     {
         if (!isButtonClickValid)

@@ -18,6 +18,7 @@ public class Common : MonoBehaviour {
 	public static int newWordOptionButtonCountByRow = 1;
 	public static int currentDegree = 0;
 	public static int minutesToShowInterstitialAd = 3;
+	public const string NORECORD = "norecord";
 	public static float durationPanelFade = 0.7f;
 	public static float durationUnitTranslationAnimation = 0.02f;
 	public static float durationButtonMove = 1;
@@ -3443,7 +3444,7 @@ public class Common : MonoBehaviour {
 	{
 		string ip = string.Empty;
 		if (IsEditor ()) {
-			ip = Network.player.ipAddress;
+			ip = UnityEngine.Network.player.ipAddress;
 		}
 		if (IsAndroid()) {
 			// get the  jar way

@@ -168,7 +168,7 @@ public class Competition : MonoBehaviour {
 		words.Clear();
 		levels1.Clear();
 		levels2.Clear();
-		countFrequentLevel = gameManager.dictModeParams["CountFrequentLevel" + degreeIndex];
+		countFrequentLevel = gameManager.dictWordModeParams["CountFrequentLevel" + degreeIndex];
 		TextAsset file = Resources.Load("CompWords" + Common.GetDegreeName(degreeIndex)) as TextAsset;
 		string[] wordsWithProperties = file.text.Split('#');
 		string[] word;
@@ -715,7 +715,7 @@ public class Competition : MonoBehaviour {
 				sequence.Insert(0, tweener);
 			}
 			sequence.OnComplete(() => { 
-				gameManager.PlayWordAudio(correctSelectedWord);
+				gameManager.PlayWordAudio(correctSelectedWord, 0f, true);
 				// Marking the word false rather than removing it keeps the remaining count
 				// derivable from the flags; a second pick of the same word changes nothing.
 				if(dictWordNamesCurrentLevel.ContainsKey(correctSelectedWord)) {
@@ -925,7 +925,7 @@ public class Competition : MonoBehaviour {
 			return;
 		}
         double bestTime = (double)PlayerPrefs.GetFloat("BestTime" + degreeIndex);
-        gameManager.GetComponent<Network>().SubmitCompetitionToServer(degreeIndex, userId, bestTime);
+        gameManager.GetComponent<Network>().SubmitWordCompetitionToServer(degreeIndex, userId, bestTime);
     }
 
 	void UpdatePartWordButtonIndex() {

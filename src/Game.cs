@@ -744,7 +744,7 @@ public class Game : MonoBehaviour
         }
         Common.PlaySoundAudio("button_click");
         gameManager.GetComponent<Network>().SubmitClickStatToServer("Game_Tip");
-        IEventHandler eventHandler = mode;
+        IEventHandler eventHandler = (IEventHandler)mode;
         eventHandler.OnTipClick();
     }
 

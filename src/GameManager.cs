@@ -454,6 +454,8 @@ public partial class GameManager : MonoBehaviour
 
     public GameObject tipAccountRegisterPanel;
 
+    public GameObject tipPanelRegister;
+
     public GameObject adminPanel;
 
     public GameObject protocolPanel;
@@ -3646,10 +3648,29 @@ public partial class GameManager : MonoBehaviour
     }
 
     /// <summary>
+    /// 显示广告
+    /// </summary>
+    public void ShowBannerAd()
+    {
+        Common.ShowQQBannerAd();
+    }
+
+    /// <summary>
     /// 隐藏广告
     /// </summary>
     public void HideBannerAd()
     {
+    }
+
+    /// <summary>
+    /// 显示插屏广告，间隔不少于Common.minutesToShowInterstitialAd分钟
+    /// </summary>
+    public void ShowInterstitialAd()
+    {
+        if ((DateTime.Now - interstitialAdStartTime).TotalMinutes < Common.minutesToShowInterstitialAd)
+            return;
+        interstitialAdStartTime = DateTime.Now;
+        Common.ShowQQInterstitialAd();
     }
 
     /// <summary>

@@ -1657,7 +1657,7 @@ public class ListeningExam : MonoBehaviour
             for (int j = 0; j < 6; j++)
             {
                 if (i * 6 + j >= letters.Count) break;
-                searchLetterButtonAdd = Instantiate(searchLetterButton);
+                searchLetterButtonAdd = Instantiate(this.searchLetterButton);
                 searchLetterButtonAdd.transform.SetParent(searchLettersImage.transform);
                 searchLetterButtons.Add(searchLetterButtonAdd);
                 SearchLetterButton searchLetterButton = searchLetterButtonAdd.GetComponent<SearchLetterButton>();

@@ -565,6 +565,9 @@ public partial class ListeningExercise : MonoBehaviour {
 		playPanel.GetComponent<RectTransform> ().DOMove(endPosition, Common.durationGameControlsInAnimation);
 	}
 
+	public void PlayRecordButtonsInAnimation() {
+	}
+
 	public void PlaySettingsButtonInAnimation() {
 		Common.SetControlSize (settingsButton, Screen.width / 9f);
 		settingsButton.SetActive (true);

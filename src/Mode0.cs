@@ -1394,7 +1394,7 @@ public class Mode0 : Mode, IEventHandler
 			Game>().translationText.GetComponent<Text>(), 1f);
 		Tweener tweener=gameManager.gamePanel.GetComponent<
 			Game>().translationText.GetComponent<Text>().DOText(
-			translation,0.015f*translation.Length).SetRichText(true);
+			translation,0.015f*translation.Length,true);
 		mySequence.Append(tweener);
 		mySequence.OnComplete(()=>{
 			Common.ResetTextAlpha(gameManager.gamePanel.GetComponent<

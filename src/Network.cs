@@ -227,4 +227,15 @@ public class Network : MonoBehaviour {
 		string url = Common.GetOralCompetitionInfoUrl(userId, bestTime, ip);
 		GetFromWWW(url, null);
 	}
+
+	public void SubmitClickStatToServer(string buttonName){
+		string url = Common.GetClickStatUrl(buttonName);
+		GetFromWWW(url, null);
+	}
+
+	public void SubmitPlayTimeStatToServer(DateTime startTime, string scene, string mode){
+		int seconds = (int)(DateTime.Now - startTime).TotalSeconds;
+		string url = Common.GetPlayTimeStatUrl(scene, mode, seconds);
+		GetFromWWW(url, null);
+	}
 }

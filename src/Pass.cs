@@ -105,7 +105,7 @@ public class Pass : MonoBehaviour
 
     float width = Common.GetWidth(this.gameManager.gamePanel.GetComponent<RectTransform>());
     float height = Common.GetHight(this.gameManager.gamePanel.GetComponent<RectTransform>());
-    float gameObjectHeight = this.gameManager.passPanel.GetComponent<RectTransform>().rect.height;
+    float gameObjectHeight = this.gameManager.wordPassPanel.GetComponent<RectTransform>().rect.height;
     // The panel starts just above the top edge (half its height past the game panel's height) and
     // slides to the centre.
     Vector3 initPosition = new Vector3(width / 2, height + gameObjectHeight / 2, 0);

@@ -2371,7 +2371,7 @@ public class Reading : MonoBehaviour
                     break;
                 }
 
-                go = Instantiate(searchLetterButton);
+                go = Instantiate(this.searchLetterButton);
                 go.transform.SetParent(searchLettersImage.transform);
                 searchLetterButtons.Add(go);
 

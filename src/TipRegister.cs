@@ -62,7 +62,7 @@ public class TipRegister : MonoBehaviour {
 			gameObject.SetActive(false);
 			isShowing = false;
 			// Alpha is reset after hiding, so the next Show starts from a fully opaque panel.
-			Common.ResetPanelAlpha(gameObject);
+			Common.ResetPanelAlpha(gameObject, 1f);
 		});
 
 	}
@@ -76,7 +76,7 @@ public class TipRegister : MonoBehaviour {
 		Common.PlayPanelFadeOutAnimation(gameObject, 0.3f).OnComplete(() => {
 			gameObject.SetActive(false);
 			isShowing = false;
-			Common.ResetPanelAlpha(gameObject);
+			Common.ResetPanelAlpha(gameObject, 1f);
 			Account a = accountPanel.GetComponent<Account>();
 			a.gameManager = gameManager;
 			a.displayFrom = displayFrom;
@@ -93,7 +93,7 @@ public class TipRegister : MonoBehaviour {
 		Common.PlayPanelFadeOutAnimation(gameObject, 0.01f).OnComplete(() => {
 			gameObject.SetActive(false);
 			isShowing = false;
-			Common.ResetPanelAlpha(gameObject);
+			Common.ResetPanelAlpha(gameObject, 1f);
 			Account a = accountPanel.GetComponent<Account>();
 			a.gameManager = gameManager;
 			a.displayFrom = displayFrom;

@@ -64,7 +64,7 @@ public class VIPTipRenew : MonoBehaviour
         Common.PlayPanelFadeOutAnimation(gameObject).OnComplete(delegate ()
         {
             Hide();
-            Common.ResetPanelAlpha(gameObject);
+            Common.ResetPanelAlpha(gameObject, 1f);
 
             VIPRegister vipRegister = gameManager.vipRegisterPanel.GetComponent<VIPRegister>();
             vipRegister.gameManager = gameManager;
@@ -79,7 +79,7 @@ public class VIPTipRenew : MonoBehaviour
         Common.PlayPanelFadeOutAnimation(gameObject).OnComplete(delegate ()
         {
             Hide();
-            Common.ResetPanelAlpha(gameObject);
+            Common.ResetPanelAlpha(gameObject, 1f);
         });
     }
 }

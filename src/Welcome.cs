@@ -127,8 +127,8 @@ public class Welcome : MonoBehaviour
 
         upImage.SetActive(false);
         downImage.SetActive(false);
-        Common.ResetAlpha(upImage);
-        Common.ResetAlpha(downImage);
+        Common.ResetAlpha(upImage, 0);
+        Common.ResetAlpha(downImage, 0);
 
         SetCloseButton();
 
@@ -288,10 +288,10 @@ public class Welcome : MonoBehaviour
     void FadeInLogoDog()
     {
         logoImage.SetActive(true);
-        Common.ResetAlpha(logoImage);
+        Common.ResetAlpha(logoImage, 0);
         logoImage.GetComponent<Image>().DOFade(1, 2f);
 
-        Common.ResetAlpha(dog);
+        Common.ResetAlpha(dog, 0);
         dog.GetComponent<Image>().DOFade(1, 2f);
     }
 
@@ -341,7 +341,7 @@ public class Welcome : MonoBehaviour
         {
             var button = bottomButtons[i];
             button.SetActive(true);
-            Common.ResetAlpha(button);
+            Common.ResetAlpha(button, 0);
 
             // zoom in
             button.transform.localScale = new Vector2(0, 0);
@@ -417,7 +417,7 @@ public class Welcome : MonoBehaviour
     {
         SetVersionNameText();
 
-        Common.ResetTextAlpha(versionNameText.GetComponent<Text>());
+        Common.ResetTextAlpha(versionNameText.GetComponent<Text>(), 0);
 
         var originPosition = (Vector2)versionNameText.transform.position;
 
@@ -450,8 +450,8 @@ public class Welcome : MonoBehaviour
                 continue;
             }
 
-            Common.ResetAlpha(btn);
-            Common.ResetTextAlpha(btn.GetComponentInChildren<Text>());
+            Common.ResetAlpha(btn, 0);
+            Common.ResetTextAlpha(btn.GetComponentInChildren<Text>(), 0);
 
             // fade in
             tweenerItem = btn.GetComponent<Image>().DOFade(1, duration);
@@ -490,7 +490,7 @@ public class Welcome : MonoBehaviour
         for (var i = 0; i < words.Length; i++)
         {
             words[i].SetActive(false);
-            Common.ResetAlpha(words[i]);
+            Common.ResetAlpha(words[i], 0);
         }
 
         for (var i = 0; i < words.Length; i++)
