@@ -215,7 +215,7 @@ namespace DG.Tweening
 		internal static int Kill(object target, bool complete) {
 			int count = 0;
 			foreach (var t in tweens.ToArray()) {
-				if (!t.active || t.parent != null || !Equals(t.target, target)) continue;
+				if (!t.active || t.parent != null || !ReferenceEquals(t.target, target)) continue;
 				t.Kill(complete);
 				count++;
 			}

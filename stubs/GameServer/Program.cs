@@ -14,7 +14,6 @@ namespace GameServer {
 			var done = new ManualResetEventSlim();
 			using var sigint = PosixSignalRegistration.Create(PosixSignal.SIGINT, c => { c.Cancel = true; done.Set(); });
 			using var sigterm = PosixSignalRegistration.Create(PosixSignal.SIGTERM, c => { c.Cancel = true; done.Set(); });
-			new Thread(() => { while (Console.In.ReadLine() != null) { } done.Set(); }) { IsBackground = true }.Start();
 			done.Wait();
 			server.Stop();
 		}

@@ -39,7 +39,8 @@ namespace GameServer {
 				} catch (Exception) {
 					return;
 				}
-				ThreadPool.QueueUserWorkItem(_ => {
+				// a thread per connection: a client that opens a connection and sends nothing holds only its own thread
+				new Thread(() => {
 					using (client) {
 						try {
 							Answer(client.GetStream());
@@ -47,7 +48,7 @@ namespace GameServer {
 							Console.Error.WriteLine("GameServer: " + e.Message);
 						}
 					}
-				});
+				}) { IsBackground = true }.Start();
 			}
 		}
 

@@ -8,7 +8,7 @@ using System.Text;
 
 namespace GameServer {
 	class User {
-		public string Id, Password = "", Email = "", Phone = "", Nickname = "", City = "", Country = "", Ip = "", Registered;
+		public string Id, Password = "", Email = "", Phone = "", Nickname = "", City = "", Registered;
 		public int Score, Gold, Silver, Copper, OnlineTime;
 		// last submit*achievement query, by action
 		public Dictionary<string, Dictionary<string, string>> Achievements = new Dictionary<string, Dictionary<string, string>>();
@@ -133,7 +133,6 @@ namespace GameServer {
 			if (u.Password != Arg(q, "password")) {
 				return "inputerror";
 			}
-			u.Ip = Arg(q, "ip");
 			return LogonJson(u);
 		}
 
@@ -145,7 +144,7 @@ namespace GameServer {
 			if (Find(id) != null) {
 				return "accountexists";
 			}
-			Add(id, password, Arg(q, "email"), Arg(q, "phone")).Ip = Arg(q, "ip");
+			Add(id, password, Arg(q, "email"), Arg(q, "phone"));
 			return id;
 		}
 
@@ -215,7 +214,6 @@ namespace GameServer {
 			case "emailadd": return u.Email = Arg(q, "email");
 			case "cityupdate": return "success" + (u.City = Arg(q, "city"));
 			default: // updateareabyip: no place lookup here, the stored city stays
-				u.Ip = Arg(q, "ip");
 				return "success" + u.City;
 			}
 		}
@@ -295,7 +293,7 @@ namespace GameServer {
 		public string Ranking(Dictionary<string, string> q) {
 			return List(users.Values.OrderByDescending(u => u.Score).Skip(Int(Arg(q, "start"))).Take(Int(Arg(q, "count")))
 				.Select(u => Obj("userid", u.Id, "nickname", u.Nickname, "city", u.City, "score", u.Score, "gold", u.Gold,
-					"silver", u.Silver, "copper", u.Copper, "onlinetime", u.OnlineTime, "country", u.Country)));
+					"silver", u.Silver, "copper", u.Copper, "onlinetime", u.OnlineTime, "country", "")));
 		}
 
 		public string MyRanking(Dictionary<string, string> q) {
@@ -342,7 +340,7 @@ namespace GameServer {
 		public string CompetitionRanking(string kind, Dictionary<string, string> q) {
 			return List(Board(kind, q).OrderBy(b => b.Time).Skip(Int(Arg(q, "start"))).Take(Int(Arg(q, "count"))).Select(b => {
 				User u = Find(b.UserId) ?? new User();
-				return Obj("userid", b.UserId, "nickname", u.Nickname, "city", u.City, "besttime", b.Time, "country", u.Country, "onlinetime", u.OnlineTime);
+				return Obj("userid", b.UserId, "nickname", u.Nickname, "city", u.City, "besttime", b.Time, "country", "", "onlinetime", u.OnlineTime);
 			}));
 		}
 

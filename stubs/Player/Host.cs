@@ -16,9 +16,14 @@ namespace Player
 		public const float StartSeconds = 6f;
 		public const float CommandSeconds = 3f;
 
+		public const float KeySeconds = 1f;
+
 		public GameObject root;
 		public GameManager gameManager;
 		public bool quit;
+
+		static Host current;
+		readonly List<string[]> pendingSets = new List<string[]>();
 
 		static readonly Assembly gameAssembly = typeof(GameManager).Assembly;
 
@@ -32,6 +37,9 @@ namespace Player
 			RestoreStatics();
 			Common.serverAddress0 = server ?? Environment.GetEnvironmentVariable("GAME_SERVER") ?? "127.0.0.1:5080";
 			Host host = new Host();
+			if (current == null)
+				Engine.SceneFilled += c => current.ApplyPendingSets();
+			current = host;
 			host.root = new GameObject("GameManager");
 			host.gameManager = host.root.AddComponent<GameManager>();
 			host.root.AddComponent<Network>();
@@ -105,10 +113,14 @@ namespace Player
 				Find(Need(words, 1)).GetComponent<InputField>().text = Need(words, 2);
 				break;
 			case "set":
-				Set(Find(Need(words, 1)), Need(words, 2), Need(words, 3));
+				pendingSets.Add(new[] { Need(words, 1), Need(words, 2), Need(words, 3) });
+				ApplyPendingSets();
+				if (pendingSets.Count > 0)
+					output.Append("(given when " + words[1] + " comes into the scene)\n");
 				break;
 			case "key":
 				Engine.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), Need(words, 1)));
+				seconds = KeySeconds;
 				break;
 			case "wait":
 				seconds = float.Parse(Need(words, 1), CultureInfo.InvariantCulture);
@@ -157,11 +169,11 @@ namespace Player
 			InputField input = go.GetComponents<InputField>().FirstOrDefault();
 			Text text = go.GetComponents<Text>().FirstOrDefault();
 			if (input != null)
-				lines.Add(path + " [input] \"" + input.text + "\"");
+				lines.Add(path + " [input] " + Quote(input.text));
 			else if (IsClickable(go))
-				lines.Add(path + " [button] \"" + (ShownText(go) ?? string.Empty) + "\"");
+				lines.Add(path + " [button] " + Quote(ShownText(go) ?? string.Empty));
 			else if (text != null && !string.IsNullOrEmpty(text.text) && !UnderClickable(go))
-				lines.Add(path + " \"" + text.text + "\"");
+				lines.Add(path + " " + Quote(text.text));
 			Dictionary<string, int> seen = new Dictionary<string, int>();
 			foreach (Transform child in Children(transform)) {
 				string name = child.gameObject.name;
@@ -171,6 +183,11 @@ namespace Player
 				string childName = count == 0 ? name : name + "#" + (count + 1);
 				Walk(child, path.Length == 0 ? childName : path + "/" + childName, lines);
 			}
+		}
+
+		static string Quote(string text)
+		{
+			return "\"" + text.Replace("\n", "\\n") + "\"";
 		}
 
 		static List<Transform> Children(Transform transform)
@@ -330,6 +347,21 @@ namespace Player
 			if (fallback == null)
 				throw new ArgumentException("no " + type.Name + " in the scene");
 			return fallback;
+		}
+
+		/// <summary>
+		/// A value the scene held is given as soon as its object is there: at once, or when the
+		/// object comes into being by rule.
+		/// </summary>
+		void ApplyPendingSets()
+		{
+			foreach (string[] pending in pendingSets.ToList()) {
+				GameObject go = FindPath(root.transform, pending[0]);
+				if (go == null)
+					continue;
+				pendingSets.Remove(pending);
+				Set(go, pending[1], pending[2]);
+			}
 		}
 
 		void Set(GameObject go, string member, string value)

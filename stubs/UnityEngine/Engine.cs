@@ -22,6 +22,9 @@ namespace UnityEngine {
 		static bool inFrame;
 
 		public static event Action Resetting;
+		// a game script got its objects by rule: the player gives them the values only the scene held
+		public static event Action<Component> SceneFilled;
+		internal static void RaiseSceneFilled(Component c) => SceneFilled?.Invoke(c);
 		public static bool QuitRequested { get; internal set; }
 		public static IEnumerable<GameObject> Roots => roots.Where(g => !g.destroyed).ToList();
 

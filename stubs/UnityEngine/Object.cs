@@ -33,6 +33,8 @@ namespace UnityEngine {
 		public static void Destroy(Object obj, float t) { if (!(obj is null)) Engine.ScheduleDestroy(obj, t); }
 		public static void DestroyImmediate(Object obj) { if (!(obj is null)) Engine.DestroyNow(obj); }
 		public static void DontDestroyOnLoad(Object target) { }
+
+		internal Object Copy() => (Object)MemberwiseClone();
 	}
 
 	public sealed class GameObject : Object {
@@ -223,7 +225,7 @@ namespace UnityEngine {
 			var c = (Component)Activator.CreateInstance(type, true);
 			Attach(go, c);
 			if (fill) {
-				if (type.Assembly == engine) c.Build(); else Fill(c);
+				if (type.Assembly == engine) c.Build(); else { Fill(c); Engine.RaiseSceneFilled(c); }
 			}
 			if (c is MonoBehaviour mb && go.activeInHierarchy) Engine.Awake(mb);
 			return c;
@@ -235,12 +237,16 @@ namespace UnityEngine {
 
 		static bool Serialized(FieldInfo f) => !f.IsStatic && !f.IsDefined(typeof(NonSerializedAttribute)) && !f.IsInitOnly && (f.IsPublic || f.IsDefined(typeof(SerializeField)));
 
-		// null Inspector fields of engine types get a child object named after the field
+		// null Inspector fields of engine types get a child object named after the field; strings, lists and arrays get empty values
 		static void Fill(Component c) {
 			for (Type t = c.GetType(); t != null && t.Assembly != engine; t = t.BaseType) {
 				foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
 					Type ft = f.FieldType;
 					if (!Serialized(f) || !(f.GetValue(c) is null)) continue;
+					// Unity's serializer never leaves a string, list or array field null
+					if (ft == typeof(string)) { f.SetValue(c, string.Empty); continue; }
+					if (ft.IsArray) { f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0)); continue; }
+					if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) { f.SetValue(c, Activator.CreateInstance(ft)); continue; }
 					if (ft != typeof(GameObject) && !(ft.Assembly == engine && SceneHolds(ft))) continue;
 					var child = new GameObject(f.Name, c.transform);
 					if (ft == typeof(GameObject)) f.SetValue(c, child);
@@ -284,8 +290,7 @@ namespace UnityEngine {
 			if (original is null) throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject source = original as GameObject ?? (original as Component)?.gameObject;
 			if (source is null) {
-				var copy = (Object)Activator.CreateInstance(original.GetType(), true);
-				foreach (var f in Fields(original.GetType(), typeof(Object))) f.SetValue(copy, f.GetValue(original));
+				var copy = original.Copy();
 				copy.name = original.name + "(Clone)";
 				return copy;
 			}

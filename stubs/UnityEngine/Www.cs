@@ -25,7 +25,7 @@ namespace UnityEngine {
 		public float progress => 1;
 		public int size => bytes.Length;
 		public int bytesDownloaded => bytes.Length;
-		public string text => Encoding.UTF8.GetString(bytes);
+		public string text => TextAsset.Decode(bytes);
 
 		public WWW(string url) : this(url, (WWWForm)null) { }
 		public WWW(string url, WWWForm form) {
