@@ -135,7 +135,7 @@ namespace DG.Tweening
 			for (int loop = fromLoop; loop <= toLoop && active; loop++) {
 				float a = loop == fromLoop ? from - loop * duration : 0;
 				float b = loop == toLoop ? to - loop * duration : duration;
-				if (loop != fromLoop && loopType != LoopType.Yoyo) Rewind();
+				if (loop != fromLoop && loopType != LoopType.Yoyo) RewindItems();
 				if (loopType == LoopType.Yoyo && loop % 2 == 1) Segment(duration - a, duration - b);
 				else Segment(a, b);
 			}
@@ -161,9 +161,8 @@ namespace DG.Tweening
 			} else {
 				for (int i = items.Count - 1; i >= 0 && active; i--) {
 					var item = items[i];
-					if (item.time <= b) continue;
 					if (item.callback != null) {
-						if (item.fired) { item.fired = false; Fire(item.callback); }
+						if (item.fired && item.time > b) { item.fired = false; Fire(item.callback); }
 					} else if (item.tween.active && item.tween.started && item.tween.position > Math.Max(0, b - item.time)) {
 						item.tween.completed = false;
 						item.tween.Goto(Math.Max(0, b - item.time));
@@ -173,12 +172,16 @@ namespace DG.Tweening
 		}
 
 		internal override void Rewind() {
+			RewindItems();
+			position = 0;
+			completed = false;
+		}
+
+		void RewindItems() {
 			for (int i = items.Count - 1; i >= 0; i--) {
 				if (items[i].tween != null) items[i].tween.Rewind();
 				items[i].fired = false;
 			}
-			position = 0;
-			completed = false;
 		}
 	}
 
