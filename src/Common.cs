@@ -3666,7 +3666,7 @@ public class Common : MonoBehaviour {
 	{
 		StringBuilder sb = new StringBuilder ();
 		for (int i = 0; i < degrees.Count; i++) {
-			int modeIndex = 300;
+			int modeIndex = 300 + i;
 			int count = gameManager.dictReadingingModeParams ["CountLevel" + modeIndex.ToString()];
 			for (int j = 1; j <= count; j++) {
 				int maxIndex = PlayerPrefs.GetInt ("Reading" + modeIndex.ToString() + j.ToString ());

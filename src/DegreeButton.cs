@@ -228,6 +228,12 @@ public class DegreeButton : MonoBehaviour
             {
                 // Default path: InitMode builds the mode for the current indices, then the level
                 // starts and its index is sent as a click statistic.
+                // TOEIC is dimmed on the reading screen and has no reading mode; returning here
+                // keeps it from opening.
+                if (gameManager.scene == "Reading" && degree == "TOEIC")
+                {
+                    return;
+                }
                 gameManager.InitMode();
                 if (gameManager.scene == "Reading")
                 {

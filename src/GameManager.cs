@@ -669,6 +669,8 @@ public partial class GameManager : MonoBehaviour
         CheckVIP();
         InitPriceString(true);
         UpdateVIPParams();
+        InitBackgroundMusic();
+        InitBackgroundMusicIndexes();
         BackupVIPInfo();
         StatChannelBrand();
         InitRankingParams();

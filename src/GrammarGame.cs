@@ -918,7 +918,7 @@ public class GrammarGame : MonoBehaviour
 		VIPTipRegister panel = gameManager.vipTipRegisterPanel.GetComponent<VIPTipRegister> ();
 		panel.gameManager = gameManager;
 		panel.from = "GrammarDetail";
-		panel.displayFrom = "GrammarDetail";
+		panel.displayFrom = "GrammarGame";
 		panel.SetTexts (description, 0.19f);
 		panel.PlayInAnimation ();
 	}

@@ -159,7 +159,7 @@ public class GrammarItemDetailButton : MonoBehaviour
         vipTipRegister.gameManager = this.gameManager;
 
         vipTipRegister.from = "GrammarItemDetailSelect";
-        vipTipRegister.displayFrom = "GrammarItemeDetaillect";
+        vipTipRegister.displayFrom = "GrammarItemDetailSelect";
 
         vipTipRegister.SetTexts(message, 0.186f);
         vipTipRegister.PlayInAnimation();

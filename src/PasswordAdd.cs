@@ -118,7 +118,7 @@ public class PasswordAdd : MonoBehaviour {
 		}
 
 		if (resultString.Contains("{") && resultString.Contains("}")) {
-			PlayerPrefs.SetString ("UserId", phone);
+			PlayerPrefs.SetString ("UserId", userIdType == "Email" ? email : phone);
 			PlayerPrefs.SetString ("Password", newPassword);
 			PlayerPrefs.SetString ("Email", this.email);
 			PlayerPrefs.SetString ("Phone", this.phone);

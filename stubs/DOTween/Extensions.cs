@@ -114,8 +114,8 @@ namespace DG.Tweening
 		public static Sequence Join(this Sequence s, Tween t) { s.Add(s.lastInsertTime, t, null); return s; }
 		public static Sequence Insert(this Sequence s, float atPosition, Tween t) { s.Add(atPosition, t, null); return s; }
 		public static Sequence AppendInterval(this Sequence s, float interval) { s.lastInsertTime = s.duration; s.duration += interval; return s; }
-		public static Sequence AppendCallback(this Sequence s, TweenCallback callback) { s.Add(s.duration, null, callback); return s; }
-		public static Sequence InsertCallback(this Sequence s, float atPosition, TweenCallback callback) { s.Add(atPosition, null, callback); return s; }
+		public static Sequence AppendCallback(this Sequence s, TweenCallback callback) { if (callback != null) s.Add(s.duration, null, callback); return s; }
+		public static Sequence InsertCallback(this Sequence s, float atPosition, TweenCallback callback) { if (callback != null) s.Add(atPosition, null, callback); return s; }
 	}
 
 	public static class TweenExtensions

@@ -26,6 +26,13 @@ namespace GameServer {
 			return server;
 		}
 
+		// A params.php value for this instance, as params.txt gives them (a test sets it before the game starts).
+		public void SetParam(string name, string value) {
+			lock (store) {
+				store.SetParam(name, value);
+			}
+		}
+
 		public void Stop() {
 			listener.Stop();
 			thread.Join();

@@ -469,6 +469,10 @@ namespace GameServer {
 		}
 
 		// params.php
+		public void SetParam(string name, string value) {
+			param[name] = value;
+		}
+
 		public string Param(string name) {
 			string value;
 			return param.TryGetValue(name, out value) ? "success" + value : "";

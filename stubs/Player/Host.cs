@@ -402,8 +402,8 @@ namespace Player
 		{
 			if (!PlayerPrefs.HasKey(key))
 				return key + " (none)";
-			string text = PlayerPrefs.GetString(key);
-			if (text != string.Empty)
+			string text = PlayerPrefs.GetString(key, null);
+			if (text != null)
 				return key + " = " + text;
 			int number = PlayerPrefs.GetInt(key);
 			if (number != 0)

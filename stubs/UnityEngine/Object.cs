@@ -79,6 +79,9 @@ namespace UnityEngine {
 			var c = Scene.Find(this, type, false) ?? Scene.Find(this, type, true);
 			if (c != null || !Scene.SceneHolds(type)) return c;
 			var child = new GameObject(type.Name, transform);
+			// first child, so that later calls keep finding it before parts added to other children
+			transform.children.Remove(child.transform);
+			transform.children.Insert(0, child.transform);
 			return child.AddComponent(type);
 		}
 		public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);

@@ -32,7 +32,7 @@ namespace UnityEngine {
 			this.url = url;
 			try {
 				if (url.StartsWith("file://", StringComparison.OrdinalIgnoreCase)) {
-					bytes = File.ReadAllBytes(new Uri(url).LocalPath);
+					bytes = File.ReadAllBytes(new Uri("file:///" + url.Substring(7).TrimStart('/')).LocalPath); // Unity also reads "file:///" + an absolute path
 					return;
 				}
 				var request = form == null ? new HttpRequestMessage(HttpMethod.Get, url)

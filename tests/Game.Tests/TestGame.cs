@@ -14,7 +14,7 @@ namespace Game.Tests
 	/// </summary>
 	public sealed class TestGame : IDisposable
 	{
-		public readonly Host host;
+		public Host host;
 		public readonly GameServer.Server server;
 		readonly string folder;
 
@@ -28,6 +28,14 @@ namespace Game.Tests
 			host = Host.Start("127.0.0.1:" + server.Port);
 			foreach (string value in sceneValues)
 				host.Execute("set " + value);
+		}
+
+		/// <summary>
+		/// The player started again, as after a quit: same PlayerPrefs file, device folder and server.
+		/// </summary>
+		public void Restart()
+		{
+			host = Host.Start("127.0.0.1:" + server.Port);
 		}
 
 		public string Do(string command)
