@@ -3485,7 +3485,7 @@ public class Common : MonoBehaviour {
 		for (int i = 0; i < textbooksPrimary.Count; i++) {
 			string textbook = textbooksPrimary [i].Split ('-') [0];
 			for (int j = 1; j <= 6; j++) {
-				sb.Append (PlayerPrefs.GetInt ("MaxLevel" + degrees.IndexOf("Primary")+ textbook + j + "0") + "-" + PlayerPrefs.GetInt ("MaxLevel" + textbook + j + "1"));
+				sb.Append (PlayerPrefs.GetInt ("MaxLevel" + degrees.IndexOf("Primary")+ textbook + j + "0") + "-" + PlayerPrefs.GetInt ("MaxLevel" + degrees.IndexOf("Primary") + textbook + j + "1"));
 				sb.Append (".");
 			}
 		}
@@ -3494,7 +3494,7 @@ public class Common : MonoBehaviour {
 		for (int i = 0; i < textbooksJunior.Count; i++) {
 			string textbook = textbooksJunior [i].Split ('-') [0];
 			for (int j = 6; j <= 9; j++) {
-				sb.Append (PlayerPrefs.GetInt ("MaxLevel" + degrees.IndexOf("Junior") + textbook + j + "0") + "-" + PlayerPrefs.GetInt ("MaxLevel" + textbook + j + "1"));
+				sb.Append (PlayerPrefs.GetInt ("MaxLevel" + degrees.IndexOf("Junior") + textbook + j + "0") + "-" + PlayerPrefs.GetInt ("MaxLevel" + degrees.IndexOf("Junior") + textbook + j + "1"));
 				sb.Append (".");
 			}
 		}

@@ -812,10 +812,12 @@ public partial class GameManager : MonoBehaviour
     }
 
     /// <summary>
-    /// 处理返回键
+    /// 播放背景乐，处理返回键
     /// </summary>
     private void Update()
     {
+        PlayBackgroundMusic();
+
         if (!Input.GetKeyDown(KeyCode.Escape))
         {
             return;

@@ -478,6 +478,8 @@ public class Me : MonoBehaviour
 
 		if (!gameManager.isNewWordsFromWelcome)
             return;
+
+		ShowCompletedDegreeSelect("Word");
     }
 
     public void OnMyListeningClick()
@@ -486,6 +488,8 @@ public class Me : MonoBehaviour
         {
             return;
         }
+
+		ShowCompletedDegreeSelect("Listening");
     }
 
     public void OnMyPhraseClick()
@@ -494,6 +498,8 @@ public class Me : MonoBehaviour
         {
             return;
         }
+
+		ShowCompletedDegreeSelect("Phrase");
     }
 
     public void OnMySymbolClick()
@@ -502,7 +508,26 @@ public class Me : MonoBehaviour
         {
             return;
         }
+
+		ShowCompletedDegreeSelect("Symbol");
     }
+
+	// 已完成的单词/听力/短语/音标：DegreeButton 见 displayFrom == "Me" 打开 MyWords 或 MyOrals
+	private void ShowCompletedDegreeSelect(string scene)
+	{
+		Common.PlaySoundAudio("button_click");
+
+		gameObject.SetActive(false);
+		gameManager.scene = scene;
+		DegreeSelect degreeSelect = gameManager.degreeSelectPanel.GetComponent<DegreeSelect>();
+		degreeSelect.gameManager = gameManager;
+		degreeSelect.displayFrom = "Me";
+		degreeSelect.PlayInAnimation();
+		foreach (DegreeButton degreeButton in gameManager.degreeSelectPanel.GetComponentsInChildren<DegreeButton>())
+		{
+			degreeButton.displayFrom = "Me";
+		}
+	}
 
     public void OnWordNoteClick()
     {

@@ -671,7 +671,7 @@ public class ModeButton : MonoBehaviour
 		CourseNotes notes = gameManager.courseNotesPanel.GetComponent<CourseNotes> ();
 		notes.gameManager = gameManager;
 		notes.displayFrom = "NoteSelect";
-		notes.noteType = gameManager.noteType;
+		notes.noteType = "ListeningCourse";
 		notes.PlayInAnimation ();
 	}	
 	

@@ -222,6 +222,7 @@ public class MyOrals : MonoBehaviour
             gamePhraseItemScript.gameManager = gameManager;
             gamePhraseItemScript.order = count;
             gamePhraseItemScript.phrase = phrase;
+            gamePhraseItemScript.newPhrases = gameManager.newWordsPhrase[gameManager.modePhraseIndex - 200];
             gamePhraseItemScript.SetImageColor();
             gamePhraseItemScript.SetTexts();
             gamePhraseItemScript.SetNewWordImage();

@@ -239,6 +239,7 @@ public class MyWords : MonoBehaviour
             WordItem wordItemScript = wordItem.GetComponent<WordItem>();
             wordItemScript.gameManager = gameManager;
             wordItemScript.completedSelect = completedSelect;
+            wordItemScript.newWords = completedSelect == "Listening" ? gameManager.newWordsListening[gameManager.modeListeningIndex - 100] : gameManager.newWords[gameManager.modeIndex];
             wordItemScript.word = word;
             wordItemScript.frequent = frequent;
             // The order is 1-based: it is incremented before use.

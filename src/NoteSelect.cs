@@ -41,9 +41,7 @@ public class NoteSelect : MonoBehaviour
     {
         get
         {
-            // Only these four buttons are laid out and sized; the novel, joke and course buttons
-            // keep their scene layout.
-            return new GameObject[] { wordButton, phraseButton, oralButton, readingButton};
+            return new GameObject[] { wordButton, phraseButton, oralButton, readingButton, novelButton, jokeButton, courseButton};
         }
     }
 

@@ -160,9 +160,7 @@ public class NoteWordItemButton : MonoBehaviour {
 			note.PlayInAnimation ();
 		}
 
-		// Only the "Course" type opens here, while GetWordText renders "ListeningCourse" and
-		// "OralCourse"; rows with those two types do nothing when tapped.
-		if (noteType == "Course") {
+		if (noteType == "ListeningCourse" || noteType == "OralCourse") {
 			Note note = gameManager.notePanel.GetComponent<Note> ();
 			note.gameManager = gameManager;
 			note.isFromSearch = false;

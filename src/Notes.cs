@@ -525,6 +525,8 @@ public class Notes : MonoBehaviour
 				
 				optionsWithNote.Sort();
 			}
+
+			InitLayout();
 		}
 	}
 

@@ -144,7 +144,7 @@ public class SymbolOptionItemButton : MonoBehaviour
 		VIPTipRegister vipTipRegister = gameManager.vipTipRegisterPanel.GetComponent<VIPTipRegister> ();
 		vipTipRegister.gameManager = gameManager;
 		vipTipRegister.from = "SymbolOptionItemSelect";
-		vipTipRegister.displayFrom = "SymbolOptionItemelect";
+		vipTipRegister.displayFrom = "SymbolOptionItemSelect";
 		vipTipRegister.SetTexts (vipTipString, 0.186f);
 		vipTipRegister.PlayInAnimation ();
 	}

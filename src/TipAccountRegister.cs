@@ -99,8 +99,8 @@ public class TipAccountRegister : MonoBehaviour {
 		gameObject.SetActive(false);
 		string destination = gameManager.vipRegisterPanel.GetComponent<VIPRegister>().displayFrom;
 		// The destination is the screen that opened the VIP register panel; these strings must
-		// match its displayFrom exactly, including this spelling.
-		if (destination == "SymbolOptionItemelect") {
+		// match its displayFrom exactly.
+		if (destination == "SymbolOptionItemSelect") {
 			gameManager.symbolOptionItemSelectPanel.GetComponent<SymbolOptionItemSelect>().RefreshAfterVIPRegister();
 		}
 		if (destination == "LevelChoose") {

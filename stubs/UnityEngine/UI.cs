@@ -185,7 +185,8 @@ namespace UnityEngine.UI {
 		public Vector2 normalizedPosition {
 			get { return normalized; }
 			set {
-				if (normalized == value) return;
+				// a NaN position moves no content in Unity (its distance test is false), so nothing changes
+				if (normalized == value || float.IsNaN(value.x) || float.IsNaN(value.y)) return;
 				normalized = value;
 				if (verticalScrollbar != null) verticalScrollbar.value = value.y;
 				onValueChanged.Invoke(value);

@@ -35,6 +35,11 @@ namespace UnityEngine {
 					bytes = File.ReadAllBytes(new Uri("file:///" + url.Substring(7).TrimStart('/')).LocalPath); // Unity also reads "file:///" + an absolute path
 					return;
 				}
+				// the stand-in device reaches only this machine: other hosts are not asked
+				if (!new Uri(url).IsLoopback) {
+					error = "Couldn't resolve host name";
+					return;
+				}
 				var request = form == null ? new HttpRequestMessage(HttpMethod.Get, url)
 					: new HttpRequestMessage(HttpMethod.Post, url) { Content = new FormUrlEncodedContent(form.fields) };
 				using (var response = client.Send(request)) {

@@ -88,6 +88,7 @@ namespace Game.Tests
 				Assert.Contains("musicSettingsPanel/closeMusicButton/Text \"开启背景音乐\"", music);
 				Assert.True(IsOn(game, "musicSettingsPanel/musicItemToggle0"));
 				game.Do("call MusicSettings.OnMusicCloseClick");
+				Assert.Equal("piano0", game.host.gameManager.audioBackground.GetComponent<AudioSource>().clip.name);
 				game.Do("set musicSettingsPanel/volumnSlider Slider.value 0.8");
 				game.Do("call MusicSettings.OnVolumnSliderValueChanged");
 				game.Do("click musicSettingsPanel/keepawakeToggle");

@@ -45,7 +45,7 @@ namespace Game.Tests
 		static string Wrong(TestGame game, Mode mode, string buttonName)
 		{
 			string right = Correct(mode);
-			string same = "[ " + Common.GetDictSameSymbols()[right.Substring(2, right.Length - 4)] + " ]";
+			string same = mode is Mode0SymbolGame ? "[ " + Common.GetDictSameSymbols()[right.Substring(2, right.Length - 4)] + " ]" : right;
 			return game.Screen().Split('\n').Where(l => l.Contains(buttonName))
 				.Select(l => l.Substring(l.IndexOf("[button] \"") + 10).TrimEnd('"'))
 				.First(t => t != right && t != same);

@@ -66,7 +66,8 @@ namespace Game.Tests
 				Assert.Equal(2050, PlayerPrefs.GetInt("Score"));
 				Spell(game, "boy");
 				Spell(game, "fish");
-				Assert.Contains("wordPassPanel/passedWordPanel/passedWordButton(Clone)#3 [button] \"<color=#e93c59ff>fish</color>", game.Do("wait 5"));
+				game.Do("wait 3");
+				Assert.Contains("wordPassPanel/passedWordPanel/passedWordButton(Clone)#3 [button] \"<color=#e93c59ff>fish</color>", game.Screen());
 				Assert.Equal(2, PlayerPrefs.GetInt("MaxLevel0"));
 				Assert.Contains("+ gamePanel/levelText \"初中单词-2\"", game.Do("call WordPass.OnNextClick"));
 			}
@@ -162,8 +163,10 @@ namespace Game.Tests
 				game.Do("click \"o\"");
 				Assert.Contains("spellPanel/timeText \"用时：", game.Do("click \"y\""));
 				Assert.Equal(1, PlayerPrefs.GetInt("SpellTimes"));
+				string refreshed = game.Do("call Spell.OnRefreshClick");
+				Assert.Contains("- spellPanel/wordButton/Text \"boy\"", refreshed);
+				Assert.Contains("+ spellPanel/buttonsPanel/letterButton(Clone)#3 [button]", refreshed);
 				Assert.Contains("spellPanel/switchButton/Text \"单词拼写\"", game.Do("call Spell.OnSwitchClick"));
-				Assert.Contains("spellPanel/buttonsPanel/letterButton(Clone)#3 [button]", game.Do("call Spell.OnRefreshClick"));
 			}
 		}
 
@@ -202,7 +205,8 @@ namespace Game.Tests
 		{
 			using (TestGame game = new TestGame()) {
 				game.Do("call WordSearchButton.OnClick");
-				Assert.Equal(string.Empty, game.Do("call WordSearchPanel.OnWordInputFieldEndEdit"));
+				Assert.DoesNotContain("wordDetailPanel", game.Do("call WordSearchPanel.OnWordInputFieldEndEdit"));
+				Assert.True(game.host.gameManager.isWordSearchShowing);
 				game.Do("type wordSearchPanel/wordInputField banana");
 				string detail = game.Do("call WordSearchPanel.OnWordInputFieldEndEdit");
 				Assert.Contains("wordDetailPanel/headerButton/Text \"banana\"", detail);
@@ -217,7 +221,8 @@ namespace Game.Tests
 				Spell(game, "tiger");
 				Spell(game, "house");
 				Spell(game, "chair");
-				Assert.Contains("medalPanel/medalMessageText \"已完成一半初中高频单词关卡，恭喜您获得青铜勋章一枚！\"", game.Do("wait 6"));
+				game.Do("wait 3");
+				Assert.Contains("medalPanel/medalMessageText \"已完成一半初中高频单词关卡，恭喜您获得青铜勋章一枚！\"", game.Screen());
 				Assert.Equal(1, PlayerPrefs.GetInt("Copper"));
 			}
 		}
