@@ -355,7 +355,7 @@ public class CompetitionResult : MonoBehaviour
 						this.gameManager.oralCompetitionPanel.SetActive (false);
 
 						this.gameManager.competitionSelectPanel.SetActive (true);
-						this.gameManager.display = "competitionSelect";
+						this.gameManager.display = "CompetitionSelect";
 				}
 		
 				// Slides this panel off the left edge; the chosen select screen has already been

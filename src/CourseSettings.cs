@@ -84,7 +84,7 @@ public class CourseSettings : MonoBehaviour {
 
 		// GetInt returns 0 for a missing key, so 0 means "never set" and falls back to the second
 		// entry. The stored value must be in Common.recordTimes, or IndexOf yields -1.
-		int selectedRecordTime = PlayerPrefs.GetInt ("RecordTime");
+		int selectedRecordTime = PlayerPrefs.GetInt ("CourseRecordTime");
 		if (selectedRecordTime == 0) {
 			selectedRecordTime = Common.recordTimes [1];
 		}
@@ -400,7 +400,7 @@ public class CourseSettings : MonoBehaviour {
 		PlayerPrefs.SetInt ("CourseSentenceSteps", Common.courseSentenceSteps[0]);
 		PlayerPrefs.SetString ("ReadingFont", Common.fonts[0]);
 		PlayerPrefs.SetString ("FontSize", Common.fontSizes[1]);
-		PlayerPrefs.SetString ("PlayMode", Common.playModes[0]);
+		PlayerPrefs.SetInt ("CourseAudioPlayMode", 0);
 		PlayerPrefs.SetInt ("NightMode", 0);
 		PlayerPrefs.SetFloat ("CourseVolumn", 0.8f);
 

@@ -34,6 +34,12 @@ public class Mode0SymbolGameGradeNewWords : Mode0SymbolGameGrade {
 	/// <value>The display.</value>
 	public override string display { get { return "SymbolGameNewWords"; } }
 
+	/// <summary>
+	/// Every new word is grouped (see RandomGroupNewWords), so the words that remain are the new
+	/// words themselves.
+	/// </summary>
+	public override List<string> newWordsRemain { get { return newWords; } }
+
 	public override Dictionary<string, int> dictNewWords {
 		get { 
 			if(m_DictNewWords == null)

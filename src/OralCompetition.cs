@@ -334,6 +334,7 @@ public class OralCompetition : MonoBehaviour
 
         gameObject.SetActive(true);
 
+        tipQuitCompetitionPanel.SetActive(false);
         pauseImage.SetActive(false);
         remainText.GetComponent<Text>().text = string.Empty;
         englishText.GetComponent<Text>().text = string.Empty;

@@ -116,6 +116,11 @@ public class TextbookOptionButton : MonoBehaviour {
 			// This replaces modeNewWords assigned two lines above, and each call adds one more
 			// component to the gameManager object.
 			InitNCEModeNewWords();
+			InitModeSymbolGameNewWords();
+			// 第四册没有短语
+			if (index != 3) {
+				InitModePhraseNewWords();
+			}
 			
 			NewWordsAdd panel = gameManager.newWordsAddPanel.GetComponent<NewWordsAdd>();
 			panel.gameManager = gameManager;

@@ -55,6 +55,15 @@ public class TipDownload : MonoBehaviour {
 		// Hide runs before the download so the background is brightened even if the download call
 		// throws.
 		Hide();
+		// The tip is shown by the course, exam and exercise screens; the one showing downloads.
+		if (gameManager.display == "ListeningExam") {
+			gameManager.listeningExamPanel.GetComponent<ListeningExam>().DownloadCourseAudio();
+			return;
+		}
+		if (gameManager.display == "ListeningExercise") {
+			gameManager.listeningExercisePanel.GetComponent<ListeningExercise>().DownloadCourseAudio();
+			return;
+		}
 		gameManager.coursePanel.GetComponent<Course>().DownloadCourseAudio();
 	}
 	

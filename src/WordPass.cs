@@ -185,7 +185,7 @@ public class WordPass : MonoBehaviour {
 			type = "单词";
 		}
 		if (gameManager.scene == "Phrase"){
-			type = "听力";
+			type = "短语";
 		}
 		if (gameManager.scene == "Symbol" && gameManager.symbolType == "Game") {
 			type = "单词的音标";

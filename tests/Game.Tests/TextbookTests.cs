@@ -15,28 +15,27 @@ namespace Game.Tests
 			"degreeSelectPanel/juniorGradeButton name JuniorGradeButton",
 			"degreeSelectPanel/highGradeButton DegreeButton.hasGrade true",
 			"degreeSelectPanel/highGradeButton name HighGradeButton",
-			"degreeSelectPanel/juniorButton name JuniorButton",
+			"degreeSelectPanel/NCEButton name NCEButton",
 			"listeningSelectPanel/listeningGameButton ModeButton.option ListeningGame",
 			"symbolSelectPanel/symbolGameButton ModeButton.option SymbolGame",
 			"noteSelectPanel/wordButton ModeButton.option WordNote",
-			"newWordsSelectPanel/wordButton ModeButton.option WordNewWords" };
+			"newWordsSelectPanel/symbolButton ModeButton.option SymbolNewWords" };
 
 		static readonly Regex partButton = new Regex("(gamePanel/rootWordPanel/partWordImage\\(Clone\\)(?:#(\\d+))?/partWordButton\\(Clone\\)(?:#\\d+)?) \\[button\\] \"([^\"]*)\"");
 
-		// Welcome → the game's degree grid → a grade button → a textbook → a grade and term.
-		static string OpenBook(TestGame game, string welcome, string degree, string textbook, string gradeButton)
+		// Welcome → the scene's select panel → a degree button → (a textbook → a grade and term).
+		static string Open(TestGame game, string welcome, string select, string degreeButton, params string[] clicks)
 		{
 			game.Do("call Welcome." + welcome);
-			if (welcome == "OnListeningGameClick")
-				game.Do("click listeningSelectPanel/listeningGameButton");
-			if (welcome == "OnSymbolGameClick")
-				game.Do("click symbolSelectPanel/symbolGameButton");
-			game.Do("click degreeSelectPanel/" + degree + "GradeButton");
-			game.Do("click textbookSelectPanel/" + textbook + "Button");
-			return game.Do("click " + gradeButton);
+			if (select != null)
+				game.Do("click " + select);
+			string output = game.Do("click degreeSelectPanel/" + degreeButton);
+			foreach (string click in clicks)
+				output = game.Do("click " + click);
+			return output;
 		}
 
-		// Clicks, in each panel from left to right, the part that goes on with the word.
+		// Word game: clicks, in each panel from left to right, the part that goes on with the word.
 		static void Spell(TestGame game, string word)
 		{
 			var panels = partButton.Matches(game.Screen()).Cast<Match>()
@@ -58,8 +57,8 @@ namespace Game.Tests
 			game.Do("wait 4");
 		}
 
-		// Listening: clicks the option of the word being played until the pass panel shows.
-		static string PassListening(TestGame game, string panel)
+		// Listening and phrase games: clicks the option of the word played until the pass panel shows.
+		static string PassOptions(TestGame game, string panel)
 		{
 			string output = string.Empty;
 			for (int i = 0; i < 10 && !output.Contains("wordPassPanel/nextButton"); i++) {
@@ -74,7 +73,7 @@ namespace Game.Tests
 		}
 
 		// Symbol game: clicks the right symbol until the pass panel shows.
-		static string PassSymbolGame(TestGame game)
+		static string PassSymbols(TestGame game)
 		{
 			string output = string.Empty;
 			for (int i = 0; i < 20 && !output.Contains("wordPassPanel/nextButton"); i++) {
@@ -88,49 +87,91 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void JuniorTextbookWordLevelKeepsItsProgressAndReturnUploadsIt()
+		public void JuniorTextbookWordLevelPassesAndReturnUploadsTheGradeAchievement()
 		{
 			using (TestGame game = new TestGame(scene)) {
 				string server = "http://127.0.0.1:" + game.server.Port + "/wordcrush/";
 				new WWW(server + "users72.php?action=register&userid=t@mail.example&password=secret1");
 				PlayerPrefs.SetString("UserId", "t@mail.example");
-				string grid = OpenBook(game, "OnWordGameClick", "Junior", "rj", "grades3SelectPanel/grade71Button");
+				string grid = Open(game, "OnWordGameClick", null, "JuniorGradeButton", "textbookSelectPanel/rjButton", "grades3SelectPanel/grade71Button");
 				Assert.Contains("levelChoosePanel/headerText/Text \"人教版单词\r\\n初中下册\"", grid);
 				Assert.Contains("gamePanel/levelText \"人教版初中单词\r\\n下册-1\"", game.Do("click \"1\""));
 				Spell(game, "apple");
 				Spell(game, "boy");
 				Assert.Contains("wordPassPanel/passWordsTitleText \"本关记忆2个初中单词\"", game.Screen());
 				Assert.Equal(2, PlayerPrefs.GetInt("MaxLevel0rj71"));
-				Assert.Equal(1, PlayerPrefs.GetInt("MaxLevel0"));
 				Assert.Contains("levelButton(Clone)#2 [button] \"2\"", game.Do("call Game.OnReturnClick"));
-				string achievement = new WWW(server + "users72.php?action=downloadgradeachievement&userid=t@mail.example").text;
-				// junior: rj grades 6-9, term 0-term 1
-				Assert.Contains("$0-0.0-2.0-0.0-0.", achievement);
+				// junior section: rj grades 6-9 as term0-term1
+				Assert.Contains("$0-0.0-2.0-0.0-0.", new WWW(server + "users72.php?action=downloadgradeachievement&userid=t@mail.example").text);
 			}
 		}
 
 		[Fact]
-		public void PrimaryTextbookListeningLevelRunsOnTheBooksWords()
+		public void PrimaryTextbookListeningLevelPasses()
 		{
 			using (TestGame game = new TestGame(scene)) {
-				string grid = OpenBook(game, "OnListeningGameClick", "Primary", "bj", "grades6SelectPanel/grade21Button");
+				string grid = Open(game, "OnListeningGameClick", "listeningSelectPanel/listeningGameButton", "PrimaryGradeButton", "textbookSelectPanel/bjButton", "grades6SelectPanel/grade21Button");
 				Assert.Contains("levelChoosePanel/headerText/Text \"北京版听力\r\\n小学二年级下册\"", grid);
 				game.Do("click \"1\"");
-				Assert.Contains("wordPassPanel/passWordsTitleText", PassListening(game, "listeningPanel"));
+				Assert.Contains("wordPassPanel/passWordsTitleText", PassOptions(game, "listeningPanel"));
 				Assert.Equal(2, PlayerPrefs.GetInt("ListeningMaxLevel110bj21"));
 				Assert.Contains("levelButton(Clone)#2 [button] \"2\"", game.Do("call Listening.OnReturnClick"));
 			}
 		}
 
 		[Fact]
-		public void HighTextbookSymbolGameRunsOnTheBooksWords()
+		public void HighTextbookSymbolLevelPasses()
 		{
 			using (TestGame game = new TestGame(scene)) {
-				string grid = OpenBook(game, "OnSymbolGameClick", "High", "nj", "gradesHighSelectPanel/part11Button");
+				string grid = Open(game, "OnSymbolGameClick", "symbolSelectPanel/symbolGameButton", "HighGradeButton", "textbookSelectPanel/njButton", "gradesHighSelectPanel/part11Button");
 				Assert.Contains("levelChoosePanel/headerText/Text \"牛津版音标\r\\n高中模块 11\"", grid);
 				game.Do("click levelChoosePanel/levelChooseImage/levelButton(Clone)");
-				Assert.Contains("wordPassPanel/passWordsTitleText", PassSymbolGame(game));
+				Assert.Contains("wordPassPanel/passWordsTitleText", PassSymbols(game));
 				Assert.Equal(2, PlayerPrefs.GetInt("SymbolGameMaxLevel501nj011"));
+			}
+		}
+
+		[Fact]
+		public void EachBookKeepsItsProgressUnderItsOwnKey()
+		{
+			using (TestGame game = new TestGame(scene)) {
+				PlayerPrefs.SetInt("MaxLevel10rj30", 3);
+				string grid = Open(game, "OnWordGameClick", null, "PrimaryGradeButton", "textbookSelectPanel/rjButton", "grades4SelectPanel/grade30Button");
+				Assert.Contains("levelButton(Clone)#3 [button] \"3\"", grid);
+				game.Do("key Escape");
+				game.Do("click textbookSelectPanel/rjButton");
+				grid = game.Do("click grades4SelectPanel/grade31Button");
+				Assert.Contains("levelButton(Clone)#2 [button] \"\"", grid);
+			}
+		}
+
+		[Fact]
+		public void NceBookPhraseLevelPassesAndBookFourHasNoPhrases()
+		{
+			using (TestGame game = new TestGame(scene)) {
+				Open(game, "OnPhraseClick", null, "NCEButton");
+				Assert.Equal(string.Empty, game.Do("click nceSelectPanel/nce4Button"));
+				Assert.Contains("levelChoosePanel/headerText/Text \"新概念英语短语\r\\n第一册\"", game.Do("click nceSelectPanel/nce1Button"));
+				Assert.Contains("phrasePanel/levelText \"新概念英语短语\r\\n第一册-1\"", game.Do("click \"1\""));
+				Assert.Contains("wordPassPanel/passWordsTitleText", PassOptions(game, "phrasePanel"));
+				Assert.Equal(2, PlayerPrefs.GetInt("PhraseMaxLevel215nce01"));
+			}
+		}
+
+		[Fact]
+		public void BooksOpenInTheNotesAndNewWordsScenes()
+		{
+			using (TestGame game = new TestGame(scene)) {
+				PlayerPrefs.SetString("WordNote0lj90apple", "苹果的笔记");
+				string notes = Open(game, "OnNoteClick", "noteSelectPanel/wordButton", "JuniorGradeButton", "textbookSelectPanel/ljButton", "grades4SelectPanel/grade60Button");
+				Assert.Contains("notesPanel/wordItemImage/noteWordOptionButton(Clone) [button]", notes);
+			}
+			using (TestGame game = new TestGame(scene)) {
+				string add = Open(game, "OnNewWordsClick", "newWordsSelectPanel/symbolButton", "NCEButton", "nceSelectPanel/nce3Button");
+				Assert.Contains("newWordsAddPanel/headerText \"添加音标生词\r\\n新概念英语第三册\"", add);
+				game.Do("click newWordsAddPanel/newSymbolsItemImage/newWordOptionButton(Clone)");
+				game.Do("click newWordsAddPanel/newSymbolsItemImage/newWordOptionButton(Clone)#2");
+				Assert.Contains("newWordsLevelChoosePanel/levelChooseImage/levelButton(Clone) [button] \"1\"", game.Do("call NewWordsAdd.OnNewWordGameClick"));
 			}
 		}
 	}
