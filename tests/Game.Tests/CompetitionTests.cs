@@ -179,6 +179,7 @@ namespace Game.Tests
 				game.Do("call OralCompetitionDescription.OnStartClick");
 				Assert.Contains("competitionResultPanel/degreeText \"口语擂台\"", Play(game, OralAnswer));
 				Assert.True(PlayerPrefs.GetFloat("OralBestTime") > 0);
+				Assert.Contains("oralCompetitionPanel/remainText \"剩余：0\"", game.Screen());
 				game.Do("call CompetitionResult.OnReturnClick");
 				Assert.Equal("CompetitionSelect", game.host.gameManager.display);
 				game.Do("key Escape");
