@@ -8,63 +8,23 @@ namespace Game.Tests
 {
 	public class AccountTests
 	{
-		// Me → 登录 → 创建账号, as a new user opens the register form.
-		static string Register(TestGame game, string id, string password)
-		{
-			game.Do("call Welcome.OnMeClick");
-			game.Do("call Me.OnExitClick");
-			game.Do("call Account.OnCreateAccountClick");
-			game.Do("type accountPanel/registerEmailInputField " + id);
-			game.Do("type accountPanel/registerPasswordInputField " + password);
-			return game.Do("call Account.OnRegisterClick");
-		}
-
-		static string Logon(TestGame game, string id, string password)
-		{
-			game.Do("call Me.OnExitClick");
-			game.Do("call Account.OnHaveAccountClick");
-			game.Do("type accountPanel/logonEmailInputField " + id);
-			game.Do("type accountPanel/logonPasswordInputField " + password);
-			return game.Do("call Account.OnLogonClick");
-		}
-
-		static void QuitAccount(TestGame game)
-		{
-			game.Do("call Me.OnExitClick");
-			game.Do("call TipQuitAccount.OnConfirmClick");
-		}
-
 		// 获取验证码: the server stand-in prints the code it mails.
 		static string SendCode(TestGame game)
 		{
-			StringWriter mail = new StringWriter();
-			TextWriter stdout = Console.Out;
-			Console.SetOut(mail);
-			try {
-				game.Do("call FindPassword.OnSendValidationClick");
-			} finally {
-				Console.SetOut(stdout);
-			}
-			return Regex.Match(mail.ToString(), @"validation code (\d+)").Groups[1].Value;
-		}
-
-		// What the server stand-in answers to a request of the client's own form.
-		static string Ask(TestGame game, string request)
-		{
-			return new WWW("http://127.0.0.1:" + game.server.Port + "/wordcrush/" + request).text;
+			return Regex.Match(game.Printed("call FindPassword.OnSendValidationClick"), @"validation code (\d+)").Groups[1].Value;
 		}
 
 		[Fact]
 		public void RegisterStoresTheUserOnTheServer()
 		{
 			using (TestGame game = new TestGame()) {
-				Assert.Contains("注册成功", Register(game, "tom@mail.example", "secret1"));
+				Assert.Contains("注册成功", game.RegisterInTheGame("tom@mail.example", "secret1"));
 				Assert.Equal("tom@mail.example", PlayerPrefs.GetString("UserId"));
-				QuitAccount(game);
-				Assert.Contains("mePanel/userText \"13800001111\"", Register(game, "13800001111", "pass222"));
+				game.QuitAccount();
+				Assert.Contains("mePanel/userText \"13800001111\"", game.RegisterInTheGame("13800001111", "pass222"));
 				Assert.Equal("13800001111", PlayerPrefs.GetString("Phone"));
-				Assert.StartsWith("{", Ask(game, "users72.php?action=logon&userid=tom@mail.example&password=secret1"));
-				Assert.StartsWith("{", Ask(game, "users72.php?action=logon&userid=13800001111&password=pass222"));
+				Assert.StartsWith("{", game.Ask("users72.php?action=logon&userid=tom@mail.example&password=secret1"));
+				Assert.StartsWith("{", game.Ask("users72.php?action=logon&userid=13800001111&password=pass222"));
 			}
 		}
 
@@ -75,9 +35,9 @@ namespace Game.Tests
 				PlayerPrefs.SetInt("Score", 5000);
 				PlayerPrefs.SetInt("Gold", 2);
 				PlayerPrefs.SetInt("MaxLevel3", 4);
-				Register(game, "tom@mail.example", "secret1");
-				Ask(game, "users72.php?action=nicknamemodify&userid=tom@mail.example&nickname=Tommy");
-				QuitAccount(game);
+				game.RegisterInTheGame("tom@mail.example", "secret1");
+				game.Ask("users72.php?action=nicknamemodify&userid=tom@mail.example&nickname=Tommy");
+				game.QuitAccount();
 				Assert.Equal(2000, PlayerPrefs.GetInt("Score"));
 
 				StringWriter errors = new StringWriter();
@@ -85,7 +45,7 @@ namespace Game.Tests
 				Console.SetError(errors);
 				string shown;
 				try {
-					shown = Logon(game, "tom@mail.example", "secret1");
+					shown = game.LogOnInTheGame("tom@mail.example", "secret1");
 				} finally {
 					Console.SetError(stderr);
 				}
@@ -102,8 +62,8 @@ namespace Game.Tests
 		public void FindPasswordByEmailSetsANewPasswordThatLogsIn()
 		{
 			using (TestGame game = new TestGame()) {
-				Register(game, "tom@mail.example", "secret1");
-				QuitAccount(game);
+				game.RegisterInTheGame("tom@mail.example", "secret1");
+				game.QuitAccount();
 				game.Do("call Me.OnExitClick");
 				game.Do("type accountPanel/logonEmailInputField tom@mail.example");
 				game.Do("call Account.OnFindPasswordClick");
@@ -114,8 +74,8 @@ namespace Game.Tests
 				game.Do("type findPasswordPanel/passwordAddPanel/newPassword1InputField newpass9");
 				Assert.Contains("mePanel/exitButton/Text \"退出\"", game.Do("call PasswordAdd.OnOnfirmClick"));
 				Assert.Equal("tom@mail.example", PlayerPrefs.GetString("UserId"));
-				QuitAccount(game);
-				Assert.Contains("登录成功", Logon(game, "tom@mail.example", "newpass9"));
+				game.QuitAccount();
+				Assert.Contains("登录成功", game.LogOnInTheGame("tom@mail.example", "newpass9"));
 			}
 		}
 
@@ -123,7 +83,7 @@ namespace Game.Tests
 		public void AccountInfoChangesPasswordNicknamePhoneAndCity()
 		{
 			using (TestGame game = new TestGame()) {
-				Register(game, "tom@mail.example", "secret1");
+				game.RegisterInTheGame("tom@mail.example", "secret1");
 				Assert.Contains("accountInfoPanel/headerText \"账户信息\"", game.Do("call Me.OnNicknameModifyClick"));
 				game.Do("call AccountInfo.OnChangePasswordClick");
 				game.Do("type passwordChangePanel/oldPasswordInputField secret1");
@@ -141,10 +101,10 @@ namespace Game.Tests
 				game.Do("click \"保定市\"");
 				Assert.Contains("accountInfoPanel/cityText \"保定市\"", game.Do("call UpdateCity.OnSubmitClick"));
 
-				string user = Ask(game, "users72.php?action=logon&userid=tom@mail.example&password=newpass9");
+				string user = game.Ask("users72.php?action=logon&userid=tom@mail.example&password=newpass9");
 				Assert.Contains("\"nickname\":\"小汤\"", user);
 				Assert.Contains("\"phone\":\"13800002222\"", user);
-				Assert.Contains("\"city\":\"保定市\"", Ask(game, "achievement.php?action=getranking&start=0&count=50"));
+				Assert.Contains("\"city\":\"保定市\"", game.Ask("achievement.php?action=getranking&start=0&count=50"));
 			}
 		}
 
@@ -152,7 +112,7 @@ namespace Game.Tests
 		public void QuitAccountRestoresDefaultsAndKeepsTheKeptKeys()
 		{
 			using (TestGame game = new TestGame()) {
-				Register(game, "tom@mail.example", "secret1");
+				game.RegisterInTheGame("tom@mail.example", "secret1");
 				PlayerPrefs.SetInt("Score", 7000);
 				PlayerPrefs.SetInt("Rated", 1);
 				PlayerPrefs.SetInt("SpellTimes", 5);
@@ -174,7 +134,7 @@ namespace Game.Tests
 				game.Do("call Settings.OnFeedbackClick");
 				game.Do("type feedbackPanel/inputField good game");
 				Assert.Contains("messagePanel/messageText \"感谢您的反馈", game.Do("call Feedback.OnSubmitClick"));
-				string stored = Ask(game, "admin.php?action=getfeedbackinfo&date=" + DateTime.Now.ToString("yyyy-MM-dd"));
+				string stored = game.Ask("admin.php?action=getfeedbackinfo&date=" + DateTime.Now.ToString("yyyy-MM-dd"));
 				Assert.Contains("\"userid\":\"unknown\"", stored);
 				Assert.Contains("\"feedback\":\"good game\"", stored);
 			}
@@ -215,15 +175,15 @@ namespace Game.Tests
 				game.Do("call Me.OnExitClick");
 				game.Do("call Account.OnCreateAccountClick");
 				Assert.DoesNotContain("accountPanel/messageText", game.Do("call Account.OnRegisterClick"));
-				Assert.Contains("您输入的手机号或者邮箱有误", Register(game, "tom@mail", "secret1"));
-				Assert.Contains("密码至少需要6位", Register(game, "tom@mail.example", "123"));
+				Assert.Contains("您输入的手机号或者邮箱有误", game.RegisterInTheGame("tom@mail", "secret1"));
+				Assert.Contains("密码至少需要6位", game.RegisterInTheGame("tom@mail.example", "123"));
 				game.Do("type accountPanel/registerPasswordInputField secret1");
 				game.Do("call Account.OnProtocolSelectClick");
 				Assert.Contains("请选择我已阅读并接受注册协议", game.Do("call Account.OnRegisterClick"));
 				game.Do("call Account.OnProtocolSelectClick");
 				game.Do("call Account.OnRegisterClick");
-				QuitAccount(game);
-				Assert.Contains("该账号已经存在", Register(game, "tom@mail.example", "other12"));
+				game.QuitAccount();
+				Assert.Contains("该账号已经存在", game.RegisterInTheGame("tom@mail.example", "other12"));
 				Assert.False(PlayerPrefs.HasKey("UserId"));
 			}
 		}
@@ -233,10 +193,10 @@ namespace Game.Tests
 		{
 			using (TestGame game = new TestGame()) {
 				game.Do("call Welcome.OnMeClick");
-				Assert.Contains("该账号不存在", Logon(game, "13900009999", "secret1"));
-				Register(game, "tom@mail.example", "secret1");
-				QuitAccount(game);
-				Assert.Contains("账号密码输入有误", Logon(game, "tom@mail.example", "wrong12"));
+				Assert.Contains("该账号不存在", game.LogOnInTheGame("13900009999", "secret1"));
+				game.RegisterInTheGame("tom@mail.example", "secret1");
+				game.QuitAccount();
+				Assert.Contains("账号密码输入有误", game.LogOnInTheGame("tom@mail.example", "wrong12"));
 				Assert.False(PlayerPrefs.HasKey("UserId"));
 			}
 		}
@@ -268,7 +228,7 @@ namespace Game.Tests
 		public void AccountInfoChecksOldPasswordAndAddress()
 		{
 			using (TestGame game = new TestGame()) {
-				Register(game, "13800001111", "secret1");
+				game.RegisterInTheGame("13800001111", "secret1");
 				game.Do("call Me.OnNicknameModifyClick");
 				game.Do("call AccountInfo.OnChangePasswordClick");
 				game.Do("type passwordChangePanel/oldPasswordInputField wrong12");

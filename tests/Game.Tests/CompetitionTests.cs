@@ -24,19 +24,6 @@ namespace Game.Tests
 			return game;
 		}
 
-		// What the server stand-in answers to a request of the client's own form.
-		static string Ask(TestGame game, string request)
-		{
-			return new WWW("http://127.0.0.1:" + game.server.Port + "/wordcrush/" + request).text;
-		}
-
-		static void Register(TestGame game, string id, bool logon)
-		{
-			Ask(game, "users72.php?action=register&userid=" + id + "&password=secret1");
-			if (logon)
-				PlayerPrefs.SetString("UserId", id);
-		}
-
 		static string[][] Data(string name, char separator)
 		{
 			string text = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", name + ".txt"));
@@ -110,7 +97,7 @@ namespace Game.Tests
 		public void WordCompetitionRunsFiveLevelsThenSavesSubmitsAndAddsTheBonus()
 		{
 			using (TestGame game = Open("wordButton", "WordCompetition")) {
-				Register(game, "tom@mail.example", true);
+				game.RegisterOnServerAndLogOn("tom@mail.example", "secret1");
 				Assert.Contains("wordCompetitionPanel/remainText \"剩余：20\"", game.Screen());
 				string result = Play(game, WordAnswer);
 				Assert.Contains("competitionResultPanel/degreeText \"单词擂台-初中\"", result);
@@ -118,7 +105,7 @@ namespace Game.Tests
 				Assert.Contains(Result + " \"" + Common.GetTimeString(best) + "\"", game.Screen());
 				Assert.Contains("competitionResultPanel/bestText \"最佳：" + Common.GetTimeString(best) + "\"", game.Screen());
 				Assert.Equal(2000 + Common.competitionBonus, PlayerPrefs.GetInt("Score"));
-				Assert.Contains("\"userid\":\"tom@mail.example\"", Ask(game, "competition.php?action=getcompetitionranking&degreeindex=0&start=0&count=50"));
+				Assert.Contains("\"userid\":\"tom@mail.example\"", game.Ask("competition.php?action=getcompetitionranking&degreeindex=0&start=0&count=50"));
 			}
 		}
 
@@ -191,11 +178,11 @@ namespace Game.Tests
 		public void SlowerTimeKeepsTheBestAndSubmitsNothing()
 		{
 			using (TestGame game = Open("wordButton", "WordCompetition")) {
-				Register(game, "tom@mail.example", true);
+				game.RegisterOnServerAndLogOn("tom@mail.example", "secret1");
 				PlayerPrefs.SetFloat("BestTime0", 1);
 				Assert.Contains("competitionResultPanel/bestText \"最佳：00:00:001\"", Play(game, WordAnswer));
 				Assert.Equal(1, PlayerPrefs.GetFloat("BestTime0"));
-				Assert.Equal("[]", Ask(game, "competition.php?action=getcompetitionranking&degreeindex=0&start=0&count=50"));
+				Assert.Equal("[]", game.Ask("competition.php?action=getcompetitionranking&degreeindex=0&start=0&count=50"));
 			}
 		}
 
@@ -203,9 +190,9 @@ namespace Game.Tests
 		public void CompetitionRankingListsTheFasterFirstWithMyPlace()
 		{
 			using (TestGame game = Open("wordButton", "WordCompetition")) {
-				Register(game, "bob@mail.example", false);
-				Ask(game, "competition.php?action=submitcompetition&degreeindex=0&userid=bob@mail.example&besttime=1");
-				Register(game, "tom@mail.example", true);
+				game.RegisterOnServer("bob@mail.example", "secret1");
+				game.Ask("competition.php?action=submitcompetition&degreeindex=0&userid=bob@mail.example&besttime=1");
+				game.RegisterOnServerAndLogOn("tom@mail.example", "secret1");
 				Play(game, WordAnswer);
 				string ranking = game.Do("call CompetitionResult.OnRankingClick");
 				Assert.Contains("competitionRankingItemImage(Clone)/userText \"bob@mail.example\"", ranking);
@@ -232,16 +219,9 @@ namespace Game.Tests
 		{
 			using (TestGame game = Open("phraseButton", "PhraseCompetition")) {
 				Play(game, Untried("phraseCompetitionPanel"));
-				TextWriter stdout = Console.Out;
-				StringWriter printed = new StringWriter();
-				Console.SetOut(printed);
-				try {
-					game.Do("call CompetitionResult.OnShareClick");
-				} finally {
-					Console.SetOut(stdout);
-				}
+				string printed = game.Printed("call CompetitionResult.OnShareClick");
 				Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, Common.screenshotName)));
-				Assert.Contains("currentActivity.startActivity(android.content.Intent.createChooser)", printed.ToString());
+				Assert.Contains("currentActivity.startActivity(android.content.Intent.createChooser)", printed);
 				string replay = game.Do("call CompetitionResult.OnReplayClick");
 				Assert.Contains("- " + Result, replay);
 				Assert.Contains("+ phraseCompetitionPanel/remainText \"剩余：18\"", replay);
@@ -254,8 +234,8 @@ namespace Game.Tests
 		{
 			TestGame game = new TestGame();
 			for (int i = 0; i < players; i++) {
-				Register(game, "p" + i + "@mail.example", false);
-				Ask(game, "achievement.php?action=submitachievement&userid=p" + i + "@mail.example&score=" + (9000 - i) + "&gold=0&silver=0&copper=0");
+				game.RegisterOnServer("p" + i + "@mail.example", "secret1");
+				game.Ask("achievement.php?action=submitachievement&userid=p" + i + "@mail.example&score=" + (9000 - i) + "&gold=0&silver=0&copper=0");
 			}
 			return game;
 		}
@@ -264,7 +244,7 @@ namespace Game.Tests
 		public void ScoreRankingShowsMyRankAndMoreLoadsTheNextPage()
 		{
 			using (TestGame game = ScoreRanking(Common.countRankingItems + 1)) {
-				Register(game, "tom@mail.example", true);
+				game.RegisterOnServerAndLogOn("tom@mail.example", "secret1");
 				string ranking = game.Do("call Welcome.OnRankingClick");
 				Assert.Contains("rankingPanel/myScoreText \"我的排名：52   积分：2000\"", ranking);
 				Assert.Contains("rankingItemImage(Clone)#50/userText \"p49@mail.example\"", ranking);
@@ -281,8 +261,8 @@ namespace Game.Tests
 			using (TestGame game = ScoreRanking(1)) {
 				Assert.Contains("rankingItemImage(Clone)/userText \"p0@mail.example\"", game.Do("call Welcome.OnRankingClick"));
 				game.Do("key Escape");
-				Register(game, "top@mail.example", false);
-				Ask(game, "achievement.php?action=submitachievement&userid=top@mail.example&score=99999&gold=0&silver=0&copper=0");
+				game.RegisterOnServer("top@mail.example", "secret1");
+				game.Ask("achievement.php?action=submitachievement&userid=top@mail.example&score=99999&gold=0&silver=0&copper=0");
 				Assert.Contains("rankingItemImage(Clone)/userText \"p0@mail.example\"", game.Do("call Welcome.OnRankingClick"));
 				game.Do("key Escape");
 				PlayerPrefs.SetString("LastRankingDate", DateTime.Now.AddMinutes(-PlayerPrefs.GetInt("RankingFetchIntervalCommon") - 1).ToString());

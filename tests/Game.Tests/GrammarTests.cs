@@ -1,5 +1,3 @@
-using System.Net.Http;
-using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -58,13 +56,10 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public async Task GameLevelPassesAndReturnUploadsTheAchievement()
+		public void GameLevelPassesAndReturnUploadsTheAchievement()
 		{
-			using (TestGame game = OpenLessonOne())
-			using (HttpClient http = new HttpClient()) {
-				string server = "http://127.0.0.1:" + game.server.Port + "/wordcrush/";
-				await http.GetStringAsync(server + "users72.php?action=register&userid=g@mail.example&password=secret1");
-				PlayerPrefs.SetString("UserId", "g@mail.example");
+			using (TestGame game = OpenLessonOne()) {
+				game.RegisterOnServerAndLogOn("g@mail.example", "secret1");
 				game.Do("click grammarSelectPanel/grammarGameButton");
 				string grid = game.Do("click grammarItemSelectPanel/itemPanel/grammarItemButton(Clone)");
 				Assert.Contains("grammarLevelChoosePanel/headerText/Text \"语法闯关-名词\"", grid);
@@ -77,7 +72,7 @@ namespace Game.Tests
 				Assert.Equal(2, PlayerPrefs.GetInt("GrammarMaxLevel1"));
 				Assert.Contains("第 2 题", game.Do("call GrammarGame.OnNextClick"));
 				Assert.Contains("grammarLevelButton(Clone)#2 [button] \"2\"", game.Do("call GrammarGame.OnReturnClick"));
-				string achievement = await http.GetStringAsync(server + "users72.php?action=downloadachievement&userid=g@mail.example");
+				string achievement = game.Ask("users72.php?action=downloadachievement&userid=g@mail.example");
 				Assert.Contains("\"grammarmaxlevels\":\"2.0.0", achievement);
 			}
 		}

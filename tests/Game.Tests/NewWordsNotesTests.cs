@@ -1,5 +1,3 @@
-using System.Linq;
-using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -23,21 +21,6 @@ namespace Game.Tests
 		static string Word(TestGame game, string option)
 		{
 			return game.host.Find(option).GetComponent<NewWordOptionButton>().word;
-		}
-
-		// Clicks the part-word buttons, panel by panel from the left, whose texts make the word.
-		static void Spell(TestGame game, string word)
-		{
-			var panels = Regex.Matches(game.Screen(), "(gamePanel/rootWordPanel/partWordImage\\(Clone\\)(#\\d+)?/partWordButton\\(Clone\\)(#\\d+)?) \\[button\\] \"([^\"]*)\"")
-				.Cast<Match>().GroupBy(m => m.Groups[2].Value).OrderBy(g => g.Key.Length).ThenBy(g => g.Key).ToList();
-			string rest = word;
-			foreach (var panel in panels) {
-				Match part = panel.Where(m => m.Groups[4].Value.Length > 0 && rest.StartsWith(m.Groups[4].Value))
-					.OrderByDescending(m => m.Groups[4].Value.Length).First();
-				rest = rest.Substring(part.Groups[4].Value.Length);
-				game.Do("click " + part.Groups[1].Value);
-			}
-			game.Do("wait 2");
 		}
 
 		[Fact]
@@ -93,7 +76,7 @@ namespace Game.Tests
 				game.Do("click " + Option);
 				Assert.Contains("newWordsLevelChoosePanel/messageText \"生词关卡总数：1  单词生词数：1\"", game.Do("call NewWordsAdd.OnNewWordGameClick"));
 				Assert.Contains("gamePanel/levelText \"初中单词生词-1\"", game.Do("click \"1\""));
-				Spell(game, word);
+				game.SpellWord(word);
 				game.Do("wait 3");
 				Assert.Equal(2, PlayerPrefs.GetInt("MaxLevelNewWords0"));
 			}
@@ -188,7 +171,7 @@ namespace Game.Tests
 				game.Do("click degreeSelectPanel/JuniorButton");
 				game.Do("click \"1\"");
 				game.Do("wait 2");
-				Spell(game, "apple");
+				game.SpellWord("apple");
 				Assert.Contains("notePanel/headerText \"单词笔记\"", game.Do("call Game.OnNoteClick"));
 				game.Do("type notePanel/noteInputField fruit");
 				game.Do("call Note.OnNoteInputFieldEndEdit");

@@ -45,14 +45,6 @@ namespace Game.Tests
 			return game;
 		}
 
-		static string Register(TestGame game, string userId)
-		{
-			string server = "http://127.0.0.1:" + game.server.Port + "/wordcrush/";
-			new WWW(server + "users72.php?action=register&userid=" + userId + "&password=secret1");
-			PlayerPrefs.SetString("UserId", userId);
-			return server;
-		}
-
 		[Fact]
 		public void OralLevelPassesByTheWordsInOrderThenTipAndReturn()
 		{
@@ -127,7 +119,7 @@ namespace Game.Tests
 		public void CourseTextFollowsTheAudioWithNewSentenceNoteAndLocks()
 		{
 			using (TestGame game = OpenCourse("oralSelectPanel", "oral8000Button", "Oral8000")) {
-				string server = Register(game, "course@mail.example");
+				game.RegisterOnServerAndLogOn("course@mail.example", "secret1");
 				Assert.Contains("升级为会员用户可解锁所有口语课程", game.Do("click " + Courses + "#2"));
 				game.Do("call VIPTipRegister.OnCloseClick");
 				string opened = game.Do("click " + Courses);
@@ -149,7 +141,7 @@ namespace Game.Tests
 				Assert.Contains("升级为会员用户可解锁所有课程", game.Do("call Course.OnNextCourseClick"));
 				game.Do("call VIPTipRegister.OnCloseClick");
 				Assert.Contains("- coursePanel/headerText \"课程1 在家中\"", game.Do("call Course.OnReturnClick"));
-				string notes = new WWW(server + "notes.php?action=downloadcoursenotes&userid=course@mail.example").text;
+				string notes = game.Ask("notes.php?action=downloadcoursenotes&userid=course@mail.example");
 				Assert.Contains("\"coursetype\":\"Oral8000\",\"note\":\"早上好\"", notes);
 			}
 		}
@@ -167,7 +159,7 @@ namespace Game.Tests
 		public void ExamAnswersScoreAndRecordProgressAndReturnUploads()
 		{
 			using (TestGame game = OpenPapers("highButton")) {
-				string server = Register(game, "exam@mail.example");
+				game.RegisterOnServerAndLogOn("exam@mail.example", "secret1");
 				Assert.Contains("升级为会员用户可解锁所有听力真题关卡", game.Do("click " + Papers + "#2"));
 				game.Do("call VIPTipRegister.OnCloseClick");
 				string paper = game.Do("click " + Papers);
@@ -184,7 +176,7 @@ namespace Game.Tests
 				game.Do("click \"A\"");
 				game.Do("call ListeningExam.OnReturnClick");
 				game.Do("call ListeningExam.OnReturnClick");
-				string achievement = new WWW(server + "users72.php?action=downloadlisteningexamachievement&userid=exam@mail.example").text;
+				string achievement = game.Ask("users72.php?action=downloadlisteningexamachievement&userid=exam@mail.example");
 				Assert.Contains("\"maxindexes1\":\"1.0.0", achievement);
 			}
 		}
@@ -214,7 +206,7 @@ namespace Game.Tests
 		{
 			using (TestGame game = new TestGame("listeningSelectPanel/listeningExerciseButton ModeButton.option ListeningExercise",
 				"listeningExerciseSelectPanel/listeningMiddle ModeButton.option ListeningExerciseMiddle")) {
-				string server = Register(game, "exercise@mail.example");
+				game.RegisterOnServerAndLogOn("exercise@mail.example", "secret1");
 				game.Do("call Welcome.OnListeningGameClick");
 				game.Do("click listeningSelectPanel/listeningExerciseButton");
 				Assert.Contains("listeningExamPaperSelectPanel/headerText \"中级听力练习\"", game.Do("click listeningExerciseSelectPanel/listeningMiddle"));
@@ -235,7 +227,7 @@ namespace Game.Tests
 				game.Do("call VIPTipRegister.OnCloseClick");
 				game.Do("call ListeningExercise.OnReturnClick");
 				game.Do("call ListeningExercise.OnReturnClick");
-				string achievement = new WWW(server + "users72.php?action=downloadlisteningexerciseachievement&userid=exercise@mail.example").text;
+				string achievement = game.Ask("users72.php?action=downloadlisteningexerciseachievement&userid=exercise@mail.example");
 				Assert.Contains("\"maxindexes1\":\"1.0", achievement);
 			}
 		}

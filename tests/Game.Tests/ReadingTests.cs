@@ -113,16 +113,14 @@ namespace Game.Tests
 		public void ReturnUploadsTheReadingAchievementOfEachDegree()
 		{
 			using (TestGame game = OpenGrid("High")) {
-				string server = "http://127.0.0.1:" + game.server.Port + "/wordcrush/";
-				new WWW(server + "users72.php?action=register&userid=r@mail.example&password=secret1");
-				PlayerPrefs.SetString("UserId", "r@mail.example");
+				game.RegisterOnServerAndLogOn("r@mail.example", "secret1");
 				game.Do("click " + Grid);
 				game.Do("call Reading.OnQuestionsClick");
 				game.Do("click \"B\"");
 				game.Do("wait 2");
 				game.Do("call Reading.OnReturnClick");
 				game.Do("call Reading.OnReturnClick");
-				string achievement = new WWW(server + "users72.php?action=downloadreadingachievement&userid=r@mail.example").text;
+				string achievement = game.Ask("users72.php?action=downloadreadingachievement&userid=r@mail.example");
 				Assert.Contains("\"maxindexes300\":\"0.0.0.0\"", achievement);
 				Assert.Contains("\"maxindexes301\":\"1.0.0.0\"", achievement);
 			}

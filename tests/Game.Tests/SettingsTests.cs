@@ -8,20 +8,6 @@ namespace Game.Tests
 {
 	public class SettingsTests
 	{
-		// what a command printed besides the screen: the Android stand-in's hand-offs
-		static string Printed(TestGame game, string command)
-		{
-			TextWriter was = Console.Out;
-			StringWriter printed = new StringWriter();
-			Console.SetOut(printed);
-			try {
-				game.Do(command);
-			} finally {
-				Console.SetOut(was);
-			}
-			return printed.ToString();
-		}
-
 		static float SliderValue(TestGame game, string path)
 		{
 			return game.host.Find(path).GetComponent<Slider>().value;
@@ -114,9 +100,9 @@ namespace Game.Tests
 		{
 			using (TestGame game = new TestGame()) {
 				Assert.Contains("settingsPanel/backgroundMusicButton/Text \"给个好评\"", game.Do("call Welcome.OnSettingsClick"));
-				Assert.Contains("currentActivity.rate()", Printed(game, "call Settings.OnBackgroundMusicClick"));
+				Assert.Contains("currentActivity.rate()", game.Printed("call Settings.OnBackgroundMusicClick"));
 				Assert.DoesNotContain("musicSettingsPanel", game.Screen());
-				Assert.Contains("currentActivity.rate()", Printed(game, "call Settings.OnRateClick"));
+				Assert.Contains("currentActivity.rate()", game.Printed("call Settings.OnRateClick"));
 				Assert.Contains("aboutPanel/qunText \"官方QQ群：100000001\"", game.Do("call Settings.OnHelpClick"));
 			}
 		}
@@ -127,9 +113,9 @@ namespace Game.Tests
 			using (TestGame game = new TestGame()) {
 				game.Do("call Welcome.OnSettingsClick");
 				game.Do("call Settings.OnHelpClick");
-				Assert.Contains("currentActivity.joinQun()", Printed(game, "call About.OnQunClick"));
-				Assert.Contains("currentActivity.openWeibo()", Printed(game, "call About.OnWeiboClick"));
-				Assert.Contains("currentActivity.sendEmail()", Printed(game, "call About.OnFeedbackClick"));
+				Assert.Contains("currentActivity.joinQun()", game.Printed("call About.OnQunClick"));
+				Assert.Contains("currentActivity.openWeibo()", game.Printed("call About.OnWeiboClick"));
+				Assert.Contains("currentActivity.sendEmail()", game.Printed("call About.OnFeedbackClick"));
 				Assert.Contains("- aboutPanel/headerText", game.Do("key Escape"));
 				Assert.Equal("Settings", game.host.gameManager.display);
 			}
@@ -143,12 +129,12 @@ namespace Game.Tests
 				game.Do("click degreeSelectPanel/JuniorButton");
 				game.Do("click \"1\"");
 				game.Do("call Game.OnShareClick");
-				string wechat = Printed(game, "call ShareSelect.OnWechatClick");
+				string wechat = game.Printed("call ShareSelect.OnWechatClick");
 				Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, Common.screenshotName)));
 				Assert.Contains("android.net.Uri.parse(file://" + Application.persistentDataPath + "/screenshot.png)", wechat);
 				Assert.Contains("currentActivity.startActivity(android.content.Intent.createChooser)", wechat);
 				game.Do("call Game.OnShareClick");
-				Assert.Contains("currentActivity.shareToQQzone(Game, 2000,", Printed(game, "call ShareSelect.OnQQClick"));
+				Assert.Contains("currentActivity.shareToQQzone(Game, 2000,", game.Printed("call ShareSelect.OnQQClick"));
 				Assert.False(game.host.gameManager.shareSelectPanel.GetComponent<ShareSelect>().isShowing);
 			}
 		}
@@ -181,13 +167,13 @@ namespace Game.Tests
 		{
 			using (TestGame game = new TestGame()) {
 				game.Do("call Welcome.OnStoreClick");
-				Assert.Contains("currentActivity.rate()", Printed(game, "call Free.OnRateClick"));
+				Assert.Contains("currentActivity.rate()", game.Printed("call Free.OnRateClick"));
 				Assert.Equal(4000, PlayerPrefs.GetInt("Score"));
 				game.Do("call Free.OnRateClick");
 				Assert.Equal(4000, PlayerPrefs.GetInt("Score"));
 				game.Do("call Free.OnShareClick");
 				Assert.True(game.host.gameManager.shareSelectPanel.GetComponent<ShareSelect>().isShowing);
-				Assert.Contains("currentActivity.shareToQQzone(Free, 4000,", Printed(game, "call ShareSelect.OnQQClick"));
+				Assert.Contains("currentActivity.shareToQQzone(Free, 4000,", game.Printed("call ShareSelect.OnQQClick"));
 				Assert.Contains("competitionSelectPanel/headerText \"擂  台\"", game.Do("call Free.OnCompetitionClick"));
 			}
 		}
@@ -197,19 +183,9 @@ namespace Game.Tests
 		{
 			using (TestGame game = new TestGame("degreeSelectPanel/juniorButton name JuniorButton")) {
 				Assert.DoesNotContain("welcomePanel/adminButton", game.Screen());
-				game.Do("call Welcome.OnMeClick");
-				game.Do("call Me.OnExitClick");
-				game.Do("call Account.OnCreateAccountClick");
-				game.Do("type accountPanel/registerEmailInputField admin@mail.example");
-				game.Do("type accountPanel/registerPasswordInputField secret1");
-				game.Do("call Account.OnRegisterClick");
-				game.Do("call Me.OnExitClick");
-				game.Do("call TipQuitAccount.OnConfirmClick");
-				game.Do("call Me.OnExitClick");
-				game.Do("call Account.OnHaveAccountClick");
-				game.Do("type accountPanel/logonEmailInputField admin@mail.example");
-				game.Do("type accountPanel/logonPasswordInputField secret1");
-				Assert.Contains("+ welcomePanel/adminButton/Text \"Admin\"", game.Do("call Account.OnLogonClick"));
+				game.RegisterInTheGame("admin@mail.example", "secret1");
+				game.QuitAccount();
+				Assert.Contains("+ welcomePanel/adminButton/Text \"Admin\"", game.LogOnInTheGame("admin@mail.example", "secret1"));
 				game.Do("call Me.OnReturnClick");
 				// a word level played and left sends a pt request
 				game.Do("call Welcome.OnWordGameClick");
@@ -250,7 +226,7 @@ namespace Game.Tests
 			using (TestGame game = new TestGame()) {
 				game.server.SetParam("upgradetip", "1|9.7|修复了一些问题");
 				game.Restart();
-				Assert.Contains("currentActivity.rate()", Printed(game, "call UpgradeTip.OnUpgradeClick"));
+				Assert.Contains("currentActivity.rate()", game.Printed("call UpgradeTip.OnUpgradeClick"));
 				Assert.DoesNotContain("upgradeTipPanel", game.Screen());
 				game.Restart();
 				Assert.DoesNotContain("upgradeTipPanel", game.Screen());

@@ -21,31 +21,11 @@ namespace Game.Tests
 			return game.host.root.GetComponent<GameManager>();
 		}
 
-		static string Correct(Mode mode)
-		{
-			Mode0SymbolGame game = mode as Mode0SymbolGame;
-			if (game == null)
-				return "[ " + mode.currentPhonogram + " ]";
-			return "[ " + game.currentSymbolsString.Split('|')[game.symbolIndex].Split(',')[0] + " ]";
-		}
-
-		/// <summary>Answers right until the pass panel shows; returns what the last step printed.</summary>
-		static string PlayToPass(TestGame game, Mode mode)
-		{
-			string output = string.Empty;
-			for (int i = 0; i < 20 && !output.Contains("wordPassPanel/nextButton"); i++) {
-				Mode0SymbolGame symbolGame = mode as Mode0SymbolGame;
-				bool wordDone = symbolGame != null && symbolGame.symbolIndex >= symbolGame.symbolCountCurrentIndex;
-				output = game.Do(wordDone ? "wait 1" : "click \"" + Correct(mode) + "\"");
-			}
-			return output;
-		}
-
 		/// <summary>A shown answer button other than the right one (nor its other spelling).</summary>
-		static string Wrong(TestGame game, Mode mode, string buttonName)
+		static string Wrong(TestGame game, string buttonName)
 		{
-			string right = Correct(mode);
-			string same = mode is Mode0SymbolGame ? "[ " + Common.GetDictSameSymbols()[right.Substring(2, right.Length - 4)] + " ]" : right;
+			string right = game.RightSymbolAnswer();
+			string same = game.host.gameManager.mode is Mode0SymbolGame ? "[ " + Common.GetDictSameSymbols()[right.Substring(2, right.Length - 4)] + " ]" : right;
 			return game.Screen().Split('\n').Where(l => l.Contains(buttonName))
 				.Select(l => l.Substring(l.IndexOf("[button] \"") + 10).TrimEnd('"'))
 				.First(t => t != right && t != same);
@@ -93,13 +73,13 @@ namespace Game.Tests
 		public void SymbolGameInBritishPassesALevel()
 		{
 			using (TestGame game = new TestGame(scene)) {
-				GameManager gameManager = Open(game, "symbolGameButton");
+				Open(game, "symbolGameButton");
 				Assert.Contains("levelChoosePanel/countrySwitchButton/Text \"英音\"", game.Do("click degreeSelectPanel/JuniorButton"));
 				game.Do("call LevelChoose.OnCountrySwitchClick");
 				Assert.Equal(1, PlayerPrefs.GetInt("EN"));
 				Assert.Contains("symbolGamePanel/phonogramText \"英音： ", game.Do("click \"1\""));
 
-				Assert.Contains("wordPassPanel/passWordsTitleText \"本关记忆3个初中单词的音标\"", PlayToPass(game, gameManager.mode));
+				Assert.Contains("wordPassPanel/passWordsTitleText \"本关记忆3个初中单词的音标\"", game.PassSymbolLevel());
 				Assert.Equal(2, PlayerPrefs.GetInt("SymbolGameMaxLevel500"));
 				Assert.True(PlayerPrefs.GetInt("Score") > 2000);
 				Assert.Contains("levelButton(Clone)#2 [button] \"2\"", game.Do("key Escape"));
@@ -114,11 +94,11 @@ namespace Game.Tests
 				game.Do("click degreeSelectPanel/JuniorButton");
 				Mode0SymbolGame mode = (Mode0SymbolGame)gameManager.mode;
 				game.Do("click \"1\"");
-				string wrong = Wrong(game, mode, "symbolWordButton(Clone)");
+				string wrong = Wrong(game, "symbolWordButton(Clone)");
 				Assert.Contains("+ symbolGamePanel/shakePhonogramText", game.Do("click \"" + wrong + "\""));
 				Assert.Equal(0, mode.symbolIndex);
 				Assert.Equal(2000, PlayerPrefs.GetInt("Score"));
-				string right = Correct(mode);
+				string right = game.RightSymbolAnswer();
 				Assert.Contains("- symbolGamePanel/shakePhonogramText", game.Do("click \"" + right + "\""));
 				Assert.True(mode.symbolIndex == 1 || mode.currentIndex == 1);
 			}
@@ -128,10 +108,10 @@ namespace Game.Tests
 		public void AccentGamePassesALevel()
 		{
 			using (TestGame game = new TestGame(scene)) {
-				GameManager gameManager = Open(game, "symbolAccentButton");
+				Open(game, "symbolAccentButton");
 				game.Do("click degreeSelectPanel/JuniorButton");
 				Assert.Contains("symbolAccentPanel/levelText \"初中重音-1\"", game.Do("click \"1\""));
-				Assert.Contains("wordPassPanel/passWordsTitleText \"本关记忆2个初中单词的重音\"", PlayToPass(game, gameManager.mode));
+				Assert.Contains("wordPassPanel/passWordsTitleText \"本关记忆2个初中单词的重音\"", game.PassSymbolLevel());
 				Assert.Equal(2, PlayerPrefs.GetInt("SymbolAccentMaxLevel600"));
 				Assert.Contains("levelButton(Clone)#2 [button] \"2\"", game.Do("key Escape"));
 				Assert.True(PlayerPrefs.GetInt("Score") > 2000);
@@ -142,15 +122,15 @@ namespace Game.Tests
 		public void AccentGameWrongStressDoesNotCount()
 		{
 			using (TestGame game = new TestGame(scene)) {
-				GameManager gameManager = Open(game, "symbolAccentButton");
+				Open(game, "symbolAccentButton");
 				game.Do("click degreeSelectPanel/JuniorButton");
 				game.Do("click \"1\"");
-				string wrong = Wrong(game, gameManager.mode, "optionButton(Clone)");
+				string wrong = Wrong(game, "optionButton(Clone)");
 				string output = game.Do("click \"" + wrong + "\"");
 				Assert.Contains("+ symbolAccentPanel/shakePhonogramText", output);
 				Assert.DoesNotContain("剩余：1", output);
 				Assert.Equal(2000, PlayerPrefs.GetInt("Score"));
-				Assert.Contains("+ symbolAccentPanel/remainText \"剩余：1\"", game.Do("click \"" + Correct(gameManager.mode) + "\""));
+				Assert.Contains("+ symbolAccentPanel/remainText \"剩余：1\"", game.Do("click \"" + game.RightSymbolAnswer() + "\""));
 			}
 		}
 	}

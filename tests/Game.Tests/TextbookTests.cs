@@ -1,6 +1,4 @@
-using System;
 using System.Linq;
-using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -21,8 +19,6 @@ namespace Game.Tests
 			"noteSelectPanel/wordButton ModeButton.option WordNote",
 			"newWordsSelectPanel/symbolButton ModeButton.option SymbolNewWords" };
 
-		static readonly Regex partButton = new Regex("(gamePanel/rootWordPanel/partWordImage\\(Clone\\)(?:#(\\d+))?/partWordButton\\(Clone\\)(?:#\\d+)?) \\[button\\] \"([^\"]*)\"");
-
 		// Welcome → the scene's select panel → a degree button → (a textbook → a grade and term).
 		static string Open(TestGame game, string welcome, string select, string degreeButton, params string[] clicks)
 		{
@@ -33,28 +29,6 @@ namespace Game.Tests
 			foreach (string click in clicks)
 				output = game.Do("click " + click);
 			return output;
-		}
-
-		// Word game: clicks, in each panel from left to right, the part that goes on with the word.
-		static void Spell(TestGame game, string word)
-		{
-			var panels = partButton.Matches(game.Screen()).Cast<Match>()
-				.GroupBy(m => m.Groups[2].Success ? int.Parse(m.Groups[2].Value) : 1).OrderBy(g => g.Key)
-				.Select(g => g.Select(m => new[] { m.Groups[1].Value, m.Groups[3].Value }).ToList()).ToList();
-			Func<int, string, string[]> find = null;
-			find = (panel, rest) => {
-				if (panel == panels.Count)
-					return rest.Length == 0 ? new string[0] : null;
-				foreach (string[] part in panels[panel].Where(p => p[1].Length > 0 && rest.StartsWith(p[1]))) {
-					string[] tail = find(panel + 1, rest.Substring(part[1].Length));
-					if (tail != null)
-						return new[] { part[0] }.Concat(tail).ToArray();
-				}
-				return null;
-			};
-			foreach (string path in find(0, word))
-				game.Do("click " + path);
-			game.Do("wait 4");
 		}
 
 		// Listening and phrase games: clicks the option of the word played until the pass panel shows.
@@ -72,37 +46,21 @@ namespace Game.Tests
 			return output;
 		}
 
-		// Symbol game: clicks the right symbol until the pass panel shows.
-		static string PassSymbols(TestGame game)
-		{
-			string output = string.Empty;
-			for (int i = 0; i < 20 && !output.Contains("wordPassPanel/nextButton"); i++) {
-				Mode0SymbolGame mode = (Mode0SymbolGame)game.host.gameManager.mode;
-				if (mode.symbolIndex >= mode.symbolCountCurrentIndex)
-					output = game.Do("wait 1");
-				else
-					output = game.Do("click \"[ " + mode.currentSymbolsString.Split('|')[mode.symbolIndex].Split(',')[0] + " ]\"");
-			}
-			return output;
-		}
-
 		[Fact]
 		public void JuniorTextbookWordLevelPassesAndReturnUploadsTheGradeAchievement()
 		{
 			using (TestGame game = new TestGame(scene)) {
-				string server = "http://127.0.0.1:" + game.server.Port + "/wordcrush/";
-				new WWW(server + "users72.php?action=register&userid=t@mail.example&password=secret1");
-				PlayerPrefs.SetString("UserId", "t@mail.example");
+				game.RegisterOnServerAndLogOn("t@mail.example", "secret1");
 				string grid = Open(game, "OnWordGameClick", null, "JuniorGradeButton", "textbookSelectPanel/rjButton", "grades3SelectPanel/grade71Button");
 				Assert.Contains("levelChoosePanel/headerText/Text \"人教版单词\r\\n初中下册\"", grid);
 				Assert.Contains("gamePanel/levelText \"人教版初中单词\r\\n下册-1\"", game.Do("click \"1\""));
-				Spell(game, "apple");
-				Spell(game, "boy");
+				game.SpellWord("apple");
+				game.SpellWord("boy");
 				Assert.Contains("wordPassPanel/passWordsTitleText \"本关记忆2个初中单词\"", game.Screen());
 				Assert.Equal(2, PlayerPrefs.GetInt("MaxLevel0rj71"));
 				Assert.Contains("levelButton(Clone)#2 [button] \"2\"", game.Do("call Game.OnReturnClick"));
 				// junior section: rj grades 6-9 as term0-term1
-				Assert.Contains("$0-0.0-2.0-0.0-0.", new WWW(server + "users72.php?action=downloadgradeachievement&userid=t@mail.example").text);
+				Assert.Contains("$0-0.0-2.0-0.0-0.", game.Ask("users72.php?action=downloadgradeachievement&userid=t@mail.example"));
 			}
 		}
 
@@ -126,7 +84,7 @@ namespace Game.Tests
 				string grid = Open(game, "OnSymbolGameClick", "symbolSelectPanel/symbolGameButton", "HighGradeButton", "textbookSelectPanel/njButton", "gradesHighSelectPanel/part11Button");
 				Assert.Contains("levelChoosePanel/headerText/Text \"牛津版音标\r\\n高中模块 11\"", grid);
 				game.Do("click levelChoosePanel/levelChooseImage/levelButton(Clone)");
-				Assert.Contains("wordPassPanel/passWordsTitleText", PassSymbols(game));
+				Assert.Contains("wordPassPanel/passWordsTitleText", game.PassSymbolLevel());
 				Assert.Equal(2, PlayerPrefs.GetInt("SymbolGameMaxLevel501nj011"));
 			}
 		}

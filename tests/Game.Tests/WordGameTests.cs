@@ -1,7 +1,3 @@
-using System;
-using System.IO;
-using System.Linq;
-using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -9,8 +5,6 @@ namespace Game.Tests
 {
 	public class WordGameTests
 	{
-		static readonly Regex partButton = new Regex("(gamePanel/rootWordPanel/partWordImage\\(Clone\\)(?:#(\\d+))?/partWordButton\\(Clone\\)(?:#\\d+)?) \\[button\\] \"([^\"]*)\"");
-
 		// The Junior grid with the levels before `level` passed, as a player who got that far sees it.
 		static TestGame Grid(int level)
 		{
@@ -29,43 +23,15 @@ namespace Game.Tests
 			return game;
 		}
 
-		// The part-word buttons, one per panel from left to right, whose texts make the word.
-		static string[] Parts(TestGame game, string word)
-		{
-			var panels = partButton.Matches(game.Screen()).Cast<Match>()
-				.GroupBy(m => m.Groups[2].Success ? int.Parse(m.Groups[2].Value) : 1).OrderBy(g => g.Key)
-				.Select(g => g.Select(m => new[] { m.Groups[1].Value, m.Groups[3].Value }).ToList()).ToList();
-			Func<int, string, string[]> find = null;
-			find = (panel, rest) => {
-				if (panel == panels.Count)
-					return rest.Length == 0 ? new string[0] : null;
-				foreach (string[] part in panels[panel].Where(p => p[1].Length > 0 && rest.StartsWith(p[1]))) {
-					string[] tail = find(panel + 1, rest.Substring(part[1].Length));
-					if (tail != null)
-						return new[] { part[0] }.Concat(tail).ToArray();
-				}
-				return null;
-			};
-			return find(0, word);
-		}
-
-		static string Spell(TestGame game, string word)
-		{
-			string shown = string.Empty;
-			foreach (string path in Parts(game, word))
-				shown += game.Do("click " + path);
-			return shown + game.Do("wait 4");
-		}
-
 		[Fact]
 		public void PlayLevelPassesItAndNextEntersTheNext()
 		{
 			using (TestGame game = Level(1)) {
 				Assert.Contains("gamePanel/levelText \"初中单词-1\"", game.Screen());
-				Assert.Contains("gamePanel/translationText \"音标：英[ˈæpl] 美[ˈæpl]\\n翻译：n. 苹果\"", Spell(game, "apple"));
+				Assert.Contains("gamePanel/translationText \"音标：英[ˈæpl] 美[ˈæpl]\\n翻译：n. 苹果\"", game.SpellWord("apple"));
 				Assert.Equal(2050, PlayerPrefs.GetInt("Score"));
-				Spell(game, "boy");
-				Spell(game, "fish");
+				game.SpellWord("boy");
+				game.SpellWord("fish");
 				game.Do("wait 3");
 				Assert.Contains("wordPassPanel/passedWordPanel/passedWordButton(Clone)#3 [button] \"<color=#e93c59ff>fish</color>", game.Screen());
 				Assert.Equal(2, PlayerPrefs.GetInt("MaxLevel0"));
@@ -77,8 +43,8 @@ namespace Game.Tests
 		public void PartWordsReadLeftToRightAndAWrongPartScoresNothing()
 		{
 			using (TestGame game = Level(1)) {
-				string[] apple = Parts(game, "apple");
-				string[] boy = Parts(game, "boy");
+				string[] apple = game.PartWordButtons("apple");
+				string[] boy = game.PartWordButtons("boy");
 				game.Do("click " + boy[0]);
 				Assert.Contains("wordShakeText", game.Do("click " + apple[1]));
 				game.Do("wait 2");
@@ -104,9 +70,9 @@ namespace Game.Tests
 		public void NextAtLevelLockedFromOpensTheVIPTip()
 		{
 			using (TestGame game = Level(5)) {
-				Spell(game, "usual");
-				Spell(game, "truck");
-				Spell(game, "dream");
+				game.SpellWord("usual");
+				game.SpellWord("truck");
+				game.SpellWord("dream");
 				game.Do("wait 5");
 				Assert.Equal(6, PlayerPrefs.GetInt("MaxLevel0"));
 				string next = game.Do("call WordPass.OnNextClick");
@@ -134,7 +100,7 @@ namespace Game.Tests
 		public void NewWordLandsInTheNewWordsBook()
 		{
 			using (TestGame game = Level(1)) {
-				Spell(game, "apple");
+				game.SpellWord("apple");
 				Assert.Contains("gamePanel/newWordsCountText \"1\"", game.Do("call Game.OnNewWordClick"));
 				game.Do("call Game.OnReturnClick");
 				Assert.Equal("apple", PlayerPrefs.GetString("NewWords0"));
@@ -145,7 +111,7 @@ namespace Game.Tests
 		public void WordButtonShowsTheWordDetail()
 		{
 			using (TestGame game = Level(1)) {
-				Spell(game, "fish");
+				game.SpellWord("fish");
 				string detail = game.Do("call Game.OnWordButtonClick");
 				Assert.Contains("wordDetailPanel/headerButton/Text \"fish\"", detail);
 				Assert.Contains("名词：鱼", detail);
@@ -156,7 +122,7 @@ namespace Game.Tests
 		public void SpellTakesTheLettersInOrderThenSwitchesAndRefreshes()
 		{
 			using (TestGame game = Level(1)) {
-				Spell(game, "boy");
+				game.SpellWord("boy");
 				game.Do("call Game.OnWordSpellClick");
 				game.Do("click \"b\"");
 				Assert.Contains("spellPanel/wordButton/Text \"b<color=#ee0000ff>y</color>\"", game.Do("click \"y\""));
@@ -174,17 +140,9 @@ namespace Game.Tests
 		public void DictionaryButtonOpensTheWebDictionary()
 		{
 			using (TestGame game = Level(1)) {
-				Spell(game, "apple");
+				game.SpellWord("apple");
 				game.Do("call Game.OnDictClick");
-				TextWriter console = Console.Out;
-				StringWriter printed = new StringWriter();
-				Console.SetOut(printed);
-				try {
-					game.Do("call Game.OnDictCambridgeClick");
-				} finally {
-					Console.SetOut(console);
-				}
-				Assert.Contains("OpenWebview(http://dictionary.cambridge.org/dictionary/english-chinese-simplified/apple)", printed.ToString());
+				Assert.Contains("OpenWebview(http://dictionary.cambridge.org/dictionary/english-chinese-simplified/apple)", game.Printed("call Game.OnDictCambridgeClick"));
 			}
 		}
 
@@ -192,7 +150,7 @@ namespace Game.Tests
 		public void ReturnShowsTheGridWithTheProgressKept()
 		{
 			using (TestGame game = Level(2)) {
-				Spell(game, "banana");
+				game.SpellWord("banana");
 				string grid = game.Do("call Game.OnReturnClick");
 				Assert.Contains("levelChoosePanel/levelChooseImage/levelButton(Clone)#2 [button] \"2\"", grid);
 				Assert.Equal("banana", PlayerPrefs.GetString("PassedWords0"));
@@ -218,9 +176,9 @@ namespace Game.Tests
 		public void MilestoneLevelGivesTheMedal()
 		{
 			using (TestGame game = Level(3)) {
-				Spell(game, "tiger");
-				Spell(game, "house");
-				Spell(game, "chair");
+				game.SpellWord("tiger");
+				game.SpellWord("house");
+				game.SpellWord("chair");
 				game.Do("wait 3");
 				Assert.Contains("medalPanel/medalMessageText \"已完成一半初中高频单词关卡，恭喜您获得青铜勋章一枚！\"", game.Screen());
 				Assert.Equal(1, PlayerPrefs.GetInt("Copper"));
