@@ -1453,6 +1453,15 @@ public class Common : MonoBehaviour {
 		case 6:
 			gradeName = "六年级";
 			break;
+		case 7:
+			gradeName = "七年级";
+			break;
+		case 8:
+			gradeName = "八年级";
+			break;
+		case 9:
+			gradeName = "九年级";
+			break;
 		}
 		return gradeName;
 	}

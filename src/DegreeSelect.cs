@@ -203,7 +203,7 @@ public class DegreeSelect : MonoBehaviour
     /// </summary>
     void HideButtons()
     {
-        var buttons = gameObject.GetComponentsInChildren<Button>();
+        var buttons = gameObject.GetComponentsInChildren<Button>(true);
         for (int i = 0; i < buttons.Length; i++)
         {
             if (buttons[i].name == "ReturnButton")

@@ -929,7 +929,7 @@ public class Mode0SymbolAccent : Mode, IEventHandler {
             string phonogramWithAccentError = go.GetComponentInChildren<Text>().text
                 .Replace(Common.accent0, "<b><color=#ff0000ff>" + Common.accent0 + "</color></b>")
                 .Replace(Common.accent1, "<b><color=#ff0000ff>" + Common.accent1 + "</color></b>");
-            symbolAccent.shakePhonogramText.GetComponent<Text>().text = "美音：\n" + phonogramWithAccentError;
+            symbolAccent.shakePhonogramText.GetComponent<Text>().text = Common.GetPhonogramCountryType(en) + "：\n" + phonogramWithAccentError;
             symbolAccent.shakePhonogramText.SetActive(true);
             symbolAccent.phonogramText.SetActive(false);
             ShakeOnWordIncorrect(go);
@@ -1467,6 +1467,7 @@ public class Mode0SymbolAccent : Mode, IEventHandler {
             medal.gameManager = gameManager;
             medal.medalType = medalType;
             medal.medalMessage = GetMedalMessage();
+            medal.displayFrom = display;
             medal.PlayInAnimation();
 
             int value = PlayerPrefs.GetInt(medalType);

@@ -1306,6 +1306,7 @@ public class Mode0SymbolGame : Mode, IEventHandler
             scripts.gameManager = gameManager;
             scripts.medalType = medalType;
             scripts.medalMessage = GetMedalMessage();
+            scripts.displayFrom = display;
             scripts.PlayInAnimation();
 
             int medalCount = PlayerPrefs.GetInt(medalType);

@@ -886,14 +886,14 @@ public class NewWordsAdd : MonoBehaviour
 
     /// <summary>
     /// Negative mode indices are replaced with each family's base value before any lookup. The base
-    /// is 0 for word and symbol, 100 for listening and 200 for phrase, so the index subtractions
+    /// is 0 for word, 500 for the symbol game, 100 for listening and 200 for phrase, so the index subtractions
     /// below never go negative.
     /// </summary>
     private void InitNewWordsContainers()
     {
         gameManager.modeIndex = gameManager.modeIndex < 0 ? 0 : gameManager.modeIndex;
         gameManager.modeSymbolIndex = gameManager.modeSymbolIndex < 0 ? 0 : gameManager.modeSymbolIndex;
-        gameManager.modeSymbolGameIndex = gameManager.modeSymbolGameIndex < 0 ? 0 : gameManager.modeSymbolGameIndex;
+        gameManager.modeSymbolGameIndex = gameManager.modeSymbolGameIndex < 0 ? 500 : gameManager.modeSymbolGameIndex;
         gameManager.modeListeningIndex = gameManager.modeListeningIndex < 0 ? 100 : gameManager.modeListeningIndex;
 		gameManager.modePhraseIndex = gameManager.modePhraseIndex < 0 ? 200 : gameManager.modePhraseIndex;
         InitNewWords();

@@ -101,7 +101,8 @@ public class Tip : MonoBehaviour {
 		});
 		// Handlers run at once while the fade is still playing; mode must implement IEventHandler
 		// or the cast throws.
-		if (gameManager.display == "Game" || gameManager.display == "Listening" || gameManager.display == "Phrase" || gameManager.display == "SymbolGame" || gameManager.display == "SymbolAccent") {
+		if (gameManager.display == "Game" || gameManager.display == "Listening" || gameManager.display == "Phrase" || gameManager.display == "SymbolGame" || gameManager.display == "SymbolAccent"
+		|| gameManager.display == "GameNewWords" || gameManager.display == "ListeningNewWords" || gameManager.display == "PhraseNewWords" || gameManager.display == "SymbolGameNewWords" || gameManager.display == "SymbolAccentNewWords") {
 			IEventHandler handler = (IEventHandler)mode;
 			handler.OnTipConfirmClick();
 		}

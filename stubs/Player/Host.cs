@@ -38,7 +38,13 @@ namespace Player
 			Common.serverAddress0 = server ?? Environment.GetEnvironmentVariable("GAME_SERVER") ?? "127.0.0.1:5080";
 			Host host = new Host();
 			if (current == null)
-				Engine.SceneFilled += c => current.ApplyPendingSets();
+				Engine.SceneFilled += c => {
+					// the scene's degree buttons each carry a Button, shown or not
+					if (c is DegreeSelect)
+						foreach (GameObject button in ((DegreeSelect)c).buttons)
+							button.GetComponent<Button>();
+					current.ApplyPendingSets();
+				};
 			current = host;
 			host.root = new GameObject("GameManager");
 			host.gameManager = host.root.AddComponent<GameManager>();

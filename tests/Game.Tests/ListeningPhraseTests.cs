@@ -50,6 +50,21 @@ namespace Game.Tests
 			return Regex.Match(game.Screen(), "phrasePanel/translationText \"(.*)\"").Groups[1].Value;
 		}
 
+		// 短语 lists no grade buttons, fresh or after the listening game's degree screen showed them.
+		[Fact]
+		public void PhraseDegreeScreenShowsOnlyItsButtons()
+		{
+			using (TestGame game = new TestGame("listeningSelectPanel/listeningGameButton ModeButton.option ListeningGame")) {
+				Assert.DoesNotContain("GradeButton", game.Do("call Welcome.OnPhraseClick"));
+				game.Do("key Escape");
+				game.Do("call Welcome.OnListeningGameClick");
+				Assert.Contains("degreeSelectPanel/juniorGradeButton [button]", game.Do("click listeningSelectPanel/listeningGameButton"));
+				game.Do("key Escape");
+				game.Do("key Escape");
+				Assert.DoesNotContain("GradeButton", game.Do("call Welcome.OnPhraseClick"));
+			}
+		}
+
 		[Fact]
 		public void ListeningLevelPlaysEachWordAndPasses()
 		{

@@ -118,16 +118,39 @@ namespace Game.Tests
 			}
 		}
 
+		// The medal of level 2 hands the back key on to the level after it, as the word game's does.
+		[Theory]
+		[InlineData("symbolGameButton")]
+		[InlineData("symbolAccentButton")]
+		public void BackKeyAfterAMedalReturnsToTheLevelList(string modeButton)
+		{
+			using (TestGame game = new TestGame(scene)) {
+				Open(game, modeButton);
+				game.Do("click degreeSelectPanel/JuniorButton");
+				game.Do("click \"1\"");
+				game.PassSymbolLevel();
+				game.Do("call WordPass.OnNextClick");
+				Assert.Contains("medalPanel/medalMessageText", game.PassSymbolLevel() + game.Do("call WordPass.OnNextClick"));
+				game.Do("call Medal.OnConfirmnClick");
+				Assert.Contains("levelButton(Clone)#3 [button] \"3\"", game.Do("key Escape"));
+			}
+		}
+
 		[Fact]
 		public void AccentGameWrongStressDoesNotCount()
 		{
 			using (TestGame game = new TestGame(scene)) {
+				Open(game, "symbolGameButton");
+				game.Do("click degreeSelectPanel/JuniorButton");
+				game.Do("call LevelChoose.OnCountrySwitchClick");
+				game.Do("key Escape");
+				game.Do("key Escape");
 				Open(game, "symbolAccentButton");
 				game.Do("click degreeSelectPanel/JuniorButton");
-				game.Do("click \"1\"");
+				Assert.Contains("symbolAccentPanel/phonogramText \"英音： ", game.Do("click \"1\""));
 				string wrong = Wrong(game, "optionButton(Clone)");
 				string output = game.Do("click \"" + wrong + "\"");
-				Assert.Contains("+ symbolAccentPanel/shakePhonogramText", output);
+				Assert.Contains("+ symbolAccentPanel/shakePhonogramText \"英音：\\n", output);
 				Assert.DoesNotContain("剩余：1", output);
 				Assert.Equal(2000, PlayerPrefs.GetInt("Score"));
 				Assert.Contains("+ symbolAccentPanel/remainText \"剩余：1\"", game.Do("click \"" + game.RightSymbolAnswer() + "\""));

@@ -52,8 +52,8 @@ namespace Game.Tests
 			using (TestGame game = new TestGame(scene)) {
 				game.RegisterOnServerAndLogOn("t@mail.example", "secret1");
 				string grid = Open(game, "OnWordGameClick", null, "JuniorGradeButton", "textbookSelectPanel/rjButton", "grades3SelectPanel/grade71Button");
-				Assert.Contains("levelChoosePanel/headerText/Text \"人教版单词\r\\n初中下册\"", grid);
-				Assert.Contains("gamePanel/levelText \"人教版初中单词\r\\n下册-1\"", game.Do("click \"1\""));
+				Assert.Contains("levelChoosePanel/headerText/Text \"人教版单词\r\\n初中七年级下册\"", grid);
+				Assert.Contains("gamePanel/levelText \"人教版初中单词\r\\n七年级下册-1\"", game.Do("click \"1\""));
 				game.SpellWord("apple");
 				game.SpellWord("boy");
 				Assert.Contains("wordPassPanel/passWordsTitleText \"本关记忆2个初中单词\"", game.Screen());
