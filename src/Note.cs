@@ -155,6 +155,11 @@ public class Note : MonoBehaviour
             this.wordButton.GetComponentInChildren<Text>().text = "<size=55>" + option + "</size>\n<size=48>" + type + "</size>";
             this.wordDictButton.SetActive(false);
         }
+        if (noteType == "Joke")
+        {
+            this.wordButton.GetComponentInChildren<Text>().text = "<size=55>笑话 " + option + "</size>";
+            this.wordDictButton.SetActive(false);
+        }
         if (noteType == "ListeningCourse" || noteType == "OralCourse")
         {
             this.wordButton.GetComponentInChildren<Text>().text = "<size=55>" + Common.GetCourseName(courseType) + "</size>";
@@ -254,6 +259,10 @@ public class Note : MonoBehaviour
         {
             note = PlayerPrefs.GetString("NovelNote" + option);
         }
+        if (noteType == "Joke")
+        {
+            note = PlayerPrefs.GetString("JokeNote" + option);
+        }
         if (noteType == "ListeningCourse" || noteType == "OralCourse")
         {
             note = PlayerPrefs.GetString("CourseNote" + courseType);
@@ -313,6 +322,10 @@ public class Note : MonoBehaviour
         if (noteType == "Novel")
         {
             PlayerPrefs.SetString("NovelNote" + option, note);
+        }
+        if (noteType == "Joke")
+        {
+            PlayerPrefs.SetString("JokeNote" + option, note);
         }
         if (noteType == "ListeningCourse" || noteType == "OralCourse")
         {

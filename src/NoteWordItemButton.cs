@@ -71,6 +71,9 @@ public class NoteWordItemButton : MonoBehaviour {
 			string bookAuthor = gameManager.dictNovelModeParams [novelName].Split (' ') [0];
 			text = "<size=52>"+novelName+"</size>\n<size=42>"+bookAuthor+"</size>\n<size=48><color=#ee4577ff>笔记："+GetPartNovelNote(novelName)+"</color></size>";
 		}
+		if (noteType == "Joke") {
+			text = "<size=52>笑话 "+word+"</size>\n<size=48><color=#ee4577ff>笔记："+GetPartJokeNote(word)+"</color></size>";
+		}
 		if(noteType == "ListeningCourse" ||noteType == "OralCourse"){
 			string note = GetPartCourseNote (courseType);
 			string courseName = Common.GetCourseName (courseType);
@@ -149,7 +152,7 @@ public class NoteWordItemButton : MonoBehaviour {
 			note.PlayInAnimation ();
 		}
 
-		if (noteType == "Novel") {
+		if (noteType == "Novel" || noteType == "Joke") {
 			Note note = gameManager.notePanel.GetComponent<Note> ();
 			note.gameManager = gameManager;
 			note.isFromSearch = false;
@@ -212,6 +215,12 @@ public class NoteWordItemButton : MonoBehaviour {
 
 	string GetPartNovelNote(string novelName){
 		string note = PlayerPrefs.GetString ("NovelNote" + novelName);
+		note = note.Length > 100 ? note.Substring (0, 100) + "......" : note;
+		return note;
+	}
+
+	string GetPartJokeNote(string jokeIndex){
+		string note = PlayerPrefs.GetString ("JokeNote" + jokeIndex);
 		note = note.Length > 100 ? note.Substring (0, 100) + "......" : note;
 		return note;
 	}
