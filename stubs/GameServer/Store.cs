@@ -313,8 +313,11 @@ namespace GameServer {
 
 		// competition.php; kind is "" (word), listening, symbol, phrase or oral
 
+		// the game keeps its times as floats and asks with a double: times count at float precision
 		static bool Time(Dictionary<string, string> q, out double time) {
-			return double.TryParse(Arg(q, "besttime"), NumberStyles.Float, CultureInfo.InvariantCulture, out time);
+			bool given = double.TryParse(Arg(q, "besttime"), NumberStyles.Float, CultureInfo.InvariantCulture, out time);
+			time = (float)time;
+			return given;
 		}
 
 		List<Best> Board(string kind, Dictionary<string, string> q) {

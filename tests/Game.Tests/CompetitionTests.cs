@@ -101,6 +101,7 @@ namespace Game.Tests
 				Assert.Contains("wordCompetitionPanel/remainText \"剩余：20\"", game.Screen());
 				string result = Play(game, WordAnswer);
 				Assert.Contains("competitionResultPanel/degreeText \"单词擂台-初中\"", result);
+				Assert.Contains("competitionResultPanel/descriptionText \"本次比赛排名1，击败了全国100%的玩家！\"", result);
 				float best = PlayerPrefs.GetFloat("BestTime0");
 				Assert.Contains(Result + " \"" + Common.GetTimeString(best) + "\"", game.Screen());
 				Assert.Contains("competitionResultPanel/bestText \"最佳：" + Common.GetTimeString(best) + "\"", game.Screen());
@@ -134,7 +135,10 @@ namespace Game.Tests
 		public void ListeningCompetitionRunsToItsResult()
 		{
 			using (TestGame game = Open("listeningButton", "ListeningCompetition")) {
-				Assert.Contains("competitionResultPanel/degreeText \"听力擂台-初中\"", Play(game, Untried("listeningCompetitionPanel")));
+				game.RegisterOnServerAndLogOn("tom@mail.example", "secret1");
+				string result = Play(game, Untried("listeningCompetitionPanel"));
+				Assert.Contains("competitionResultPanel/degreeText \"听力擂台-初中\"", result);
+				Assert.Contains("competitionResultPanel/descriptionText \"本次比赛排名1，击败了全国100%的玩家！\"", result);
 				Assert.True(PlayerPrefs.GetFloat("BestTime100") > 0);
 			}
 		}
@@ -193,7 +197,7 @@ namespace Game.Tests
 				game.RegisterOnServer("bob@mail.example", "secret1");
 				game.Ask("competition.php?action=submitcompetition&degreeindex=0&userid=bob@mail.example&besttime=1");
 				game.RegisterOnServerAndLogOn("tom@mail.example", "secret1");
-				Play(game, WordAnswer);
+				Assert.Contains("competitionResultPanel/descriptionText \"本次比赛排名2，击败了全国50%的玩家！\"", Play(game, WordAnswer));
 				string ranking = game.Do("call CompetitionResult.OnRankingClick");
 				Assert.Contains("competitionRankingItemImage(Clone)/userText \"bob@mail.example\"", ranking);
 				Assert.Contains("competitionRankingItemImage(Clone)#2/userText \"tom@mail.example\"", ranking);

@@ -52,6 +52,29 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void OralBookOpensBeforeAnyDegreeWasChosen()
+		{
+			using (TestGame game = new TestGame("newWordsSelectPanel/oralButton ModeButton.option OralNewWords")) {
+				game.Do("call Welcome.OnNewWordsClick");
+				Assert.Contains("newWordsAddPanel/headerText \"添加口语生句\"", game.Do("click newWordsSelectPanel/oralButton"));
+			}
+		}
+
+		[Fact]
+		public void TipInTheBookGameGivesTheHintForItsCost()
+		{
+			using (TestGame game = AddPanel()) {
+				game.Do("click " + Option);
+				game.Do("call NewWordsAdd.OnNewWordGameClick");
+				game.Do("click \"1\"");
+				game.Do("call Game.OnTipClick");
+				Assert.Contains("gamePanel/translationText \"翻译：", game.Do("call Tip.OnConfirmClick"));
+				game.Do("wait 2");
+				Assert.Equal(1950, PlayerPrefs.GetInt("Score"));
+			}
+		}
+
+		[Fact]
 		public void BookListsTheAddedWordsAndDeletesOne()
 		{
 			using (TestGame game = AddPanel()) {
@@ -192,6 +215,49 @@ namespace Game.Tests
 				Assert.DoesNotContain("wordItemButton(Clone)#4", list);
 				game.Do("call WordItem.OnNewWordAddClick");
 				Assert.Equal(new[] { "apple" }, game.host.gameManager.newWords[0]);
+			}
+		}
+
+		[Fact]
+		public void JokeNoteRowsShowTheirNotesAndOpenInTheNotePanel()
+		{
+			const string Joke = "readingLevelChoosePanel/levelChooseImage/levelButton(Clone)";
+			const string Row = "notesPanel/novelItemImage/noteWordOptionButton(Clone)";
+			using (TestGame game = new TestGame("noteSelectPanel/jokeButton ModeButton.option JokeNote")) {
+				game.Do("call Welcome.OnReadingClick");
+				game.Do("call ReadingSelect.OnJokeClick");
+				foreach (string joke in new[] { Joke, Joke + "#2" }) {
+					game.Do("click " + joke);
+					game.Do("call Reading.OnNoteClick");
+					game.Do("type readingPanel/noteInputField 好笑");
+					game.Do("call Reading.OnNoteInputFieldEndEdit");
+					game.Do("call Reading.OnReturnClick");
+					game.Do("call Reading.OnReturnClick");
+				}
+				game.Do("call ReadingLevelChoose.OnReturnClick");
+				game.Do("call ReadingSelect.OnReturnClick");
+				game.Do("call Welcome.OnNoteClick");
+				game.Do("click noteSelectPanel/jokeButton");
+				Assert.Contains("笑话 1</size>\n<size=48><color=#ee4577ff>笔记：好笑<", game.host.Find(Row + "/wordText").GetComponent<UnityEngine.UI.Text>().text);
+				Assert.Contains("notePanel/noteText \"好笑\"", game.Do("click " + Row + "#2"));
+				game.Do("type notePanel/noteInputField 很好笑");
+				game.Do("call Note.OnNoteInputFieldEndEdit");
+				game.Do("call Note.OnReturnClick");
+				Assert.Equal("好笑\n很好笑", PlayerPrefs.GetString("JokeNote2"));
+				Assert.Contains("笔记：好笑\n很好笑<", game.host.Find(Row + "#2/wordText").GetComponent<UnityEngine.UI.Text>().text);
+				game.Do("click " + Row);
+				game.Do("call Note.OnNoteEditClick");
+				game.Do("type notePanel/noteInputField \"\"");
+				game.Do("call Note.OnNoteInputFieldEndEdit");
+				game.Do("call Note.OnReturnClick");
+				game.Do("call Notes.OnReturnClick");
+				Assert.DoesNotContain(Row + "#2", game.Do("click noteSelectPanel/jokeButton"));
+				game.Do("call Notes.OnReturnClick");
+				game.Do("call NoteSelect.OnReturnClick");
+				game.Do("call Welcome.OnReadingClick");
+				game.Do("call ReadingSelect.OnJokeClick");
+				game.Do("click " + Joke + "#2");
+				Assert.Contains("readingPanel/noteText \"好笑\\n很好笑\"", game.Do("call Reading.OnNoteClick"));
 			}
 		}
 	}
