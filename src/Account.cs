@@ -99,7 +99,7 @@ public class Account : MonoBehaviour
             returnButton.SetActive(false);
         } else
         {
-            registerButton.SetActive(true);
+            returnButton.SetActive(true);
         }
 
         if (this.isLogon)
@@ -302,12 +302,6 @@ public class Account : MonoBehaviour
         string oldUserId = PlayerPrefs.GetString("UserId");
         string deviceId = Common.GetDeviceId();
         int client = Common.GetClient();
-
-        if (Common.IsGuestUser(oldUserId))
-        {
-            string deleteGuestUserIdUrl = Common.DeleteGuestUserId(oldUserId);
-            this.gameManager.GetComponent<Network>().GetFromWWW(deleteGuestUserIdUrl, null);
-        }
 
         email = Common.IsEmailUser(userId) ? userId : string.Empty;
         phone = Common.IsPhoneUser(userId) ? userId : string.Empty;
@@ -513,6 +507,13 @@ public class Account : MonoBehaviour
 
         if (w == userId)
         {
+            string oldUserId = PlayerPrefs.GetString("UserId");
+            if (Common.IsGuestUser(oldUserId))
+            {
+                string deleteGuestUserIdUrl = Common.DeleteGuestUserId(oldUserId);
+                this.gameManager.GetComponent<Network>().GetFromWWW(deleteGuestUserIdUrl, null);
+            }
+
             PlayerPrefs.SetString("UserId", this.userId);
             PlayerPrefs.SetString("Password", this.password);
             PlayerPrefs.SetString("Email", this.email);
