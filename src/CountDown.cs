@@ -58,7 +58,7 @@ public class CountDown : MonoBehaviour
 		}
 	
 		/// <summary>
-		/// Stores the segment that just ended; Update keeps running because countDown is left true.
+		/// Stores the segment that just ended and stops Update until the count is resumed.
 		/// </summary>
 		public void PauseCountDown ()
 		{
@@ -67,6 +67,13 @@ public class CountDown : MonoBehaviour
 				this.span = currentTime - this.startTime;
 
 				this.spans.Add (this.span);
+
+				this.span = TimeSpan.Zero;
+				for (int i = 0; i < this.spans.Count; i++) {
+						this.span += this.spans [i];
+				}
+
+				this.countDown = false;
 		
 				if (gameManager.competitionType == "Symbol") {
 						this.gameManager.symbolCompetitionPanel.GetComponent<SymbolCompetition> ().HideOptionButtons ();
