@@ -484,6 +484,8 @@ public class Course : MonoBehaviour {
 		recordPlayButton.SetActive(false);
 		isNoteEdited = false;
 		isNoteInEdit = false;
+		countInNote = 0;
+		ClearWordItems();
 		InitContainers();
 		InitWordContainers();
 		InitWordsCurrentCourse();
@@ -1886,6 +1888,7 @@ public class Course : MonoBehaviour {
 		if (courseIndex == 0) {
 			return;
 		}
+		SyncNewSentences();
 		courseIndex--;
 		InitParams();
 		SetTexts();
@@ -1920,6 +1923,7 @@ public class Course : MonoBehaviour {
 		if (courseIndex == courses.Length - 1) {
 			return;
 		}
+		SyncNewSentences();
 		courseIndex++;
 		InitParams();
 		SetTexts();
@@ -2068,6 +2072,9 @@ public class Course : MonoBehaviour {
 		Common.PlaySoundAudio("button_click");
 		// currentHeightlightIndex stays -1 until the first highlight update. Until then it is not
 		// a valid sentence index.
+		if (currentHeightlightIndex < 0 || currentHeightlightIndex >= positions.Count - 1) {
+			return;
+		}
 		string sentence = GetSentence(currentHeightlightIndex);
 		Regex regex = new Regex("[a-zA-Z]+");
 		if (!regex.IsMatch(sentence)) {
