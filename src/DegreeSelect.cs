@@ -411,6 +411,9 @@ public class DegreeSelect : MonoBehaviour
         // objects are reused.
         if (gameManager.scene == "Reading")
         {
+            Common.ResetAlpha(juniorButton, 1f);
+            Common.ResetTextAlpha(juniorButton.GetComponentInChildren<Text>(), 1f);
+
             Common.ResetAlpha(TOEICButton, 0.5f);
             Common.ResetTextAlpha(TOEICButton.GetComponentInChildren<Text>(), 0.5f);
         }
@@ -483,6 +486,9 @@ public class DegreeSelect : MonoBehaviour
         }
         if (gameManager.scene == "Reading")
         {
+            Common.ResetAlpha(juniorButton, 1f);
+            Common.ResetTextAlpha(juniorButton.GetComponentInChildren<Text>(), 1f);
+
             Common.ResetAlpha(TOEICButton, 0.5f);
             Common.ResetTextAlpha(TOEICButton.GetComponentInChildren<Text>(), 0.5f);
         }
