@@ -20,6 +20,7 @@ public class FindPassword : MonoBehaviour {
 
     public string displayFrom;
     public string emailValidationCode = string.Empty;
+    private string emailValidationAddress = string.Empty;
     public string phone;
     public string email;
     public string method;
@@ -135,6 +136,7 @@ public class FindPassword : MonoBehaviour {
 
             var emailAddValidationUrl = Common.GetEmailValidationUrl(email);
             gameManager.GetComponent<Network>().GetFromWWW(emailAddValidationUrl, CallbackEmailValidation);
+            emailValidationAddress = email;
 
             string message2 = "验证码已发送。";
             Common.ShowMessage(gameManager.messageText, message2, Color.blue, 50, 3);
@@ -208,7 +210,7 @@ public class FindPassword : MonoBehaviour {
                 return;
             }
 
-            if(input != emailValidationCode) {
+            if(input != emailValidationCode || email != emailValidationAddress) {
                 CallbackVerifyFailed();
             } else {
                 CallbackVerifySuccess();
