@@ -400,6 +400,7 @@ public class GrammarDetail : MonoBehaviour {
         sectionIndex = part.ToString() + "." + sectionNumber.ToString();
 
         SetTexts();
+        SetNoteText();
         SetDetailText();
         Common.ResetScrollPosition(detailScrollView);
     }
@@ -418,6 +419,7 @@ public class GrammarDetail : MonoBehaviour {
         sectionIndex = part.ToString() + "." + sectionNumber.ToString();
 
         SetTexts ();
+        SetNoteText ();
         SetDetailText ();
         Common.ResetScrollPosition (detailScrollView);
     }

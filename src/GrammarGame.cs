@@ -368,6 +368,7 @@ public class GrammarGame : MonoBehaviour
 	public void EnterLevel()
 	{
 		this.SetTexts();
+		this.SetNoteText();
 		this.InitCurrentContainers();
 		this.SetQuestionText();
 		Common.ResetScrollPosition(this.questionScrollView);
@@ -554,11 +555,15 @@ public class GrammarGame : MonoBehaviour
 				// The level counter advances before the save. SavePassedMaxLevel therefore stores
 				// the next level; after the last question it stores questions.Count + 1, which
 				// marks the part as complete.
+				bool firstPass = this.FirstAccessLevel();
 				currentLevel += 1;
 				SavePassedMaxLevel();
 				ClearAnswerOptionButtons();
 				PlayNextButtonInAnimation();
-				PlayMedalAnimation();
+				if (firstPass)
+				{
+					PlayMedalAnimation();
+				}
 			});
 		});
 	}

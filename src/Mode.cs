@@ -525,6 +525,10 @@ public abstract class Mode : MonoBehaviour
 		return false;
 	}
 
+	// Taken just before currentLevel advances, so that PlayMedalAnimation sees whether the level
+	// passed was the furthest one reached, not a replay of the one before it.
+	public bool isFirstPass;
+
 	public virtual void PlayOptionWordAudio(float duration){
 	}
 

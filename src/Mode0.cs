@@ -1298,6 +1298,7 @@ public class Mode0 : Mode, IEventHandler
 				// pass panel appears. EnterNextLevel relies on currentLevel already pointing at
 				// the next level.
 				if (GetRemainCount() == 0){		
+					isFirstPass = FirstAccessLevel();
 					currentLevel++;
                     SavePassedMaxLevel();
                     if (fastMode == 1)
@@ -1493,7 +1494,7 @@ public class Mode0 : Mode, IEventHandler
 	}
     public override void PlayMedalAnimation()
     {
-        if (!this.FirstAccessLevel())
+        if (!this.isFirstPass)
         {
             return;
         }

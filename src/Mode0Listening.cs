@@ -788,6 +788,7 @@ public class Mode0Listening : Mode, IEventHandler
 						EnterWord(2, 1.0f);
 					} else {
                         // Next Level
+                        isFirstPass = FirstAccessLevel();
                         currentLevel++;
 						SavePassedMaxLevel();
                         if (fastMode == 1) {
@@ -1054,7 +1055,7 @@ public class Mode0Listening : Mode, IEventHandler
 
 	public override void PlayMedalAnimation()
 	{
-		if (!FirstAccessLevel()) {
+		if (!isFirstPass) {
 			return;
 		}
 		// Medals are given at half and all of the frequent levels, and at half and all of the

@@ -1044,6 +1044,7 @@ public class Mode0Phrase : Mode,IEventHandler
                 }
                 else
                 {
+                    isFirstPass = FirstAccessLevel();
                     currentLevel++;
                     SavePassedMaxLevel();
                     if (fastMode == 1)
@@ -1267,7 +1268,7 @@ public class Mode0Phrase : Mode,IEventHandler
     }
     public override void PlayMedalAnimation()
     {
-        if(!FirstAccessLevel())
+        if(!isFirstPass)
         {
             return;
         }

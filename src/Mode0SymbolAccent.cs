@@ -1113,6 +1113,7 @@ public class Mode0SymbolAccent : Mode, IEventHandler {
                     else {
                         // The level is incremented before SavePassedMaxLevel, so the saved maximum
                         // is the level the player is about to enter.
+                        this.isFirstPass = this.FirstAccessLevel();
                         this.currentLevel++;
                         SavePassedMaxLevel();
                         PlayPassPanelInAnimation();
@@ -1456,7 +1457,7 @@ public class Mode0SymbolAccent : Mode, IEventHandler {
     /// </summary>
     public override void PlayMedalAnimation() {
         // 第一次到此关卡时出现一次
-        if (!FirstAccessLevel()) { return; }
+        if (!isFirstPass) { return; }
 
         if (currentLevel == this.countFrequentLevel / 2 + 1  ||
             currentLevel == this.countFrequentLevel + 1      || 

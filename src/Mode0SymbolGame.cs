@@ -1172,6 +1172,7 @@ public class Mode0SymbolGame : Mode, IEventHandler
 
                 // SavePassedMaxLevel is called both before and after the increment so the stored
                 // max moves to the next level once the last word is done.
+                isFirstPass = FirstAccessLevel();
                 currentLevel++;
                 SavePassedMaxLevel();
                 currentIndex = 0;
@@ -1291,7 +1292,7 @@ public class Mode0SymbolGame : Mode, IEventHandler
 
     public override void PlayMedalAnimation()
     {
-        if (!FirstAccessLevel())
+        if (!isFirstPass)
             return;
 
         // Integer division: with countFrequentLevel 9 and countLevel 30, medals come on reaching
