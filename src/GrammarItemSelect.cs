@@ -240,7 +240,7 @@ public class GrammarItemSelect : MonoBehaviour
 
         for (int i = 0; i < this.buttons.Count; i++)
         {
-            this.buttons[i].GetComponent<SymbolOptionItemButton>().SetLockImage();
+            this.buttons[i].SendMessage("SetLockImage", SendMessageOptions.DontRequireReceiver);
         }
     }
 

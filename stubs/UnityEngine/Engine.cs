@@ -134,7 +134,7 @@ namespace UnityEngine {
 			return methods[(type, name + args.Length)] = m;
 		}
 
-		static void Send(MonoBehaviour mb, string message, params object[] args) {
+		internal static void Send(MonoBehaviour mb, string message, params object[] args) {
 			var m = Method(mb.GetType(), message, args.Select(a => a.GetType()).ToArray());
 			if (m != null) Call(mb, m, args);
 		}

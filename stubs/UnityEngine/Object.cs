@@ -90,7 +90,13 @@ namespace UnityEngine {
 			Scene.Collect(this, includeInactive, list);
 			return list.ToArray();
 		}
+		// a receiver that is missing is skipped, as with DontRequireReceiver
+		public void SendMessage(string methodName, SendMessageOptions options) {
+			foreach (var mb in GetComponents<MonoBehaviour>()) Engine.Send(mb, methodName);
+		}
 	}
+
+	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 
 	public class Component : Object {
 		[NonSerialized] internal GameObject go;
