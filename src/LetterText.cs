@@ -78,10 +78,11 @@ public class LetterText : MonoBehaviour
         {
             // 不用变小再变大
             rectTransform.localScale = maxScale;
-            // This move is not inserted into the sequence, so the sequence stays empty and its
-            // completion and callback do not wait for the fall.
+            // This move is inserted into the sequence, so its completion and callback wait for
+            // the fall.
             var tweenerText5 = rectTransform.DOMoveY(targetY1, duration1)
                 .SetEase(Ease.OutCubic);
+            sequence.Insert(0f, tweenerText5);
         }
 
         sequence.OnComplete(() =>
