@@ -208,15 +208,15 @@ public class Mode0ListeningGradeNewWords : Mode0ListeningGrade {
     }
 
     /// <summary>
-    /// Same as the base build but without trimming and without choosing new words here; an
-    /// untrimmed trailing separator or newline leaves an entry lacking '$', which throws.
+    /// Same as the base build but without choosing new words here; only the grade file is
+    /// trimmed, and its empty entries are skipped.
     /// </summary>
     public override void InitWordContainers() {
         string num = Common.GetDegreeName(gameManager.modeIndex) + textbook + grade + term;
         string prodListeningGrade = Resources.Load<TextAsset>("GradeListenings/" + "ProdListening" + num).text;
 
         Dictionary<string, string> dictWordLevel = new Dictionary<string, string>();
-        string[] strArr = prodListeningGrade.Split('#');
+        string[] strArr = prodListeningGrade.Trim().Split(new char[] { '#' }, StringSplitOptions.RemoveEmptyEntries);
         string[] strArr1;
         for (int i = 0; i < strArr.Length; i++) {
             strArr1 = strArr[i].Split('$');
