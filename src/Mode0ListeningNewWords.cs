@@ -95,8 +95,8 @@ public class Mode0ListeningNewWords : Mode0Listening {
         ClearNewWordsContainer();
         if (newWords.Count == 0) { return; }
         for (int i = 0; i < newWords.Count; i++) {
-            // Add throws if a word appears twice in newWords.
-            dictNewWordsRemain.Add(newWords[i], true);
+            // A word that appears twice in newWords is counted once.
+            dictNewWordsRemain[newWords[i]] = true;
         }
 
         string word;
