@@ -91,8 +91,8 @@ public class Mode0NewWords : Mode0 {
         ClearNewWordsContainer();
 
         for (int i = 0; i < newWords.Count; i++) {
-            // Add throws if newWords holds a duplicate.
-            dictNewWordsRemain.Add(newWords[i], true);
+            // A word repeated in newWords is stored once.
+            dictNewWordsRemain[newWords[i]] = true;
         }
 
         newWords1.Clear();
