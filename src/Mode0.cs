@@ -1800,6 +1800,10 @@ public class Mode0 : Mode, IEventHandler
         // and no score is deducted.
         try
         {
+            if (!isButtonClickValid || !gameManager.gamePanel.GetComponent<Game>().IsClickValid())
+            {
+                return;
+            }
             wordTipped = true;
             this.MarkTipButton();
         }

@@ -1353,6 +1353,9 @@ public class Mode0Listening : Mode, IEventHandler
 	{
 		gameManager.listeningPanel.GetComponent<Listening>().descriptionText.GetComponent<Description>().FadeOut();
         try {
+            if (!isButtonClickValid || !gameManager.listeningPanel.GetComponent<Listening>().IsClickValid()) {
+                return;
+            }
             wordTipped = true;
             MarkTipButton();
         } catch (System.Exception) {

@@ -1427,6 +1427,10 @@ public class Mode0Phrase : Mode,IEventHandler
         gameManager.phrasePanel.GetComponent<Phrase>().descriptionText.GetComponent<Description>().FadeOut();
         try
         {
+            if (!isButtonClickValid || !gameManager.phrasePanel.GetComponent<Phrase>().IsClickValid())
+            {
+                return;
+            }
             wordTipped = true;
             MarkTipButton();
         }

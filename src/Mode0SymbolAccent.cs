@@ -1767,6 +1767,7 @@ public class Mode0SymbolAccent : Mode, IEventHandler {
 
         gameManager.symbolAccentPanel.GetComponent<SymbolAccent>().descriptionText.GetComponent<Description>().FadeOut();
         try {
+            if (!isButtonClickValid || !gameManager.symbolAccentPanel.GetComponent<SymbolAccent>().IsClickValid()) { return; }
             this.wordTipped = true;
             MarkTipButton();
         } catch (Exception) {

@@ -1600,6 +1600,10 @@ public class Mode0SymbolGame : Mode, IEventHandler
         // word is finished; the exception skips the cost animation so no points are taken.
         try
         {
+            if (!isButtonClickValid || !IsClickValid())
+            {
+                return;
+            }
             wordTipped = true;
             MarkTipButton();
         }
