@@ -111,8 +111,8 @@ public class Mode0PhraseNewWords : Mode0Phrase {
         ClearNewWordsContainer();
 
         for (int i = 0; i < newWords.Count; i++) {
-            // Add throws on a repeated key, so this loop needs newWords to hold no duplicates.
-            dictNewWordsRemain.Add(newWords[i], true);
+            // Assigning by key lets a word saved more than once appear only once here.
+            dictNewWordsRemain[newWords[i]] = true;
         }
 
         string newWord;
