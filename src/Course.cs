@@ -278,6 +278,7 @@ public class Course : MonoBehaviour {
 			} else if (wordNames.Contains(wordInCourse.ToLower()) && !wordsCurrentCourse.Contains(wordInCourse.ToLower())) {
 				wordsCurrentCourse.Add(wordInCourse.ToLower());
 			} else {
+				originWord = string.Empty;
 				if (dictOriginWords.ContainsKey(wordInCourse)) {
 					originWord = dictOriginWords[wordInCourse];
 				} else if (dictOriginWords.ContainsKey(wordInCourse.ToLower())) {

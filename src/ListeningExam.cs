@@ -282,6 +282,7 @@ public class ListeningExam : MonoBehaviour
                 wordsCurrentCourse.Add(w.ToLower());
             else
             {
+                value = string.Empty;
                 if (dictOriginWords.ContainsKey(w))
                     value = dictOriginWords[w];
                 else if (dictOriginWords.ContainsKey(w.ToLower()))

@@ -421,8 +421,9 @@ public class Mode0Reading : Mode {
                 continue;
             }
 
-            // origin is not reset inside the loop, so a token with no mapping can reuse the origin
+            // origin is reset for each token, so a token with no mapping cannot reuse the origin
             // of an earlier token.
+            origin = string.Empty;
             if (dictOriginWords.ContainsKey(match)) {
                 origin = dictOriginWords[match];
             }
@@ -476,6 +477,7 @@ public class Mode0Reading : Mode {
 
             // Unlike the level list, this checks the lower-case key only when the exact key is
             // missing.
+            origin = string.Empty;
             if (dictOriginWords.ContainsKey(match)) {
                 origin = dictOriginWords[match];
             }else if (dictOriginWords.ContainsKey(match.ToLower())) {
