@@ -99,8 +99,8 @@ public class Mode0Symbol : Mode
 
     public override void SaveNewWords()
     {
-        Common.GetNewWordsString(newWords);
-        PlayerPrefs.SetString(GetKey(), sb.ToString());
+        string strNewWords = Common.GetNewWordsString(newWords);
+        PlayerPrefs.SetString(GetKey(), strNewWords);
     }
 
     public override string GetKey()
