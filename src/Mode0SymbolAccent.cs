@@ -189,11 +189,11 @@ public class Mode0SymbolAccent : Mode, IEventHandler {
             string[] componentsOfSymbols = arrStrSymbols[i].Split('$');
 
             word = componentsOfSymbols[indexOfWord];
-            // The level column of the word record is overwritten with the value taken from the
-            // symbol resource. Every later read of indexOfLevel sees that value, not the one from
-            // the word resource.
+            // The transcription column of the word record is overwritten with the value taken from
+            // the symbol resource. Every later read of Common.indexOfPhonogram sees that value, not
+            // the one from the word resource.
             if (dictSymbols.ContainsKey(componentsOfSymbols[indexOfWord])) {
-                componentsOfSymbols[indexOfLevel] = dictSymbols[word];
+                componentsOfSymbols[Common.indexOfPhonogram] = dictSymbols[word];
                 words.Add(componentsOfSymbols);
             }
         }

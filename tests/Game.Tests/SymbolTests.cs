@@ -111,7 +111,7 @@ namespace Game.Tests
 				Open(game, "symbolAccentButton");
 				game.Do("click degreeSelectPanel/JuniorButton");
 				Assert.Contains("symbolAccentPanel/levelText \"初中重音-1\"", game.Do("click \"1\""));
-				Assert.Contains("wordPassPanel/passWordsTitleText \"本关记忆2个初中单词的重音\"", game.PassSymbolLevel());
+				Assert.Contains("wordPassPanel/passWordsTitleText \"本关记忆1个初中单词的重音\"", game.PassSymbolLevel());
 				Assert.Equal(2, PlayerPrefs.GetInt("SymbolAccentMaxLevel600"));
 				Assert.Contains("levelButton(Clone)#2 [button] \"2\"", game.Do("key Escape"));
 				Assert.True(PlayerPrefs.GetInt("Score") > 2000);
@@ -151,9 +151,9 @@ namespace Game.Tests
 				string wrong = Wrong(game, "optionButton(Clone)");
 				string output = game.Do("click \"" + wrong + "\"");
 				Assert.Contains("+ symbolAccentPanel/shakePhonogramText \"英音：\\n", output);
-				Assert.DoesNotContain("剩余：1", output);
+				Assert.DoesNotContain("剩余：0", output);
 				Assert.Equal(2000, PlayerPrefs.GetInt("Score"));
-				Assert.Contains("+ symbolAccentPanel/remainText \"剩余：1\"", game.Do("click \"" + game.RightSymbolAnswer() + "\""));
+				Assert.Contains("+ symbolAccentPanel/remainText \"剩余：0\"", game.Do("click \"" + game.RightSymbolAnswer() + "\""));
 			}
 		}
 	}
