@@ -284,12 +284,12 @@ public class Mode0SymbolGame : Mode, IEventHandler
         randomSymbols.AddRange(symbolsLength2);
         randomSymbols.AddRange(singleSymbols);
 
-        // Loops until exactly countRow * countCol (10) symbols exist. If the level's own picks
-        // already exceed 10 the equality is never met and this never ends; if fewer distinct
-        // candidates remain than slots needed it also never ends.
+        // Loops until at least countRow * countCol (10) symbols exist. If the level's own picks
+        // already reach 10 no filler is added; if fewer distinct candidates remain than slots
+        // needed it never ends.
         while (true)
         {
-            if (allSymbolsCurrentLevel.Count == countRow * countCol)
+            if (allSymbolsCurrentLevel.Count >= countRow * countCol)
                 break;
             // Random.Range with int bounds excludes the upper bound, so passing Count - 1 means
             // the last entry of randomSymbols is never picked as filler. With 4 extra single

@@ -425,13 +425,13 @@ public class SymbolCompetition : MonoBehaviour
 		symbols.AddRange(symbolsLength2);
 		symbols.AddRange(singleSymbols);
 
-		// Pads the pool with distinct decoys until it exactly fills the countCol × countRow grid.
+		// Pads the pool with distinct decoys until it fills the countCol × countRow grid.
 		// A decoy is rejected if it or its equivalent is already present. The loop only stops when
 		// the grid is full, so the pool must hold enough distinct symbols. If the answers alone
-		// already exceed the grid size, the count never equals it.
+		// already fill the grid, no decoy is added.
 		while (true)
 		{
-			if (allSymbolsCurrentLevel.Count == countCol * countRow)
+			if (allSymbolsCurrentLevel.Count >= countCol * countRow)
 				break;
 			int index = UnityEngine.Random.Range(0, symbols.Count - 1);
 			string symbol = symbols[index];
