@@ -53,8 +53,9 @@ public class MusicItemToggle : MonoBehaviour {
 		}
 		else {
 			// Resets every row's icon to play before this row switches to stop. Those rows'
-			// isPlaying flags are left as they were.
+			// isPlaying flags are cleared as well.
 			for (int i = 0; i < musicItemToggles.Length; i++) {
+				musicItemToggles [i].GetComponent<MusicItemToggle> ().isPlaying = false;
 				musicItemToggles [i].GetComponent<MusicItemToggle> ().playMusicButton.GetComponentInChildren<Image> ().sprite = Resources.Load ("playmusic", typeof(Sprite)) as Sprite;
 			}
 			isPlaying = true;
