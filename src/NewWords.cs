@@ -548,7 +548,7 @@ public class NewWords : MonoBehaviour {
 		int counts = Common.IsVIP() ? Common.countMyWordsItems : 20;
 		int i;
 		for (i = start; i < start + counts ; i++) {
-			if (i > newWords.Count - 1) {
+			if (i > formattedNewWords.Count - 1) {
 				break;
 			}
 			index ++;
@@ -625,7 +625,7 @@ public class NewWords : MonoBehaviour {
 		int counts = Common.IsVIP() ? Common.countMyWordsItems : 20;
 		int i;
 		for (i = start; i < start + counts ; i++) {
-			if (i > newWordsSymbol.Count - 1) {
+			if (i > formattedNewSymbolWords.Count - 1) {
 				break;
 			}
 			index ++;
@@ -695,7 +695,7 @@ public class NewWords : MonoBehaviour {
 		int counts = Common.IsVIP() ? Common.countMyWordsItems : 20;
 		int i;
 		for (i = start; i < start + counts ; i++) {
-			if (i > newWordsListening.Count - 1) {
+			if (i > formattedNewListeningWords.Count - 1) {
 				break;
 			}
 			index ++;
@@ -767,7 +767,7 @@ public class NewWords : MonoBehaviour {
 		int counts = Common.IsVIP() ? Common.countMyWordsItems : 20;
 		int i;
 		for (i = start; i < start + counts ; i++) {
-			if (i > newWordsPhrase.Count - 1) {
+			if (i > formattedNewPhrases.Count - 1) {
 				break;
 			}
 			index ++;
@@ -835,7 +835,7 @@ public class NewWords : MonoBehaviour {
 		int counts = Common.IsVIP() ? Common.countMyWordsItems : 20;
 		int i;
 		for (i = start; i < start + counts ; i++) {
-			if (i > newWordsOral.Count - 1) {
+			if (i > formattedNewOrals.Count - 1) {
 				break;
 			}
 			index ++;
@@ -899,7 +899,7 @@ public class NewWords : MonoBehaviour {
 		SetNewWordsCountText();
 	}
 	/// <summary>
-	/// Loads the next page. The early return compares only the word-type counts. Non-VIP users get
+	/// Loads the next page once the selected list has rows left to show. Non-VIP users get
 	/// the upgrade prompt instead of a second page.
 	/// </summary>
 	void OnMoreButtonClick(GameObject go) {
@@ -907,7 +907,9 @@ public class NewWords : MonoBehaviour {
 			return;
 		}
 		gameManager.GetComponent<Network>().SubmitClickStatToServer("NewWords_More");
-		if (newWordItems.Count == formattedNewWords.Count) {
+		List<string> formattedItems = newWordsSelect == "Symbol" ? formattedNewSymbolWords : newWordsSelect == "Listening" ? formattedNewListeningWords
+			: newWordsSelect == "Phrase" ? formattedNewPhrases : newWordsSelect == "Oral" ? formattedNewOrals : formattedNewWords;
+		if (GetNewOptionButtons(newWordsSelect).Count == formattedItems.Count) {
 			return;
 		}
 		if (!Common.IsVIP()) {
@@ -955,7 +957,8 @@ public class NewWords : MonoBehaviour {
 	/// items gives about 0.5. Index 0 gives just under 1.
 	/// </summary>
 	public void SetScrollPosition(int index) {
-		float pos = 1 - 0.000001F - index / (float)newWordItems.Count;
+		int itemsCount = GetNewOptionButtons(newWordsSelect).Count;
+		float pos = 1 - 0.000001F - (itemsCount == 0 ? 0 : index / (float)itemsCount);
 		scrollView.GetComponent<ScrollRect>().verticalScrollbar.value = pos;
 	}
 
