@@ -284,8 +284,8 @@ public class NewWordsLevelChoose : MonoBehaviour {
 
 		public void OnMoreLevelsButtonClick(GameObject go) {
 				int startLevel = levelButtons.Count;
-				// A later page may run up to 1500 levels, not mode.countLevel.
-				InstatiateLevelButtons(startLevel, countLevelOnInit, 1500, true);
+				// A later page runs up to mode.countLevel.
+				InstatiateLevelButtons(startLevel, countLevelOnInit, mode.countLevel, true);
 				SetLevelChooseScrollPosition(startLevel);
 		}
 
