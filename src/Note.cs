@@ -142,8 +142,9 @@ public class Note : MonoBehaviour
         if (noteType == "Reading")
         {
             // The header line with the passage number is dropped and newlines are flattened to
-            // spaces. Substring(0, 160) needs at least 160 characters left after that.
-            this.wordButton.GetComponentInChildren<Text>().text = option.Substring(option.IndexOf('\n')).Trim().Replace("\n", " ").Substring(0, 160) + "......";
+            // spaces. At most the first 160 characters are shown after that.
+            string passage = option.Substring(option.IndexOf('\n')).Trim().Replace("\n", " ");
+            this.wordButton.GetComponentInChildren<Text>().text = passage.Substring(0, Math.Min(160, passage.Length)) + "......";
             Common.SetFontSizeByPixel(this.wordButton, 42);
             this.wordDictButton.SetActive(false);
         }
