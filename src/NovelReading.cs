@@ -1406,6 +1406,7 @@ public class NovelReading : MonoBehaviour
         if (currentSectionIndex >= paragraphIndexesSectionsStart.Count - 1)
         {
             currentChapterIndex++;
+            ClearWordItems();
             EnterChapter();
             return;
         }
@@ -1434,6 +1435,7 @@ public class NovelReading : MonoBehaviour
         if (currentSectionIndex == 1)
         {
             currentChapterIndex--;
+            ClearWordItems();
             EnterChapterBackward();
             return;
         }
