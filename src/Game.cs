@@ -337,14 +337,19 @@ public class Game : MonoBehaviour
         return levelText;
     }
 
+    private Tweener coinTweener;
+
     public void PlayCoinAnimation()
     {
         Common.SetControlSize(coinImage,Screen.width/18.0f);
         coinImage.SetActive(true);
         const float ROTATE_NUM = 360;
         // One full turn per animation duration with linear ease and -1 loops, so the coin spins
-        // until its tween is killed.
-        coinImage.GetComponent<RectTransform>().DORotate(new Vector3(0 , ROTATE_NUM), Common.durationGameControlsInAnimation,RotateMode.LocalAxisAdd).SetEase(Ease.Linear).SetLoops(-1);
+        // until its tween is killed; the next call kills the one before.
+        if (coinTweener != null) {
+            coinTweener.Kill();
+        }
+        coinTweener = coinImage.GetComponent<RectTransform>().DORotate(new Vector3(0 , ROTATE_NUM), Common.durationGameControlsInAnimation,RotateMode.LocalAxisAdd).SetEase(Ease.Linear).SetLoops(-1);
     }
 
     public void PlayOperationButtonsInAnimation()

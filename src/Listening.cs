@@ -344,12 +344,17 @@ public class Listening : MonoBehaviour {
         return levelTextString;
     }
 
+    private Tweener coinTweener;
+
     public void PlayCoinAnimation()
     {
         coinImage.SetActive(true);
         Common.SetControlSize(coinImage, Screen.width / 18.0f);
-        // SetLoops(-1) spins the coin forever around Y; nothing in this class stops it.
-        coinImage.GetComponent<RectTransform>()
+        // SetLoops(-1) spins the coin forever around Y, until the next call kills it.
+        if (coinTweener != null) {
+            coinTweener.Kill();
+        }
+        coinTweener = coinImage.GetComponent<RectTransform>()
             .DORotate(new Vector3(0f, 360f, 0f), Common.durationGameControlsInAnimation, RotateMode.LocalAxisAdd)
             .SetEase(Ease.Linear)
             .SetLoops(-1);

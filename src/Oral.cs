@@ -63,6 +63,7 @@ public class Oral : MonoBehaviour
 	public bool moreOut;
 	public bool isShowing;
 	private string display = "Oral";
+	private Tweener coinTweener;
 
 	public Regex regex1 = new Regex(@"\b[a-z]+-?[a-z]+\b");
 	public Regex regex2 = new Regex(@"\b[a-zA-Z]+\b");
@@ -422,7 +423,10 @@ public class Oral : MonoBehaviour
 	{
 		coinImage.SetActive(true);
 		Common.SetControlSize(coinImage, Screen.width / 18f);
-		coinImage.GetComponent<RectTransform>().DORotate(new Vector3(0, 360, 0), Common.durationGameControlsInAnimation, RotateMode.LocalAxisAdd)
+		if (coinTweener != null) {
+			coinTweener.Kill();
+		}
+		coinTweener = coinImage.GetComponent<RectTransform>().DORotate(new Vector3(0, 360, 0), Common.durationGameControlsInAnimation, RotateMode.LocalAxisAdd)
 			.SetEase(Ease.Linear).SetLoops(-1);
 	}
 
@@ -940,6 +944,9 @@ public class Oral : MonoBehaviour
 		// wordIndex advancing through optionWordsCurrentIndex.
 		string english = englishString;
 		int index = english.IndexOf(black);
+		if (index < 0) {
+			return english;
+		}
 		english = english.Remove(index, black.Length);
 
 		if (correct) {
@@ -1099,11 +1106,14 @@ public class Oral : MonoBehaviour
 				// The level is only increased after the last sentence; the pass panel and
 				// EnterNextLevel then see the new level number.
 				currentLevel++;
+				bool isNewMaxLevel = currentLevel > GetSavedPassedMaxLevel();
 				SavePassedMaxLevel();
 
 				currentIndex = 0;
 				// A fresh level starts at sentence 0, so the saved max index is reset with it.
-				PlayerPrefs.SetInt("OralMaxIndex", 0);
+				if (isNewMaxLevel) {
+					PlayerPrefs.SetInt("OralMaxIndex", 0);
+				}
 
 				UpdateRemainTextOnLevelEnd();
 

@@ -711,9 +711,12 @@ public class OralCompetition : MonoBehaviour
     private string GetEnglishStringOnClick(string selectedWord, bool correct)
     {
         string englishString = this.englishString;
-        // Assumes a blank is still present; a click after every blank is filled would make IndexOf
-        // return -1 and Remove throw, which the wordIndex check in OnButtonClick prevents.
+        // A word with no blank made for it, e.g. one followed by a colon, leaves the text as it is.
         int index = englishString.IndexOf(black);
+        if (index < 0)
+        {
+            return englishString;
+        }
         englishString = englishString.Remove(index, black.Length);
 
         if (correct)

@@ -433,13 +433,18 @@ public class Phrase : MonoBehaviour
     /// <summary>
     /// Plays the coin animation.
     /// </summary>
+    private Tweener coinTweener;
+
     public void PlayCoinAnimation()
     {
         coinImage.SetActive(true);
         Common.SetControlSize(coinImage, Screen.width / 18f);
         // The loop count -1 makes the coin spin forever. Each pass adds 360 degrees on the local Y
         // axis.
-        coinImage.GetComponent<RectTransform>().DORotate(
+        if (coinTweener != null) {
+            coinTweener.Kill();
+        }
+        coinTweener = coinImage.GetComponent<RectTransform>().DORotate(
             new Vector3(0, 360, 0), Common.durationGameControlsInAnimation, RotateMode.LocalAxisAdd).SetEase(Ease.Linear).SetLoops(-1);
     }
 

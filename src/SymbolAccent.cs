@@ -418,13 +418,18 @@ public class SymbolAccent : MonoBehaviour
         return levelTextString;
     }
 
+    private Tweener coinTweener;
+
     public void PlayCoinAnimation()
     {
         coinImage.SetActive(true);
         Common.SetControlSize(coinImage, Screen.width / 18f);
 
         // A loop count of -1 spins the coin forever, one full turn per animation duration.
-        coinImage.GetComponent<RectTransform>().DORotate(new Vector3(0, 360, 0), Common.durationGameControlsInAnimation, RotateMode.LocalAxisAdd)
+        if (coinTweener != null) {
+            coinTweener.Kill();
+        }
+        coinTweener = coinImage.GetComponent<RectTransform>().DORotate(new Vector3(0, 360, 0), Common.durationGameControlsInAnimation, RotateMode.LocalAxisAdd)
             .SetEase(Ease.Linear)
             .SetLoops(-1);
     }

@@ -320,17 +320,22 @@ public class SymbolGame : MonoBehaviour
         Common.SetFontSizeByPixel(phonogramSpellButton, 58);
     }
 
+    private Tweener coinTweener;
+
     public void PlayCoinAnimation()
     {
         coinImage.SetActive(true);
         Common.SetControlSize(coinImage, Screen.width / 18f);
 
         // LocalAxisAdd adds a full turn each loop, and SetLoops(-1) repeats it without end. Each
-        // call starts another endless tween on the same coin.
-        var tweener = coinImage.GetComponent<RectTransform>().DORotate(new Vector3(0, 360, 0),
+        // call kills the tween of the call before.
+        if (coinTweener != null) {
+            coinTweener.Kill();
+        }
+        coinTweener = coinImage.GetComponent<RectTransform>().DORotate(new Vector3(0, 360, 0),
             Common.durationGameControlsInAnimation, RotateMode.LocalAxisAdd)
             .SetEase(Ease.Linear);
-        tweener.SetLoops(-1);
+        coinTweener.SetLoops(-1);
     }
 
     public void PlayFloatingButtonsInAnimation()
