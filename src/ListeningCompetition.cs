@@ -227,6 +227,7 @@ public class ListeningCompetition : MonoBehaviour
 		Common.SetFontSize (translationText, 0.09f);
 		remainText.SetActive (false);
 		pauseButton.GetComponentInChildren<Text>().text = "暂 停";
+		pause = false;
 		Common.SetFontSize (pauseButton);
 
 	}
@@ -492,7 +493,7 @@ public class ListeningCompetition : MonoBehaviour
 
 	private void OnButtonClick (GameObject go)
 	{
-		if (!isButtonClickValid) {
+		if (!isButtonClickValid || pause) {
 			return;
 		}
 		if (!IsClickValid()) {

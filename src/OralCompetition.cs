@@ -247,6 +247,7 @@ public class OralCompetition : MonoBehaviour
         englishText.SetActive(false);
         shakeEnglishText.SetActive(false);
         pauseButton.GetComponentInChildren<Text>().text = "暂 停";
+        pause = false;
         Common.SetFontSize(pauseButton);
     }
 
@@ -743,7 +744,7 @@ public class OralCompetition : MonoBehaviour
     //单个按钮点击的处理
     void OnButtonClick(GameObject go)
     {
-        if(!isButtonClickValid)
+        if(!isButtonClickValid || pause)
         { 
             return;
         }

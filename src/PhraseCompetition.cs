@@ -310,6 +310,7 @@ public class PhraseCompetition : MonoBehaviour
         Common.SetFontSize(countDownText, .7f);
         remainText.SetActive(false);
         pauseButton.GetComponentInChildren<Text>().text = "暂 停";
+        pause = false;
         Common.SetFontSize(pauseButton);
 
         translationText.GetComponent<Text>().text = string.Empty;
@@ -816,7 +817,7 @@ public class PhraseCompetition : MonoBehaviour
     /// <param name="go"></param>
     void OnButtonClick(GameObject go)
     {
-        if(!isButtonClickValid)
+        if(!isButtonClickValid || pause)
         {
             return;
         }

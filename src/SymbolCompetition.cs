@@ -312,6 +312,7 @@ public class SymbolCompetition : MonoBehaviour
 		Common.SetFontSize(wordText, .8f);
 		remainText.SetActive(false);
 		pauseButton.GetComponentInChildren<Text>().text = "暂 停";
+		pause = false;
 		Common.SetFontSize(pauseButton);
 	}
 
@@ -863,7 +864,7 @@ public class SymbolCompetition : MonoBehaviour
 
 	public void OnButtonClick(GameObject go)
 	{
-		if (!isButtonClickValid)
+		if (!isButtonClickValid || pause)
 			return;
 
 		if (!IsClickValid())

@@ -485,6 +485,7 @@ public class WordCompetition : MonoBehaviour
         remainText.SetActive(false);
 
         pauseButton.GetComponentInChildren<Text>().text = "暂 停";
+        pause = false;
         Common.SetFontSize(pauseButton);
     }
 
@@ -818,7 +819,7 @@ public class WordCompetition : MonoBehaviour
 
     void OnButtonClick(GameObject go)
     {
-        if (!IsClickValid()) return;
+        if (!IsClickValid() || pause) return;
 
         Common.PlaySoundAudio("word_select");
         
