@@ -224,7 +224,7 @@ public class Mode0GradeNewWords : Mode0Grade
 
         // 生词完成的标志存储的容器
         for (int i = 0; i < this.newWords.Count; ++i)
-            this.dictNewWordsRemain.Add(this.newWords[i], true);
+            this.dictNewWordsRemain[this.newWords[i]] = true;
 
         // 获取两种长度词汇的容器
         this.newWords1.Clear();

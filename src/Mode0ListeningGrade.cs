@@ -283,8 +283,8 @@ public class Mode0ListeningGradeNewWords : Mode0ListeningGrade {
         // With no new words both dictionaries stay empty and countLevel is left unchanged.
         if (newWords.Count == 0) { return; }
         for (int i = 0; i < newWords.Count; i++) {
-            // Add throws if newWords holds the same word twice.
-            dictNewWordsRemain.Add(newWords[i], true);
+            // A word that newWords holds twice is counted once.
+            dictNewWordsRemain[newWords[i]] = true;
         }
 
         string word;

@@ -149,7 +149,7 @@ public class Mode0SymbolAccentNewWords : Mode0SymbolAccent
         dictNewWordsRemain.Clear();
         for (int i = 0; i < newWords.Count; i++)
         {
-            if (Common.IsContained(newWords[i], wordNames))
+            if (Common.IsContained(newWords[i], wordNames) && !dictNewWordsRemain.ContainsKey(newWords[i]))
             {
                 dictNewWordsRemain.Add(newWords[i], true);
                 newWordsRemain.Add(newWords[i]);

@@ -133,8 +133,8 @@ public class Mode0SymbolGameGradeNewWords : Mode0SymbolGameGrade {
 		}
 
 		for (int i = 0; i < newWords.Count; i++) {
-			// Add throws when newWords holds the same word twice.
-			dictNewWordsRemain.Add (newWords[i], true);	
+			// A word that newWords holds twice is counted once.
+			dictNewWordsRemain [newWords[i]] = true;	
 		}
 		
 		string newWord;

@@ -157,8 +157,8 @@ public class Mode0SymbolGameNewWords : Mode0SymbolGame {
 							
 			Dictionary<int, string> dictSymbols = GetDictAllSymbols (phonogram, symbolsLength2, pool);
 			
-			if (dictSymbols.Count > 0) {
-				// Add throws when newWords holds the same word twice.
+			if (dictSymbols.Count > 0 && !dictNewWordsRemain.ContainsKey (newWords [i])) {
+				// A word that newWords holds twice is taken once.
 				dictNewWordsRemain.Add (newWords [i], true);
 				newWordsRemain.Add(newWords[i]);
 			}

@@ -139,8 +139,8 @@ public class Mode10SymbolGameGradeNewWords : Mode0SymbolGameGradeNewWords {
 		
 		for (int i = 0; i < newWords.Count; i++ )
 		{
-			// A repeated entry in newWords would throw here because Add rejects duplicate keys.
-			dictNewWordsRemain.Add(newWords[i], true);
+			// A repeated entry in newWords is counted once.
+			dictNewWordsRemain[newWords[i]] = true;
 		}
 		
 		string word;

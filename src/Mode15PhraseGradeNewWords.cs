@@ -94,8 +94,8 @@ public class Mode15PhraseGradeNewWords : Mode15PhraseGrade {
     // lost.
     ClearNewWordsContainer();
     for (int i = 0; i < newWords.Count; i++) {
-      // A phrase repeated in newWords makes this Add throw.
-      dictNewWordsRemain.Add(newWords[i], true);
+      // A phrase repeated in newWords is counted once.
+      dictNewWordsRemain[newWords[i]] = true;
     }
     string word;
     // The argument is Count - 1, so the sequence appears to be a permutation of 0..Count-1.

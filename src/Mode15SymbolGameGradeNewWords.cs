@@ -126,9 +126,9 @@ public class Mode15SymbolGameGradeNewWords: Mode0SymbolGameGradeNewWords
             return;
         }
         for(int i=0; i<newWords.Count; i++) {
-            // Add throws if newWords holds the same word twice; the later ContainsKey check only
+            // A word that newWords holds twice is counted once; the later ContainsKey check
             // guards dictNewWords.
-            dictNewWordsRemain.Add(newWords[i], true);
+            dictNewWordsRemain[newWords[i]] = true;
         }
         string key;
         // The argument is Count - 1, so the sequence is expected to index the whole list, 0

@@ -159,7 +159,7 @@ public class Mode1SymbolGameGradeNewWords : Mode0SymbolGameGradeNewWords
         // With no new words the dictionaries stay empty and countLevel keeps its previous value.
         if (newWords.Count == 0) return;
         for (int i = 0; i < newWords.Count; i++)
-            dictNewWordsRemain.Add(newWords[i], true);
+            dictNewWordsRemain[newWords[i]] = true;
         string myWord;
 
         // Random sequence for 0-(newWords.Count - 1)
@@ -168,8 +168,7 @@ public class Mode1SymbolGameGradeNewWords : Mode0SymbolGameGradeNewWords
         for (int i = 0; i < sequence.Count; i++)
         {
             myWord = newWords[sequence[i]];
-            // A word listed twice keeps its first level, and dictNewWordsRemain.Add above would
-            // already have thrown on the duplicate.
+            // A word listed twice keeps its first level.
             if (!dictNewWords.ContainsKey(myWord))
             {
                 // Group size 4 as an example: shuffled positions 0–3 go to level 1 and 4–7 to

@@ -128,7 +128,7 @@ public class OralNewWords : Oral
 
         for (int m = 0; m < newOrals.Count; m++)
         {
-            dictNewOralsRemain.Add(newOrals[m], true);
+            dictNewOralsRemain[newOrals[m]] = true;
         }
 
         string english;
