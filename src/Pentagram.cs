@@ -43,7 +43,7 @@ public class Pentagram : MonoBehaviour {
 			mySequence.Insert (lastTime1, rectTransform.DOScale (scale, lastTime2));
 		} else {
 			rectTransform.localScale = scale;
-			rectTransform.DOMoveY (emptyPosition, lastTime, false).SetEase (Ease.OutSine);
+			mySequence.Insert (0, rectTransform.DOMoveY (emptyPosition, lastTime, false).SetEase (Ease.OutSine));
 		}
 		mySequence.OnComplete (() => {
 			gameObject.SetActive(false);
