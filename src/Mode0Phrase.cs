@@ -50,6 +50,9 @@ public class Mode0Phrase : Mode,IEventHandler
     /// span instead of by searching for the phrase text.
     /// </summary>
     public Regex regex = new Regex(@"\[[^\]]*\]");
+
+    int countSentenceShaking = 0;
+    Vector2 sentenceShakeOrigin;
     public override int modeIndex
     {
         get
@@ -628,7 +631,7 @@ public class Mode0Phrase : Mode,IEventHandler
         StringBuilder sb = new StringBuilder();
         if (regex.IsMatch(sentence))
         {
-            string[] strSentences = sentence.Split(new char[]{' '});
+            string[] strSentences = regex.Replace(sentence, black).Split(new char[]{' '});
             for (int i = 0; i < strSentences.Length;i++ )
             {
                 string wordSentence = strSentences[i].Trim();
@@ -980,7 +983,12 @@ public class Mode0Phrase : Mode,IEventHandler
             Vector2 position;
             if(i==0)
             {
-                position = phrase.sentenceText.transform.position;
+                if (countSentenceShaking == 0)
+                {
+                    sentenceShakeOrigin = phrase.sentenceText.transform.position;
+                }
+                countSentenceShaking++;
+                position = sentenceShakeOrigin;
             }
             else
             {
@@ -1000,10 +1008,11 @@ public class Mode0Phrase : Mode,IEventHandler
         }
         sequence.OnComplete(() =>
         {
+            countSentenceShaking--;
             for(int i=0;i<objsToShake.Count;i++)
             {
-                // Objects return to their recorded origins, so a shake cut short by a new click
-                // does not leave them offset.
+                // Objects return to their recorded origins; a shake started while another runs
+                // takes the sentence's origin from the first, so it is not left offset.
                 objsToShake[i].transform.position = positionOrigins[i];
             }
         });

@@ -74,6 +74,9 @@ public class PhraseCompetition : MonoBehaviour
 
     bool isOptionButtonAnimating = false;
 
+    int countSentenceShaking = 0;
+    Vector2 sentenceShakeOrigin;
+
     public bool isRestButtonsPositionAdjusted = false;
     public bool isDiskAnimating = false;
     bool pause = false;
@@ -542,11 +545,11 @@ public class PhraseCompetition : MonoBehaviour
     private void BlackSentence(ref string sentence, string phraseEnglish)
     {
         StringBuilder sb = new StringBuilder();
-        // First pass: every space-separated token containing a bracketed form has that form
-        // replaced by the blank. For example, "He [gave up] smoking" becomes "He _____ smoking".
+        // First pass: every bracketed form, including a multi-word one, is replaced by the blank.
+        // For example, "He [gave up] smoking" becomes "He _____ smoking".
         if (regex.IsMatch(sentence))
         {
-            string[] vs = sentence.Split(' ');
+            string[] vs = Regex.Replace(sentence, "\\[[^\\]]*\\]", black).Split(' ');
             for (int i = 0; i < vs.Length; i++)
             {
                 string word = vs[i].Trim();
@@ -952,7 +955,12 @@ public class PhraseCompetition : MonoBehaviour
             Vector2 position;
             if (j == 0)
             {
-                position = sentenceText.transform.position;
+                if (countSentenceShaking == 0)
+                {
+                    sentenceShakeOrigin = sentenceText.transform.position;
+                }
+                countSentenceShaking++;
+                position = sentenceShakeOrigin;
             }
             else
             {
@@ -976,6 +984,7 @@ public class PhraseCompetition : MonoBehaviour
         }
         seqAll.OnComplete(() =>
         {
+            countSentenceShaking--;
             for (int i = 0; i < objsToShake.Count; i++)
             {
                 objsToShake[i].transform.position = positionOrigins[i];
