@@ -656,8 +656,9 @@ public class CompetitionRanking : MonoBehaviour {
 		loadingTipImage.SetActive (true);
 
 		Common.SetControlSize (loadingTipImage, Screen.width / 5);
-		// Spins one full turn per second without end; it is only hidden, never killed, when
-		// stopped.
+		// Spins one full turn per second without end; it is only hidden when stopped, and the
+		// next call kills the spin before it.
+		loadingTipImage.GetComponent<RectTransform> ().DOKill ();
 		loadingTipImage.GetComponent<RectTransform> ().DORotate (new Vector3 (0, 0, -360), 1, RotateMode.FastBeyond360).SetEase (Ease.Linear).SetLoops (-1);
 	}
 

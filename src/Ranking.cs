@@ -194,8 +194,8 @@ public class Ranking : MonoBehaviour
             // Each page is cached under "Ranking" plus its first index, for example "Ranking0" and
             // "Ranking20". The key has to be computed before the items are added, while Count
             // still equals the page's start.
-            PlayerPrefs.SetString("Ranking" + start, result);
             InstatiateRankingItems(start, result);
+            PlayerPrefs.SetString("Ranking" + start, result);
             SetScrollPosition(start);
         }
         catch (System.Exception)
@@ -443,8 +443,9 @@ public class Ranking : MonoBehaviour
         Common.SetControlSize(loadingTipImage, Screen.width / 5);
         RectTransform rect = loadingTipImage.GetComponent<RectTransform>();
         Vector3 orientation = new Vector3(0f, 0f, -360f);
-        // The spin adds -360° every second and loops forever. Stopping only hides the image; the
-        // tween is not killed, and each new call adds another tween to the same transform.
+        // The spin adds -360° every second and loops forever. Stopping only hides the image; each
+        // new call kills the previous tween on the transform before starting another.
+        rect.DOKill();
         rect.DORotate(orientation, 1.0f, RotateMode.LocalAxisAdd).SetEase(Ease.Linear).SetLoops(-1);
     }
 
