@@ -754,6 +754,7 @@ public class Reading : MonoBehaviour
         answerOptionsPanel.SetActive(false);      
         newWordsBottomPanel.SetActive(true);
         newWordsOptionPanel.SetActive(true);
+        SetNewWordsScrollViewsVisibility();
         noteScrollView.SetActive(false);
         noteInputPanel.SetActive(false);
 
@@ -1485,9 +1486,9 @@ public class Reading : MonoBehaviour
             int index = PlayerPrefs.GetInt("Reading" + mode.modeIndex + (i + 1));
 
             // A level counts as complete when its saved question index reaches that level's
-            // question count minus one, read from the "{modeIndex}{i}" entry. Level keys here are
+            // question count, read from the "{modeIndex}{i}" entry. Level keys here are
             // 1-based (i + 1), but the count keys are 0-based (i).
-            if (index >= gameManager.dictReadingingModeParams[mode.modeIndex.ToString() + i] - 1)
+            if (index >= gameManager.dictReadingingModeParams[mode.modeIndex.ToString() + i])
             {
                 list.Add(i + 1);
             }
@@ -2548,6 +2549,10 @@ public class Reading : MonoBehaviour
 
         comments = Common.GetFormattedParamInUrl(comments);
         string url = Common.GetReadingNoteSyncUrl(userId, mode.modeIndex, mode.currentReadingIndex, comments);
+        if (gameManager.scene == "Joke")
+        {
+            url = Common.GetJokeNoteSyncUrl(userId, mode.currentReadingIndex, comments);
+        }
 
         gameManager.GetComponent<Network>().GetFromWWW(url, "Red", SyncNote);
     }
