@@ -268,9 +268,8 @@ public class ReadingNewWords : MonoBehaviour
         int indexOfFrequent = Common.indexOfFrequent;
         for (int i = start; i < start + Common.countMyWordsItems; i++)
         {
-            // The loop stops at newWords.Count, but it indexes formattedNewWords, which can hold
-            // fewer entries.
-            if (i > newWords.Count - 1)
+            // The loop stops at formattedNewWords.Count, which can be fewer than newWords.Count.
+            if (i > formattedNewWords.Count - 1)
             {
                 break;
             }
@@ -631,9 +630,10 @@ public class ReadingNewWords : MonoBehaviour
             gameManager.modeSymbolGameNewWords.newWords = newWords;
             gameManager.modeSymbolGameNewWords.SetNewWordsRemain();
             // The symbol game needs words left over after SetNewWordsRemain; if none remain, the
-            // level panel never opens, even though this screen is already hidden.
+            // level panel never opens and this screen is shown again.
             if (gameManager.modeSymbolGameNewWords.newWordsRemain.Count == 0)
             {
+                gameObject.SetActive(true);
                 string message = "生词音标不能随机组合，请添加更多生词。";
                 Common.ShowMessage(messageText, message, 0.6f, 3);
                 return;
