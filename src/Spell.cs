@@ -508,8 +508,8 @@ public class Spell : MonoBehaviour
 
     public void OnWordButtonClick()
     {
-        // The word audio plays only once every letter has been placed.
-        if (currentIndex == word.Length)//拼写正确
+        // The word audio plays only once every letter or symbol has been placed.
+        if (currentIndex == (isWord ? word.Length : symbolsOfPhonogram.Count))//拼写正确
         {
             gameManager.PlayWordAudio(word, 0f, true);
         }
