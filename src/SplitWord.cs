@@ -388,7 +388,7 @@ public class SplitWord : MonoBehaviour
             var wordPart2Length = index2 - index1;
             var wordPart3Length = wordLength - 1 - index2;
 
-            if ((index1 <= maxWordLength) && (wordPart1Length > 1)
+            if ((wordPart1Length <= maxWordLength) && (wordPart1Length > 1)
                 && (wordPart2Length <= maxWordLength) && (wordPart2Length > 1)
                 && (wordPart3Length <= maxWordLength) && (wordPart3Length > 1)
             )
