@@ -1105,7 +1105,7 @@ public class SymbolCompetition : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Buttons in the clicked column with a lower row index move down by one cell height plus the
+	/// Buttons in the clicked column with a higher row index move down by one cell height plus the
 	/// gap, closing the hole left by the removed button. The flag stops a second adjustment from
 	/// starting while one is running.
 	/// </summary>
@@ -1128,7 +1128,7 @@ public class SymbolCompetition : MonoBehaviour
 			List<GameObject> objs = buttons[i];
 			float buttonHeight = objs[0].GetComponent<RectTransform>().rect.height;
 
-			for (int j = 0; j < selectedButton.GetComponent<SymbolWordButton>().row; j++)
+			for (int j = selectedButton.GetComponent<SymbolWordButton>().row + 1; j < objs.Count; j++)
 			{
 				float positionY = objs[j].transform.position.y - (buttonHeight + edgeVertical);
 
