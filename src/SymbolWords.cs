@@ -244,7 +244,7 @@ public class SymbolWords : MonoBehaviour
 		// order counts rows actually placed, continuing from startIndex. Words with no details are
 		// skipped without advancing it, so rows stay contiguous.
 		int order = startIndex;
-		for (int i = 0; i < Common.countSymbolWordButtons; i++) 
+		for (int i = 0; i < Common.countSymbolWordButtons && i + startIndex < mode.wordNames.Count; i++) 
 		{
 			string word = mode.wordNames[i+startIndex];
 			string symbolPositions = mode.dictSymbols[word];
