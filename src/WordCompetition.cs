@@ -1162,7 +1162,7 @@ public class WordCompetition : MonoBehaviour
 		
     /// <summary>
     /// Pairs selectedButtons[i] with column i, which relies on a correct word taking exactly one
-    /// fragment per column, in column order. Each button below the removed one (lower index, lower
+    /// fragment per column, in column order. Each button above the removed one (higher index, higher
     /// on screen) slides down by one button height plus the row gap to close the hole.
     /// </summary>
     void AdjustPositionOfRestButtons(List<GameObject> selectedButtons)
@@ -1183,7 +1183,7 @@ public class WordCompetition : MonoBehaviour
             index = go.GetComponent<PartWordButton>().index;         
             float height = go.GetComponent<RectTransform>().rect.height;
 
-            for (int j = 0; j < index; j++)
+            for (int j = index + 1; j < buttons.Count; j++)
             {
                 // edgeVertical is the row gap last computed in AddButtonsPartWord. Every column is
                 // built with the same row count, so one value fits all columns.
