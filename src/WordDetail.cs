@@ -106,8 +106,11 @@ public class WordDetail : MonoBehaviour {
 		}
 
 		// The detail file is chosen by the first two letters of the word in lower case, for
-		// example "ab" for "About". This needs the word to be at least two characters long.
-		TextAsset wordDetailsTextAsset = (TextAsset)Resources.Load ("WordDetails/"+word.Substring(0, 2).ToLower());
+		// example "ab" for "About". A one-letter word uses its single letter.
+		TextAsset wordDetailsTextAsset = (TextAsset)Resources.Load ("WordDetails/"+word.Substring(0, System.Math.Min(2, word.Length)).ToLower());
+		if (wordDetailsTextAsset == null) {
+			return;
+		}
 		string[] lines = wordDetailsTextAsset.text.Trim ().Split (new char[] { '#' });
 		for (int i = 0; i < lines.Length; i++) {
 			string wordDetail = lines[i].Trim();
