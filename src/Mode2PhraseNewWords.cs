@@ -1,0 +1,26 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+/// <summary>
+/// New-words phrase quiz, tier 2. It shares index 202 with Mode2Phrase and adds the new-word
+/// dictionaries plus its own container initialisation.
+/// </summary>
+public class Mode2PhraseNewWords : Mode0PhraseNewWords
+{
+	public override int modeIndex{ get { return 202;} }
+
+	public override Dictionary<string, int> dictNewWords { get { return base.dictNewWords; } }
+	public override Dictionary<string, bool> dictNewWordsRemain { get { return base.dictNewWordsRemain; } }
+
+	public override List<string[]> words { get { return base.words; } }
+	public override List<string> wordNames { get { return base.wordNames; } }
+	public override List<string> wordNamesCurrentLevel {get { return base.wordNamesCurrentLevel;}}
+	public override List<string> allWordNamesCurrentLevel {get { return base.allWordNamesCurrentLevel; } }
+	public override Dictionary<string, bool> dictWordNamesCurrentLevel { get { return base.dictWordNamesCurrentLevel; } }
+	public override List<Vector2> positionsOptionButton { get { return base.positionsOptionButton; } }
+
+	public override List<GameObject> optionButtons { get { return base.optionButtons; } }
+
+	public override void InitWordContainers() {base.InitWordContainers();}
+
+}
