@@ -1,0 +1,107 @@
+using System;
+using System.Collections.Generic;
+using DG.Tweening;
+using UnityEngine;
+using UnityEngine.UI;
+using Random = System.Random;
+
+/// <summary>
+/// New-word variant of the mode 5 symbol game; it keeps the base medal and score per word.
+/// </summary>
+public class Mode5SymbolGameNewWords : Mode0SymbolGameNewWords
+{
+    public override int modeIndex { get { return 505; } }
+
+    public override Dictionary<string, int> dictNewWords
+    {
+        get
+        {
+            return base.dictNewWords;
+        }
+    }
+
+    public override Dictionary<string, bool> dictNewWordsRemain
+    {
+        get
+        {
+            return base.dictNewWordsRemain;
+        }
+    }
+
+    public override List<string[]> words
+    {
+        get
+        {
+            return base.words;
+        }
+    }
+
+    public override List<string> wordNames
+    {
+        get
+        {
+            return base.wordNames;
+        }
+    }
+
+    public override List<string> wordNamesCurrentLevel
+    {
+        get
+        {
+            return base.wordNamesCurrentLevel;
+        }
+    }
+
+    /// <summary>
+    /// Full word list for the current level, kept beside wordNamesCurrentLevel by the base class.
+    /// </summary>
+    public override List<string> allWordNamesCurrentLevel
+    {
+        get
+        {
+            return base.allWordNamesCurrentLevel;
+        }
+    }
+
+    public override Dictionary<string, bool> dictWordNamesCurrentLevel
+    {
+        get
+        {
+            return base.dictWordNamesCurrentLevel;
+        }
+    }
+
+    public override List<Vector2> positionsOptionButton
+    {
+        get
+        {
+            return base.positionsOptionButton;
+        }
+    }
+
+    public override List<GameObject> optionButtons
+    {
+        get
+        {
+            return base.optionButtons;
+        }
+    }
+
+    public override List<string> wordNamesCurrentLevelPlusX
+    {
+        get
+        {
+            return base.wordNamesCurrentLevelPlusX;
+        }
+    }
+
+    public override void InitWordContainers()
+    {
+        base.InitWordContainers();
+    }
+
+    public override void InitWordContainersCurrentLevel()
+    {
+        base.InitWordContainersCurrentLevel();
+    }
+}

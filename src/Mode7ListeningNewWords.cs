@@ -1,0 +1,92 @@
+using System;
+using System.Collections.Generic;
+using DG.Tweening;
+using UnityEngine;
+using UnityEngine.UI;
+using Random = System.Random;
+
+/// <summary>
+/// New-word variant of the mode 7 listening exercise. It has no InitWordContainersCurrentLevel
+/// override, so the base method runs.
+/// </summary>
+public class Mode7ListeningNewWords : Mode0ListeningNewWords
+{
+    public override int modeIndex { get { return 107; } }
+
+    public override Dictionary<string, int> dictNewWords
+    {
+        get
+        {
+            return base.dictNewWords;
+        }
+    }
+
+    public override Dictionary<string, bool> dictNewWordsRemain
+    {
+        get
+        {
+            return base.dictNewWordsRemain;
+        }
+    }
+
+    public override List<string[]> words
+    {
+        get
+        {
+            return base.words;
+        }
+    }
+
+    public override List<string> wordNames
+    {
+        get
+        {
+            return base.wordNames;
+        }
+    }
+
+    public override List<string> wordNamesCurrentLevel
+    {
+        get
+        {
+            return base.wordNamesCurrentLevel;
+        }
+    }
+
+    public override List<string> allWordNamesCurrentLevel
+    {
+        get
+        {
+            return base.allWordNamesCurrentLevel;
+        }
+    }
+
+    public override Dictionary<string, bool> dictWordNamesCurrentLevel
+    {
+        get
+        {
+            return base.dictWordNamesCurrentLevel;
+        }
+    }
+
+    public override List<Vector2> positionsOptionButton
+    {
+        get
+        {
+            return base.positionsOptionButton;
+        }
+    }
+
+    public override List<string> wordNamesCurrentLevelPlusX
+    {
+        get
+        {
+            return base.wordNamesCurrentLevelPlusX;
+        }
+    }
+
+    public override void InitWordContainers()
+    {
+        base.InitWordContainers();
+    }
+}
