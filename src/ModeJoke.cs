@@ -63,13 +63,13 @@ public class ModeJoke : Mode0Reading
 	
 		// Each record in ProdWords is separated by '#', and its fields by '$'. Every record must
 		// have at least Common.indexOfWord + 1 fields, or the indexing throws.
-		string words7 = ((TextAsset)Resources.Load ("ProdWords")).text;
-		string[] wordLines = words7.Split ('#');
-		int maskIndexOfWord = Common.indexOfWord;
+		string content = ((TextAsset)Resources.Load ("ProdWords")).text;
+		string[] wordLines = content.Split ('#');
+		int indexOfWord = Common.indexOfWord;
 		for (int i = 0; i < wordLines.Length; i++) {
 			string[] fields = wordLines [i].Split ('$');
 			words.Add (fields);
-			string wordName = fields [maskIndexOfWord];
+			string wordName = fields [indexOfWord];
 			wordNames.Add (wordName);
 		}
 		InitReadingContainers ();
@@ -77,12 +77,12 @@ public class ModeJoke : Mode0Reading
 	public override void InitReadingContainers ()
 	{
 		readings.Clear ();
-		string joke8 = ((TextAsset)Resources.Load ("ProdJoke")).text;
+		string content = ((TextAsset)Resources.Load ("ProdJoke")).text;
 		// Each joke is separated by '|' and trimmed. Its first line is the number that InitParams
 		// parses.
-		string[] jokes8 = joke8.Split ('|');
-		for (int i = 0; i < jokes8.Length; i++) {
-			readings.Add (jokes8 [i].Trim ());
+		string[] jokes = content.Split ('|');
+		for (int i = 0; i < jokes.Length; i++) {
+			readings.Add (jokes [i].Trim ());
 		}
 	}
 
