@@ -189,6 +189,18 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void GuestRegisteringAnExistingAccountKeepsTheGuestAccount()
+		{
+			using (TestGame game = new TestGame()) {
+				game.RegisterOnServer("tom@mail.example", "secret1");
+				game.RegisterOnServerAndLogOn("U123456", "guest12");
+				Assert.Contains("该账号已经存在", game.RegisterInTheGame("tom@mail.example", "other12"));
+				Assert.Equal("U123456", PlayerPrefs.GetString("UserId"));
+				Assert.StartsWith("{", game.Ask("users72.php?action=logon&userid=U123456&password=guest12"));
+			}
+		}
+
+		[Fact]
 		public void LogonAnswersNoUserIdAndWrongPassword()
 		{
 			using (TestGame game = new TestGame()) {
@@ -221,6 +233,24 @@ namespace Game.Tests
 				game.Do("type findPasswordPanel/passwordAddPanel/newPasswordInputField newpass9");
 				game.Do("type findPasswordPanel/passwordAddPanel/newPassword1InputField newpass9");
 				Assert.Contains("该账号不存在", game.Do("call PasswordAdd.OnOnfirmClick"));
+			}
+		}
+
+		[Fact]
+		public void FindPasswordRefusesTheCodeForAnotherAddress()
+		{
+			using (TestGame game = new TestGame()) {
+				game.RegisterOnServer("ann@mail.example", "secret1");
+				game.RegisterOnServer("bob@mail.example", "secret1");
+				game.Do("call Welcome.OnMeClick");
+				game.Do("call Me.OnExitClick");
+				game.Do("type accountPanel/logonEmailInputField ann@mail.example");
+				game.Do("call Account.OnFindPasswordClick");
+				game.Do("type findPasswordPanel/inputField ann@mail.example");
+				string code = SendCode(game);
+				game.Do("type findPasswordPanel/inputField bob@mail.example");
+				game.Do("type findPasswordPanel/validationInputField " + code);
+				Assert.Contains("验证失败", game.Do("call FindPassword.OnContinueClick"));
 			}
 		}
 

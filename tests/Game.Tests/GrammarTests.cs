@@ -78,6 +78,27 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void NoteLineAddedOnTheNextLevelKeepsTheEarlierLines()
+		{
+			using (TestGame game = OpenLessonOne()) {
+				game.Do("click grammarSelectPanel/grammarGameButton");
+				game.Do("click grammarItemSelectPanel/itemPanel/grammarItemButton(Clone)");
+				game.Do("click \"1\"");
+				game.Do("call GrammarGame.OnNoteClick");
+				game.Do("type grammarGamePanel/noteInputField 元音前用an");
+				game.Do("call GrammarGame.OnNoteInputFieldEndEdit");
+				game.Do("call GrammarGame.OnQuestionClick");
+				game.Do("click \"B\"");
+				game.Do("wait 2");
+				game.Do("call GrammarGame.OnNextClick");
+				game.Do("call GrammarGame.OnNoteClick");
+				game.Do("type grammarGamePanel/noteInputField 复数加s");
+				game.Do("call GrammarGame.OnNoteInputFieldEndEdit");
+				Assert.Equal("元音前用an\n复数加s", PlayerPrefs.GetString("GrammarNote1"));
+			}
+		}
+
+		[Fact]
 		public void NextLevelPastTheFreeOnesOpensTheVipTip()
 		{
 			using (TestGame game = OpenLessonOne("GrammarMaxLevel1", "5")) {

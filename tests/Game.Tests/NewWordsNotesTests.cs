@@ -18,6 +18,21 @@ namespace Game.Tests
 			return game;
 		}
 
+		// The Junior word book, when the game starts with this saved list.
+		static TestGame SavedBook(string saved)
+		{
+			TestGame game = new TestGame();
+			PlayerPrefs.SetString("NewWords0", saved);
+			PlayerPrefs.Save();
+			game.Restart();
+			game.Do("set newWordsSelectPanel/wordButton ModeButton.option WordNewWords");
+			game.Do("set degreeSelectPanel/juniorButton name JuniorButton");
+			game.Do("call Welcome.OnNewWordsClick");
+			game.Do("click newWordsSelectPanel/wordButton");
+			game.Do("click degreeSelectPanel/JuniorButton");
+			return game;
+		}
+
 		static string Word(TestGame game, string option)
 		{
 			return game.host.Find(option).GetComponent<NewWordOptionButton>().word;
@@ -102,6 +117,25 @@ namespace Game.Tests
 				game.SpellWord(word);
 				game.Do("wait 3");
 				Assert.Equal(2, PlayerPrefs.GetInt("MaxLevelNewWords0"));
+			}
+		}
+
+		[Fact]
+		public void BookHoldingAWordTwiceStillBuildsItsLevels()
+		{
+			using (TestGame game = SavedBook("apple|apple|boy")) {
+				Assert.Contains("生词关卡总数：1", game.Do("call NewWordsAdd.OnNewWordGameClick"));
+				Assert.Contains("gamePanel/levelText \"初中单词生词-1\"", game.Do("click \"1\""));
+			}
+		}
+
+		[Fact]
+		public void BookListsItsKnownWordsBesideAnUnknownSavedOne()
+		{
+			using (TestGame game = SavedBook("apple|qwzx|boy")) {
+				string book = game.Do("call NewWordsAdd.OnNewWordsClick");
+				Assert.Contains("newWordsPanel/itemsPanel/newWordItemButton(Clone)#2 [button] \"2\"", book);
+				Assert.Contains("newWordsPanel/itemsPanel/moreButton(Clone) [button] \"没有更多生词了\"", book);
 			}
 		}
 

@@ -72,6 +72,31 @@ namespace Game.Tests
 			}
 		}
 
+		// A passage with a question still open is not complete: the half medal waits for it.
+		[Fact]
+		public void HalfMedalWaitsForTheLastOpenQuestion()
+		{
+			using (TestGame game = OpenGrid("Junior")) {
+				game.Do("click " + Grid);
+				game.Do("call Reading.OnQuestionsClick");
+				game.Do("click \"B\"");
+				game.Do("wait 2");
+				game.Do("call Reading.OnEnglishClick");
+				game.Do("call Reading.OnReturnClick");
+				game.Do("click " + Grid + "#2");
+				game.Do("call Reading.OnQuestionsClick");
+				game.Do("click \"B\"");
+				game.Do("click \"B\"");
+				Assert.DoesNotContain("medalPanel", game.Do("wait 3"));
+				game.Do("call Reading.OnEnglishClick");
+				game.Do("call Reading.OnReturnClick");
+				game.Do("click " + Grid);
+				game.Do("call Reading.OnQuestionsClick");
+				game.Do("click \"A\"");
+				Assert.Contains("medalPanel/medalMessageText \"已完成一半初中阅读理解关卡", game.Do("wait 3"));
+			}
+		}
+
 		// Each distinct wrong option costs the degree's penalty plus 50 more than the last; picking
 		// the same wrong option again costs nothing; the right one earns the degree's score.
 		[Fact]
