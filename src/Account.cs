@@ -422,7 +422,7 @@ public class Account : MonoBehaviour
         {
             PlayerPrefs.SetString("UserId", this.userId);
             PlayerPrefs.SetString("Nickname", this.nickname);
-            PlayerPrefs.SetString("Password", this.password);
+            PlayerPrefs.SetString("Password", Common.GetPasswordHash(this.password));
             PlayerPrefs.SetString("Email", this.email);
             PlayerPrefs.SetString("Phone", this.phone);
 
@@ -515,7 +515,7 @@ public class Account : MonoBehaviour
             }
 
             PlayerPrefs.SetString("UserId", this.userId);
-            PlayerPrefs.SetString("Password", this.password);
+            PlayerPrefs.SetString("Password", Common.GetPasswordHash(this.password));
             PlayerPrefs.SetString("Email", this.email);
             PlayerPrefs.SetString("Phone", this.phone);
 

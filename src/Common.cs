@@ -2480,6 +2480,12 @@ public class Common : MonoBehaviour {
 		return string.Format ("http://{0}/wordcrush/users72.php?action=deleteguestid&userid={1}",
 		GetServerAddress(),userId);
 	}
+	// The device keeps only this hash of the password, never the password itself.
+	public static string GetPasswordHash(string password)
+	{
+		byte[] hash = System.Security.Cryptography.SHA256.Create().ComputeHash(Encoding.UTF8.GetBytes(password));
+		return BitConverter.ToString(hash).Replace("-", string.Empty).ToLower();
+	}
 	public static string GetUserInfoUrl(string action,string userId,string password,string email,string phone,string ip,string version,int client,string deviceId)
 	{
 		return string.Format ("http://{0}/wordcrush/users72.php?action={1}&userid={2}&password={3}&email={4}&phone={5}&ip={6}&version={7}&channel={8}&client={9}&deviceid={10}",

@@ -119,7 +119,7 @@ public class PasswordAdd : MonoBehaviour {
 
 		if (resultString.Contains("{") && resultString.Contains("}")) {
 			PlayerPrefs.SetString ("UserId", userIdType == "Email" ? email : phone);
-			PlayerPrefs.SetString ("Password", newPassword);
+			PlayerPrefs.SetString ("Password", Common.GetPasswordHash(newPassword));
 			PlayerPrefs.SetString ("Email", this.email);
 			PlayerPrefs.SetString ("Phone", this.phone);
 			gameManager.gamePanel.GetComponent<Game> ().SetScoreText ();

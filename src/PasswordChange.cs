@@ -81,7 +81,7 @@ public class PasswordChange : MonoBehaviour {
 			return;
 		}
 
-		PlayerPrefs.SetString ("Password", this.newPassword);
+		PlayerPrefs.SetString ("Password", Common.GetPasswordHash(this.newPassword));
 		gameObject.SetActive (false);
 		isShowing = false;
 		//显示消息框

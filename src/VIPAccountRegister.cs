@@ -125,7 +125,7 @@ public class VIPAccountRegister : MonoBehaviour
         else if (response == userId)
         {
             PlayerPrefs.SetString("UserId", userId);
-            PlayerPrefs.SetString("Password", password);
+            PlayerPrefs.SetString("Password", Common.GetPasswordHash(password));
 
             PlayerPrefs.SetString("Email", email);
             PlayerPrefs.SetString("Phone", phone);

@@ -20,6 +20,7 @@ namespace Game.Tests
 			using (TestGame game = new TestGame()) {
 				Assert.Contains("注册成功", game.RegisterInTheGame("tom@mail.example", "secret1"));
 				Assert.Equal("tom@mail.example", PlayerPrefs.GetString("UserId"));
+				Assert.Equal(Common.GetPasswordHash("secret1"), PlayerPrefs.GetString("Password"));
 				game.QuitAccount();
 				Assert.Contains("mePanel/userText \"13800001111\"", game.RegisterInTheGame("13800001111", "pass222"));
 				Assert.Equal("13800001111", PlayerPrefs.GetString("Phone"));
@@ -74,6 +75,7 @@ namespace Game.Tests
 				game.Do("type findPasswordPanel/passwordAddPanel/newPassword1InputField newpass9");
 				Assert.Contains("mePanel/exitButton/Text \"退出\"", game.Do("call PasswordAdd.OnOnfirmClick"));
 				Assert.Equal("tom@mail.example", PlayerPrefs.GetString("UserId"));
+				Assert.Equal(Common.GetPasswordHash("newpass9"), PlayerPrefs.GetString("Password"));
 				game.QuitAccount();
 				Assert.Contains("登录成功", game.LogOnInTheGame("tom@mail.example", "newpass9"));
 			}
@@ -90,6 +92,7 @@ namespace Game.Tests
 				game.Do("type passwordChangePanel/newPasswordInputField newpass9");
 				game.Do("type passwordChangePanel/newPassword1InputField newpass9");
 				Assert.Contains("修改密码成功", game.Do("call PasswordChange.OnOnfirmClick"));
+				Assert.Equal(Common.GetPasswordHash("newpass9"), PlayerPrefs.GetString("Password"));
 				game.Do("call AccountInfo.OnNicknameModifyClick");
 				game.Do("type nicknameModifyPanel/inputField 小汤");
 				Assert.Contains("accountInfoPanel/userText \"小汤\"", game.Do("call NicknameModify.OnOnfirmClick"));
@@ -269,7 +272,7 @@ namespace Game.Tests
 				game.Do("call AccountInfo.OnEmailAddClick");
 				game.Do("type emailAddPanel/emailInputField tom@mail");
 				Assert.Contains("您输入的手机号或者邮箱有误", game.Do("call EmailAdd.OnOnfirmClick"));
-				Assert.Equal("secret1", PlayerPrefs.GetString("Password"));
+				Assert.Equal(Common.GetPasswordHash("secret1"), PlayerPrefs.GetString("Password"));
 			}
 		}
 	}
