@@ -4982,7 +4982,7 @@ public partial class GameManager : MonoBehaviour
     public void DownloadSymbolGradeNewWords()
     {
         string userid = PlayerPrefs.GetString("UserId");
-        string url = Common.GetGradeListeningNewWordsDownloadUrl(userid);
+        string url = Common.GetGradeSymbolNewWordsDownloadUrl(userid);
         gameObject.GetComponent<Network>().GetFromWWW(url, DownloadSymbolGradeNewWords);
     }
 

@@ -38,6 +38,8 @@ namespace Game.Tests
 				PlayerPrefs.SetInt("MaxLevel3", 4);
 				game.RegisterInTheGame("tom@mail.example", "secret1");
 				game.Ask("users72.php?action=nicknamemodify&userid=tom@mail.example&nickname=Tommy");
+				game.Ask("newwords.php?action=syncgradenewwordssymbol&userid=tom@mail.example&degreeindex=500&textbook=rj&grade=3&term=1&newwords=apple");
+				game.Ask("newwords.php?action=syncgradenewwordslistening&userid=tom@mail.example&degreeindex=100&textbook=rj&grade=3&term=1&newwords=cat");
 				game.QuitAccount();
 				Assert.Equal(2000, PlayerPrefs.GetInt("Score"));
 
@@ -55,6 +57,8 @@ namespace Game.Tests
 				Assert.Contains("mePanel/scoreText \"5000\"", shown);
 				Assert.Contains("mePanel/goldText \"2\"", shown);
 				Assert.Equal(4, PlayerPrefs.GetInt("MaxLevel3"));
+				Assert.Equal("apple", PlayerPrefs.GetString("NewWordsSymbol500rj31"));
+				Assert.Equal("cat", PlayerPrefs.GetString("NewWordsListening100rj31"));
 				Assert.DoesNotContain("Exception", errors.ToString());
 			}
 		}
