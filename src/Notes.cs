@@ -870,7 +870,7 @@ public class Notes : MonoBehaviour
 			noteWordItemButton.noteType = noteType;
 			
 			noteWordItemButton.order = i + 1;
-			noteWordItemButton.word = readings[i];
+			noteWordItemButton.word = readings[indexWithNote - 1];
 			
 			noteWordItemButton.SetTexts();
 			noteWordItemButton.SetImageColor();

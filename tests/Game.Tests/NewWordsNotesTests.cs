@@ -184,6 +184,7 @@ namespace Game.Tests
 			using (TestGame game = new TestGame("noteSelectPanel/wordButton ModeButton.option WordNote",
 				"degreeSelectPanel/juniorButton name JuniorButton")) {
 				PlayerPrefs.SetString("WordNote0apple", "red");
+				PlayerPrefs.SetString("ReadingNote3002", "piano");
 				game.Do("call Welcome.OnNoteClick");
 				game.Do("click noteSelectPanel/wordButton");
 				Assert.Contains("notesPanel/headerText \"笔记-初中单词\"", game.Do("click degreeSelectPanel/JuniorButton"));
@@ -196,6 +197,8 @@ namespace Game.Tests
 				string all = game.Do("call Note.OnAllNoteClick");
 				Assert.Contains("- notePanel/noteText", all);
 				Assert.Contains("notesPanel/wordItemImage/noteWordOptionButton(Clone) [button]", game.Screen());
+				game.Do("call Notes.OnReadingClick");
+				Assert.StartsWith("<size=48>Lucy is learning to play the piano.", game.host.Find("notesPanel/readingItemImage/noteWordOptionButton(Clone)/wordText").GetComponent<UnityEngine.UI.Text>().text);
 			}
 		}
 
