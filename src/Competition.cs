@@ -961,7 +961,7 @@ public class Competition : MonoBehaviour {
 		if(userId == string.Empty) {
 			TipRegister tipRegisterScript = gameManager.tipPanelRegister.GetComponent<TipRegister>();
 			tipRegisterScript.gameManager = gameManager;
-			tipRegisterScript.displayFrom = "CompetitionResult";
+			tipRegisterScript.displayFrom = "Competition";
 			gameManager.accountPanel.GetComponent<Account>().destination = "CompetitionRanking";
 			tipRegisterScript.Show();
 		} else {
