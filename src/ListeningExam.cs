@@ -420,7 +420,7 @@ public class ListeningExam : MonoBehaviour
             // Each comma-separated entry is "position-second". The second may be fractional but is
             // kept as a whole second, for example "120-7.8" gives position 120 and second 7.
             int pos = int.Parse(highlights[i].Split('-')[0]);
-            float sec = float.Parse(highlights[i].Split('-')[1]);
+            float sec = float.Parse(highlights[i].Split('-')[1], System.Globalization.CultureInfo.InvariantCulture);
             positions.Add(pos);
             seconds.Add((int)sec);
         }

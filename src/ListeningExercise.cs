@@ -168,7 +168,7 @@ public partial class ListeningExercise : MonoBehaviour {
 		string[] arrayHighlights = textOfHighlights.Split (new char[] {','});
 		for (int i = 0; i < arrayHighlights.Length; i++) {
 			int position = int.Parse (arrayHighlights [i].Split (new char[] { '-' }) [0]);
-			float second = float.Parse (arrayHighlights [i].Split (new char[] { '-' }) [1]);
+			float second = float.Parse (arrayHighlights [i].Split (new char[] { '-' }) [1], System.Globalization.CultureInfo.InvariantCulture);
 			positions.Add (position);
 			seconds.Add ((int)second);
 		}
