@@ -1654,20 +1654,20 @@ public class Course : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Only members sync. The book is first written to preferences when it has changed, so the
-	/// local copy is kept even when the network is unavailable. The server is contacted only when
-	/// the saved string differs.
+	/// The book is first written to preferences when it has changed, so the local copy is kept for
+	/// everyone, even when the network is unavailable. Only members sync, and the server is
+	/// contacted until it has taken the saved string.
 	/// </summary>
 	public void SyncNewWords() {
-		if (!Common.IsVIP()) {
-			return;
-		}
 		newWordsString = Common.GetNewWordsString(newWords);
 		string newWordsStringSaved = PlayerPrefs.GetString("NewWordsCourse");
-		if (newWordsString == newWordsStringSaved) {
+		if (newWordsString == newWordsStringSaved && newWordsString == PlayerPrefs.GetString("SyncedNewWordsCourse")) {
 			return;
 		}
 		PlayerPrefs.SetString("NewWordsCourse", newWordsString);
+		if (!Common.IsVIP()) {
+			return;
+		}
 		if (Application.internetReachability == NetworkReachability.NotReachable) {
 			string description = "无法连接到网络，同步生词本失败，\n请检查网络连接。";
 			Common.ShowMessage(gameManager.messageText, description, Color.red, 50, 3);
@@ -1686,6 +1686,7 @@ public class Course : MonoBehaviour {
 	private void SyncNewWordsCallback(WWW www) {
 		string result = www.text.Trim();
 		if (result == "success") {
+			PlayerPrefs.SetString("SyncedNewWordsCourse", newWordsString);
 			string description = "生词本已经成功同步备份至云服务器。";
 			Common.ShowMessage(gameManager.messageText, description, Color.red, 50, 3);
 		}
@@ -1695,16 +1696,16 @@ public class Course : MonoBehaviour {
 	/// Same flow as SyncNewWords, for this course's new-sentence indexes.
 	/// </summary>
 	private void SyncNewSentences() {
-		if (!Common.IsVIP()) {
-			return;
-		}
 		string newSentencesString = Common.GetNewSentencesString(newSentenceIndexes);
 		string course = GetCourseName(courseIndex);
 		string newSentencesStringSaved = PlayerPrefs.GetString("NewSentences" + course);
-		if (newSentencesString == newSentencesStringSaved) {
+		if (newSentencesString == newSentencesStringSaved && newSentencesString == PlayerPrefs.GetString("SyncedNewSentences" + course)) {
 			return;
 		}
 		PlayerPrefs.SetString("NewSentences" + course, newSentencesString);
+		if (!Common.IsVIP()) {
+			return;
+		}
 		if (Application.internetReachability == NetworkReachability.NotReachable) {
 			string description = "无法连接到网络，同步生句失败，\n请检查网络连接。";
 			Common.ShowMessage(gameManager.messageText, description, Color.red, 50, 3);
@@ -1718,12 +1719,13 @@ public class Course : MonoBehaviour {
 		form.AddField("userid", userId);
 		form.AddField("course", course);
 		form.AddField("newsentences", newSentencesString);
-		gameManager.GetComponent<Network>().PostFromWWW(url, form, SyncNewSentencesCallback);
+		gameManager.GetComponent<Network>().PostFromWWW(url, form, www => SyncNewSentencesCallback(www, course, newSentencesString));
 	}
 	
-	private void SyncNewSentencesCallback(WWW www) {
+	private void SyncNewSentencesCallback(WWW www, string course, string newSentencesString) {
 		string result = www.text.Trim();
 		if (result == "success") {
+			PlayerPrefs.SetString("SyncedNewSentences" + course, newSentencesString);
 			string description = "生句已经成功同步备份至云服务器。";
 			Common.ShowMessage(gameManager.messageText, description, Color.red, 50, 3);
 		}

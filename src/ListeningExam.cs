@@ -1716,7 +1716,7 @@ public class ListeningExam : MonoBehaviour
         if (!Common.IsVIP()) return;
         newWordsString = Common.GetNewWordsString(newWords);
         string newWordsLocal = PlayerPrefs.GetString("NewWordsListeningExam");
-        if (newWordsString == newWordsLocal) return;
+        if (newWordsString == newWordsLocal && newWordsString == PlayerPrefs.GetString("SyncedNewWordsListeningExam")) return;
         PlayerPrefs.SetString("NewWordsListeningExam", newWordsString);
         if (Application.internetReachability == NetworkReachability.NotReachable)
         {
@@ -1739,6 +1739,7 @@ public class ListeningExam : MonoBehaviour
         string result = www.text.Trim();
         if (result == "success")
         {
+            PlayerPrefs.SetString("SyncedNewWordsListeningExam", newWordsString);
             string message = "生词本已经成功同步备份至云服务器。";
             Common.ShowMessage(gameManager.messageText, message, Color.red, 50, 3f);
         }
@@ -2823,7 +2824,8 @@ public class ListeningExam : MonoBehaviour
         RestoreBackgroundMusic();
         Screen.sleepTimeout = -2;
         updateValid = false;
-        // SyncNewWords writes and posts the list only for members, and only when it changed.
+        // SyncNewWords writes and posts the list only for members, and only when it changed or the
+        // server has not yet taken it.
         // SaveNewWords then stores the sorted list for everyone.
         SyncNewWords();
         SaveNewWords();

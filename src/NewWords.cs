@@ -1307,9 +1307,9 @@ public class NewWords : MonoBehaviour {
 		return wordKey;
 	}
 	/// <summary>
-	/// Skips the upload when the serialized list equals the stored copy. Otherwise the stored copy
-	/// is updated first, so an offline attempt still keeps the local backup, and the next call with
-	/// the same list will not upload.
+	/// Skips the upload when the serialized list equals the stored copy and the last synced one.
+	/// Otherwise the stored copy is updated first, so an offline attempt still keeps the local
+	/// backup, and the next call uploads the list until the server takes it.
 	/// </summary>
 	public void SyncNewWords() {
 		string userType = PlayerPrefs.GetString("UserType");
@@ -1322,7 +1322,7 @@ public class NewWords : MonoBehaviour {
 		}
 		newWordsString = Common.GetNewWordsString(newWords);
 		string localNewWordsString = PlayerPrefs.GetString("NewWords" + GetWordKey());
-		if (newWordsString == localNewWordsString) {
+		if (newWordsString == localNewWordsString && newWordsString == PlayerPrefs.GetString("SyncedNewWords" + GetWordKey())) {
 			return;
 		}
 		PlayerPrefs.SetString("NewWords" + GetWordKey(), newWordsString);
@@ -1359,6 +1359,7 @@ public class NewWords : MonoBehaviour {
 		//"success"
 		string returnMessage = www.text.Trim();
 		if (returnMessage == "success") {
+			PlayerPrefs.SetString("SyncedNewWords" + GetWordKey(), newWordsString);
 			string message = "单词生词本已经成功同步备份至云服务器。";
 			Common.ShowMessage(gameManager.messageText , message, Color.red, 50, 3);
 		}
@@ -1374,7 +1375,7 @@ public class NewWords : MonoBehaviour {
 		}
 		newWordsListeningString = Common.GetNewWordsString(newWordsListening);
 		string localNewWordsString = PlayerPrefs.GetString("NewWordsListening" + GetListeningKey());
-		if (newWordsListeningString == localNewWordsString) {
+		if (newWordsListeningString == localNewWordsString && newWordsListeningString == PlayerPrefs.GetString("SyncedNewWordsListening" + GetListeningKey())) {
 			return;
 		}
 		PlayerPrefs.SetString("NewWordsListening" + GetListeningKey(), newWordsListeningString);
@@ -1407,6 +1408,7 @@ public class NewWords : MonoBehaviour {
 		//"success"
 		string returnMessage = www.text.Trim();
 		if (returnMessage == "success") {
+			PlayerPrefs.SetString("SyncedNewWordsListening" + GetListeningKey(), newWordsListeningString);
 			string message = "听力生词本已经成功同步备份至云服务器。";
 			Common.ShowMessage(gameManager.messageText , message, Color.red, 50, 3);
 		}
@@ -1423,7 +1425,7 @@ public class NewWords : MonoBehaviour {
 		}
 		newWordsSymbolString = Common.GetNewWordsString(newWordsSymbol);
 		string localNewWordsSymbolString = PlayerPrefs.GetString("NewWordsSymbol" + GetSymbolKey());
-		if (newWordsSymbolString == localNewWordsSymbolString) {
+		if (newWordsSymbolString == localNewWordsSymbolString && newWordsSymbolString == PlayerPrefs.GetString("SyncedNewWordsSymbol" + GetSymbolKey())) {
 			return ;
 		}
 		PlayerPrefs.SetString("NewWordsSymbol" + GetSymbolKey(), newWordsSymbolString);
@@ -1455,6 +1457,7 @@ public class NewWords : MonoBehaviour {
 		//"success"
 		string returnMessage = www.text.Trim();
 		if (returnMessage == "success") {
+			PlayerPrefs.SetString("SyncedNewWordsSymbol" + GetSymbolKey(), newWordsSymbolString);
 			string message = "音标生词本已经成功同步备份至云服务器。";
 			Common.ShowMessage(gameManager.messageText , message, Color.red, 50, 3);
 		}
@@ -1514,7 +1517,7 @@ public class NewWords : MonoBehaviour {
 
 		newWordsOralString = Common.GetNewWordsString(newWordsOral);
 		string localNewWordsOralString = PlayerPrefs.GetString("NewWordsOral");
-		if (newWordsOralString == localNewWordsOralString) {
+		if (newWordsOralString == localNewWordsOralString && newWordsOralString == PlayerPrefs.GetString("SyncedNewWordsOral")) {
 			return;
 		}
 		PlayerPrefs.SetString("NewWordsOral",newWordsOralString);
@@ -1537,6 +1540,7 @@ public class NewWords : MonoBehaviour {
 		//"success"
 		string returnMessage = www.text.Trim();
 		if (returnMessage == "success") {
+			PlayerPrefs.SetString("SyncedNewWordsOral", newWordsOralString);
 			string message = "口语生句本已经成功同步备份至云服务器。";
 			Common.ShowMessage(gameManager.messageText, message, Color.red, 50, 3);
 		}

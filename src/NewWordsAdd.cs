@@ -3330,9 +3330,9 @@ public class NewWordsAdd : MonoBehaviour
 		}		
 		newWordsString = Common.GetNewWordsString(newWords);
 		string newWordsLocal = PlayerPrefs.GetString("NewWords" + GetWordKey());
-		// Equal to the saved copy means nothing has changed since the last save, so no upload is
-		// made either.
-		if (newWordsString == newWordsLocal)
+		// Equal to the saved copy and to the last synced one means nothing has changed since the
+		// last save and upload.
+		if (newWordsString == newWordsLocal && newWordsString == PlayerPrefs.GetString("SyncedNewWords" + GetWordKey()))
 		{
 			return;
 		}
@@ -3383,6 +3383,7 @@ public class NewWordsAdd : MonoBehaviour
         string text = www.text.Trim();
         if (text == "success")
 		{	
+			PlayerPrefs.SetString("SyncedNewWords" + GetWordKey(), newWordsString);
 			string message = "单词生词本已经成功同步备份至云服务器。";
 		    Common.ShowMessage(gameManager.messageText, message, Color.red, 50, 3.0f);	
         }
@@ -3396,7 +3397,7 @@ public class NewWordsAdd : MonoBehaviour
 		}		
 		newWordsListeningString = Common.GetNewWordsString(newWordsListening);
 		string newWordsListeningLocal = PlayerPrefs.GetString("NewWordsListening" + GetListeningKey());
-		if (newWordsListeningString == newWordsListeningLocal)
+		if (newWordsListeningString == newWordsListeningLocal && newWordsListeningString == PlayerPrefs.GetString("SyncedNewWordsListening" + GetListeningKey()))
 		{
 			return;
 		}
@@ -3439,6 +3440,7 @@ public class NewWordsAdd : MonoBehaviour
         string text = www.text.Trim();
         if (text == "success")
 		{	
+			PlayerPrefs.SetString("SyncedNewWordsListening" + GetListeningKey(), newWordsListeningString);
 			string message = "听力生词本已经成功同步备份至云服务器。";
 		    Common.ShowMessage(gameManager.messageText, message, Color.red, 50, 3.0f);	
         }
@@ -3455,7 +3457,7 @@ public class NewWordsAdd : MonoBehaviour
 		
 		newWordsSymbolString = Common.GetNewWordsString(newWordsSymbol);
 		string newWordsSymbolLocal = PlayerPrefs.GetString("NewWordsSymbol" + GetSymbolKey());
-		if (newWordsSymbolString == newWordsSymbolLocal)
+		if (newWordsSymbolString == newWordsSymbolLocal && newWordsSymbolString == PlayerPrefs.GetString("SyncedNewWordsSymbol" + GetSymbolKey()))
 		{
 			return;
 		}
@@ -3498,6 +3500,7 @@ public class NewWordsAdd : MonoBehaviour
         string text = www.text.Trim();
         if (text == "success")
 		{	
+			PlayerPrefs.SetString("SyncedNewWordsSymbol" + GetSymbolKey(), newWordsSymbolString);
 			string message = "音标生词本已经成功同步备份至云服务器。";
 		    Common.ShowMessage(gameManager.messageText, message, Color.red, 50, 3.0f);	
         }
@@ -3512,7 +3515,7 @@ public class NewWordsAdd : MonoBehaviour
 		
 		newWordsPhraseString = Common.GetNewWordsString(newWordsPhrase);
 		string newWordsPhraseLocal = PlayerPrefs.GetString("NewWordsPhrase" + GetPhraseKey());
-		if (newWordsPhraseString == newWordsPhraseLocal)
+		if (newWordsPhraseString == newWordsPhraseLocal && newWordsPhraseString == PlayerPrefs.GetString("SyncedNewWordsPhrase" + GetPhraseKey()))
 		{
 			return;
 		}
@@ -3555,6 +3558,7 @@ public class NewWordsAdd : MonoBehaviour
         string text = www.text.Trim();
         if (text == "success")
 		{	
+			PlayerPrefs.SetString("SyncedNewWordsPhrase" + GetPhraseKey(), newWordsPhraseString);
 			string message = "短语生词本已经成功同步备份至云服务器。";
 		    Common.ShowMessage(gameManager.messageText, message, Color.red, 50, 3.0f);	
         }
@@ -3567,7 +3571,7 @@ public class NewWordsAdd : MonoBehaviour
 	{	
 		newWordsOralString = Common.GetNewWordsString(newWordsOral);
 		string newWordsOralLocal = PlayerPrefs.GetString("NewWordsOral");
-		if (newWordsOralString == newWordsOralLocal)
+		if (newWordsOralString == newWordsOralLocal && newWordsOralString == PlayerPrefs.GetString("SyncedNewWordsOral"))
 		{
 			return;
 		}
@@ -3602,6 +3606,7 @@ public class NewWordsAdd : MonoBehaviour
         string text = www.text.Trim();
         if (text == "success")
 		{	
+			PlayerPrefs.SetString("SyncedNewWordsOral", newWordsOralString);
 			string message = "口语生句本已经成功同步备份至云服务器。";
 		    Common.ShowMessage(gameManager.messageText, message, Color.red, 50, 3.0f);	
         }

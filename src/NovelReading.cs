@@ -2248,12 +2248,6 @@ public class NovelReading : MonoBehaviour
 
     public void SyncNewWords()
     {
-        // Non-members skip this whole method, including the local save of the new-word list.
-        if (!Common.IsVIP())
-        {
-            return;
-        }
-
         newWordsString = Common.GetNewWordsString(newWords);
 
         // The stored string is written before the upload, so the local copy is updated even when
@@ -2262,11 +2256,17 @@ public class NovelReading : MonoBehaviour
 
         // 若新单词与原单词不同步，则执行更新
 
-        if (newWordsString == newWordsOld)
+        if (newWordsString == newWordsOld && newWordsString == PlayerPrefs.GetString("SyncedNewWordsNovel"))
         {
             return;
         }
         PlayerPrefs.SetString("NewWordsNovel", newWordsString);
+
+        // Non-members keep the local save only.
+        if (!Common.IsVIP())
+        {
+            return;
+        }
 
         // 同步生词本到服务器
         if (Application.internetReachability == NetworkReachability.NotReachable)
@@ -2292,6 +2292,7 @@ public class NovelReading : MonoBehaviour
         if (response == "success")
         {
             PlayerPrefs.SetString("NewWordsNovel", newWordsString);
+            PlayerPrefs.SetString("SyncedNewWordsNovel", newWordsString);
 
             string message = "世界名著生词本已经成功同步备份至云服务器。";
             Common.ShowMessage(gameManager.messageText, message, Color.red, 50, 3f);

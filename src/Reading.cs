@@ -2423,11 +2423,6 @@ public class Reading : MonoBehaviour
     
     public void SyncNewWords()
     {
-        if (!Common.IsVIP())
-        {
-            return;
-        }
-
         // Non-Joke scenes need a valid reading index, because the index is sent as degreeindex.
         if (!gameManager.scene.Contains("Joke") && gameManager.modeReadingIndex < 0)
         {
@@ -2438,16 +2433,20 @@ public class Reading : MonoBehaviour
         string key = mode.GetKey();
         string newWords = PlayerPrefs.GetString(key);
 
-        // An unchanged list is neither saved nor sent. The stored copy is the record of what was
-        // last synced.
-        if (newWordsString == newWords)
+        // A list that equals both the stored copy and the last synced one is neither saved nor sent.
+        if (newWordsString == newWords && newWordsString == PlayerPrefs.GetString("Synced" + mode.GetKey()))
         { 
             return;
         }
 
-        // The local copy is saved before the network check, so an offline change is not retried
-        // later because the strings now match.
+        // The local copy is saved for everyone before the membership and network checks; an
+        // offline change is retried later, as the synced copy still differs.
         PlayerPrefs.SetString(key, newWordsString);
+
+        if (!Common.IsVIP())
+        {
+            return;
+        }
 
         if (Application.internetReachability == NetworkReachability.NotReachable)
         {
@@ -2480,6 +2479,7 @@ public class Reading : MonoBehaviour
         string msg = www.text.Trim();
         if (msg == "success")
         {
+            PlayerPrefs.SetString("Synced" + mode.GetKey(), newWordsString);
             string text = "生词本已经成功同步备份至云服务器。";
             Common.ShowMessage(gameManager.messageText, text, Color.red, 50, 3f);
         }

@@ -141,6 +141,9 @@ namespace Game.Tests
 				Assert.Contains("升级为会员用户可解锁所有课程", game.Do("call Course.OnNextCourseClick"));
 				game.Do("call VIPTipRegister.OnCloseClick");
 				Assert.Contains("- coursePanel/headerText \"课程1 在家中\"", game.Do("call Course.OnReturnClick"));
+				game.Do("click " + Courses);
+				game.Do("call Course.OnNewSentencesClick");
+				Assert.Contains("newSentenceItemImage(Clone)/sentenceButton/Text \"I am fine, thank you.\"", game.Screen());
 				string notes = game.Ask("notes.php?action=downloadcoursenotes&userid=course@mail.example");
 				Assert.Contains("\"coursetype\":\"Oral8000\",\"note\":\"早上好\"", notes);
 			}

@@ -149,6 +149,7 @@ namespace Game.Tests
 				game.Do("click " + Grid);
 				Assert.Contains("readingPanel/noteText \"狗叫Max\"", game.Do("call Reading.OnNoteClick"));
 				Assert.Equal("狗叫Max", PlayerPrefs.GetString("ReadingNote3001"));
+				Assert.Equal("house", PlayerPrefs.GetString(game.host.gameManager.readingPanel.GetComponent<Reading>().mode.GetKey()));
 			}
 		}
 
