@@ -2434,7 +2434,7 @@ public class Reading : MonoBehaviour
         string newWords = PlayerPrefs.GetString(key);
 
         // A list that equals both the stored copy and the last synced one is neither saved nor sent.
-        if (newWordsString == newWords && newWordsString == PlayerPrefs.GetString("Synced" + mode.GetKey()))
+        if (newWordsString == newWords && newWordsString == PlayerPrefs.GetString("Synced" + key))
         { 
             return;
         }
